@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Plays every child Animation together.
+/// </summary>
+public class MainMenuChaseBehaviour : MonoBehaviour {
+	
+	public void PlayAnimation() {
+		
+		foreach(Animation anim in this.GetComponentsInChildren<Animation>()) {
+			anim.Play();
+		}
+		
+	}
+}

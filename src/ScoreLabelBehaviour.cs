@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class ScoreLabelBehaviour : MonoBehaviour
+{
+	
+	/// <summary>
+	/// Unused; the label shows only the formatted number.
+	/// </summary>
+	const string SCORE_PREFIX = "Scare: ";
+	
+	void Awake()
+	{
+		Messenger.AddListener("UPDATE_SCORE", OnUpdateScore);
+	}
+	
+	/// <summary>
+	/// The listener is removed on disable but only added in Awake, so a re-enabled label stops
+	/// updating.
+	/// </summary>
+	void OnDisable()
+	{
+		Messenger.RemoveListener("UPDATE_SCORE", OnUpdateScore);
+	}
+	
+	void OnUpdateScore()
+	{
+		GetComponent<tk2dTextMesh>().text = GameModel.Instance.levelScore.ToString("###,###,##0");
+		
+		GetComponent<tk2dTextMesh>().Commit();
+	}
+}
