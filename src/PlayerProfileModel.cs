@@ -695,7 +695,7 @@ public class PlayerProfileModel
 			if(achievements!=null) {
 				if(money >= 100000)
 				{
-			        Messenger<string>.Broadcast("ACHIEVEMENT_RECIEVED",achievements.achievements[(int)SocialMediaConstants.ACHIEVEMENTS.ACHIEVEMENT_MONEY_COLLECTOR].achievementName, MessengerMode.DONT_REQUIRE_LISTENER);		
+			        Messenger<string>.Broadcast("ACHIEVEMENT_RECIEVED",achievements.achievements[(int)SocialMediaConstants.ACHIEVEMENTS.ACHIEVEMENT_ROLLING_IN_THE_DOUGH].achievementName, MessengerMode.DONT_REQUIRE_LISTENER);		
 				
 				} 
 			}

@@ -28,6 +28,16 @@ public class SocialMediaConstants
 		ACHIEVEMENT_MONSTER_MASTER = 17,
 	}
 	
+	/// <summary>
+	/// Talisman ids, cast to int; the same ids as Talisman.TYPE (POSESSION, LIGHTNING, GIANT_MONSTER).
+	/// </summary>
+	public enum TALISMANS
+	{
+		EXTRA_REPLAY = 0,
+		FEWER_MOVES = 1,
+		FREE_ROOMS = 2,
+	}
+	
 	
 	
 	public const string ACHIEVEMENT_FIRST_STEPS = "ACHIEVEMENT_FIRST_STEPS";

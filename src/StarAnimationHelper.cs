@@ -1,5 +1,4 @@
 using UnityEngine;
-using Farm.TileSystem;
 
 public class StarAnimationHelper : MonoBehaviour {
 	

@@ -11,6 +11,7 @@ public class TalismanChooseScreenBehaviour : MonoBehaviour {
         MAIN        =  0,
         POPUP       =  1,
         STORE       =  2,
+        OFF         =  3,
     }
 
     private GameObject _confirmationPopup;

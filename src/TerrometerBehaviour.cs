@@ -364,7 +364,7 @@ public class TerrometerBehaviour : MonoBehaviour {
 			barPosition.y = barStart;
 		}
 		
-		barToMove.MoveTo(barPosition, speed, iTween.EaseType.linear, messengerCallback, "OnBarUpdate", true);
+		iTween.MoveTo(barToMove, iTween.Hash("position", barPosition, "time", speed, "easetype", iTween.EaseType.linear, "oncomplete", messengerCallback, "oncompletetarget", gameObject, "onupdate", "OnBarUpdate", "islocal", true));
 		
 	} // End SetTierBarPosition
 	
@@ -589,6 +589,23 @@ public class TerrometerBehaviour : MonoBehaviour {
 			}
 		}
 	} // End OnTierBarMoveComplete
+	
+	// The tween callbacks named in SetTierBarPosition: each bar's finished move is reported to
+	// OnTierBarMoveComplete with the bar's tier.
+	void OnTier1BarUpdateComplete()
+	{
+		Messenger<TalismanVO.TIER>.Broadcast("TERROMETER_TIER_BAR_MOVE_COMPLETE", TalismanVO.TIER.TIER_1, MessengerMode.DONT_REQUIRE_LISTENER);
+	}
+	
+	void OnTier2BarUpdateComplete()
+	{
+		Messenger<TalismanVO.TIER>.Broadcast("TERROMETER_TIER_BAR_MOVE_COMPLETE", TalismanVO.TIER.TIER_2, MessengerMode.DONT_REQUIRE_LISTENER);
+	}
+	
+	void OnTier3BarUpdateComplete()
+	{
+		Messenger<TalismanVO.TIER>.Broadcast("TERROMETER_TIER_BAR_MOVE_COMPLETE", TalismanVO.TIER.TIER_3, MessengerMode.DONT_REQUIRE_LISTENER);
+	}
 	
 	void AnimateTalismanFlash()
 	{

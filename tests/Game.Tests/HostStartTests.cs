@@ -3,8 +3,15 @@ using Xunit;
 public class HostStartTests
 {
 	[Fact]
-	public void HostPrintsUsage()
+	public void StartGoesThroughSplashAndAgeCheckToMainMenuAndKeepsProfile()
 	{
-		Assert.Equal(0, Host.Program.Main(new string[0]));
+		HostSession first = new HostSession();
+		string output = first.Run("wait 8\nconsole BigSpender\nshow\nquit\n");
+		Assert.Contains("Terms: age check answered, criteria met", output);
+		Assert.Contains("scene: MainMenu", output);
+		Assert.Contains("MiddleCenterAnchor/MainMenuScreen", output);
+
+		string again = new HostSession(first.PrefsFile).Run("wait 8\nconsole GetPlayerProfileData\n");
+		Assert.Contains("Money: 1000000", again);
 	}
 }

@@ -1,0 +1,7 @@
+/// <summary>
+/// One achievement of AchievementsVO.
+/// </summary>
+public class AchievementInfo
+{
+	public string achievementName;
+}

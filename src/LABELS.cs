@@ -1,0 +1,8 @@
+/// <summary>
+/// Indices into StringKeys.LABELS.
+/// </summary>
+public enum LABELS
+{
+	SETTING_CONNECT,
+	SETTING_DISCONNECT
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// JSONAssets/Objectives.
+/// </summary>
+public class ObjectivesVO
+{
+	public ObjectiveVO[] objective;
+}

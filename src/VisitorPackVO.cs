@@ -1,0 +1,7 @@
+/// <summary>
+/// JSONAssets/visitors/visitorPackConfig.
+/// </summary>
+public class VisitorPackVO
+{
+	public VisitorPack[] packs;
+}

@@ -1,0 +1,99 @@
+// Stand-in for the Unity engine (UnityEngine): Object (identity, null-on-destroy, Instantiate, Destroy) and the script attributes.
+using System;
+
+namespace UnityEngine
+{
+	public class Object
+	{
+		static int nextId;
+		readonly int m_Id = ++nextId;
+		string m_Name = "";
+		internal bool destroyed;
+
+		public virtual string name
+		{
+			get { return m_Name; }
+			set { m_Name = value; }
+		}
+
+		public int GetInstanceID() { return m_Id; }
+
+		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+
+		static bool Alive(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
+
+		// A destroyed object compares equal to null, as the engine's.
+		public static bool operator ==(Object x, Object y)
+		{
+			bool xa = Alive(x), ya = Alive(y);
+			if (!xa || !ya) return !xa && !ya;
+			return ReferenceEquals(x, y);
+		}
+
+		public static bool operator !=(Object x, Object y) { return !(x == y); }
+
+		public static implicit operator bool(Object o) { return Alive(o); }
+
+		public override bool Equals(object o)
+		{
+			if (o == null || o is Object) return this == (Object)o;
+			return false;
+		}
+
+		public override int GetHashCode() { return m_Id; }
+
+		public static Object Instantiate(Object original)
+		{
+			return Runtime.Instantiate(original, false, Vector3.zero, Quaternion.identity);
+		}
+
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		{
+			return Runtime.Instantiate(original, true, position, rotation);
+		}
+
+		public static void Destroy(Object obj) { Destroy(obj, 0f); }
+
+		public static void Destroy(Object obj, float t)
+		{
+			if (!Alive(obj)) return;
+			Runtime.QueueDestroy(obj, t);
+		}
+
+		public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
+
+		public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
+
+		public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
+
+		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+		{
+			if (!Alive(obj)) return;
+			Runtime.DestroyNow(obj);
+		}
+
+		public static void DontDestroyOnLoad(Object target)
+		{
+			GameObject go = target as GameObject;
+			Component c = target as Component;
+			if (c != null) go = c.gameObject;
+			if (go != null) go.transform.root.gameObject.keepOnLoad = true;
+		}
+	}
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class SerializeField : Attribute { }
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class HideInInspector : Attribute { }
+
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public sealed class RequireComponent : Attribute
+	{
+		public Type m_Type0, m_Type1, m_Type2;
+		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
+		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
+	}
+
+}
