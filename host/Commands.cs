@@ -226,7 +226,8 @@ namespace Host
 			}
 		}
 
-		// One line of `show`: path, then text="…", sprite=…, rect=(x,y,w,h) where present.
+		// One line of `show`: path, then text="…", sprite=…, rect=(x,y,w,h) where present, and
+		// `hidden` when its renderer is switched off.
 		public static string Describe(GameObject go, string path)
 		{
 			StringBuilder line = new StringBuilder(path);
@@ -245,6 +246,10 @@ namespace Host
 			{
 				Rect r = rect.Value;
 				line.Append(string.Format(CultureInfo.InvariantCulture, " rect=({0:0},{1:0},{2:0},{3:0})", r.x, r.y, r.width, r.height));
+			}
+			if(go.renderer != null && !go.renderer.enabled)
+			{
+				line.Append(" hidden");
 			}
 			return line.ToString();
 		}
