@@ -4,10 +4,12 @@ public class SceneManager {
 
 	public SceneManager () {
 		Messenger.AddListener("RELOAD_SCENE", OnReloadScene);
+		Messenger<string>.AddListener("CHANGE_SCENE", OnChangeScene);
 	}
 
 	public void Destroy(){
 		Messenger.RemoveListener("RELOAD_SCENE", OnReloadScene);
+		Messenger<string>.RemoveListener("CHANGE_SCENE", OnChangeScene);
 	}
 	
 	public void OnChangeScene(string sceneName){
