@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 
@@ -25,6 +26,8 @@ namespace Host
 			Add("pad", Pad);
 			Add("console", Console);
 			Add("show", Show);
+			Add("where", Where);
+			Add("listen", Listen);
 			Add("quit", Quit);
 		}
 
@@ -209,6 +212,72 @@ namespace Host
 			{
 				Runner.Out.WriteLine(offers);
 			}
+		}
+
+		// where PATH: the screen point of that active object's position, as the camera sees it.
+		static void Where(string[] args)
+		{
+			Need(args, 1, "where PATH");
+			string path = string.Join(" ", args);
+			GameObject go = FindActive(path);
+			if(go == null)
+			{
+				throw new ArgumentException("no active object " + path);
+			}
+			Vector3 p = Camera.main.WorldToScreenPoint(go.transform.position);
+			Runner.Out.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} at ({1:0},{2:0})", path, p.x, p.y));
+		}
+
+		// listen NAME [TYPE...]: from now on prints `heard NAME ARGS` whenever the game broadcasts
+		// that event with those argument types (int, float, bool, string, Vector3), as a listener of
+		// the event would get it.
+		static void Listen(string[] args)
+		{
+			Need(args, 1, "listen NAME [int|float|bool|string|Vector3 ...]");
+			string name = args[0];
+			Type[] types = new Type[args.Length - 1];
+			for(int i = 0; i < types.Length; i++)
+			{
+				types[i] = ListenTypes.TryGetValue(args[i + 1], out Type t) ? t : throw new ArgumentException("no argument type " + args[i + 1]);
+			}
+			if(types.Length == 0)
+			{
+				Messenger.AddListener(name, () => Heard(name));
+				return;
+			}
+			if(types.Length > 3)
+			{
+				throw new ArgumentException("at most 3 argument types");
+			}
+			typeof(Commands).GetMethod("Listen" + types.Length, BindingFlags.NonPublic | BindingFlags.Static).MakeGenericMethod(types).Invoke(null, new object[] { name });
+		}
+
+		static readonly Dictionary<string, Type> ListenTypes = new Dictionary<string, Type>
+		{
+			{ "int", typeof(int) }, { "float", typeof(float) }, { "bool", typeof(bool) }, { "string", typeof(string) }, { "Vector3", typeof(Vector3) },
+		};
+
+		static void Listen1<T>(string name) { Messenger<T>.AddListener(name, a => Heard(name, a)); }
+		static void Listen2<T, U>(string name) { Messenger<T, U>.AddListener(name, (a, b) => Heard(name, a, b)); }
+		static void Listen3<T, U, V>(string name) { Messenger<T, U, V>.AddListener(name, (a, b, c) => Heard(name, a, b, c)); }
+
+		static void Heard(string name, params object[] values)
+		{
+			StringBuilder line = new StringBuilder("heard " + name);
+			foreach(object value in values)
+			{
+				line.Append(' ');
+				if(value is Vector3)
+				{
+					Vector3 v = (Vector3)value;
+					line.Append(string.Format(CultureInfo.InvariantCulture, "({0:0.##},{1:0.##},{2:0.##})", v.x, v.y, v.z));
+				}
+				else
+				{
+					line.Append(Convert.ToString(value, CultureInfo.InvariantCulture));
+				}
+			}
+			Runner.Out.WriteLine(line.ToString());
 		}
 
 		static void ShowTree(GameObject go, string prefix)

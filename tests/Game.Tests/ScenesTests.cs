@@ -1,0 +1,45 @@
+using System.Globalization;
+using System.Text.RegularExpressions;
+using Xunit;
+
+public class ScenesTests
+{
+	const string Grid = "Main Camera/ControllerGrid/chunk_0_0/";
+	const string Editor = "ChunkCreator/VisitorEditor/VisitorPatternEditor/";
+
+	// The pad's stick moves the cursor a cell at a time (left on the stick is left on screen, down
+	// is down) and A asks for a placement at the chosen cell's room, as a world point.
+	[Fact]
+	public void PadMovesTheCursorAndAsksForAPlacementAtItsCell()
+	{
+		string output = new HostSession().Run("listen INPUT_CELL_SELECTED Vector3 bool\nwait 1\npad a\npad left\npad down\npad a\nshow Main Camera/ControllerGrid\n", "--scene", "Game");
+		Assert.Contains(Grid + "Cell1_2 sprite=GridSelect", output);
+		Assert.Single(Regex.Matches(output, "sprite=GridSelect"));
+		MatchCollection heard = Regex.Matches(output, @"heard INPUT_CELL_SELECTED \(([-\d.]+),([-\d.]+),[-\d.]+\) False");
+		Assert.Equal(2, heard.Count);
+		Assert.True(Number(heard[1], 1) < Number(heard[0], 1));
+		Assert.True(Number(heard[1], 2) < Number(heard[0], 2));
+	}
+
+	// Started on their own: Main goes on to Game after its wait; in ChunkCreator a palette button
+	// takes the overlay, a section tap reports the palette choice with the section, and the scene
+	// button goes to Game.
+	[Fact]
+	public void MainGoesToGameAndChunkCreatorUsesPaletteSectionsAndSceneButton()
+	{
+		string main = new HostSession().Run("wait 1\nshow\nwait 1.5\nshow\n", "--scene", "Main");
+		Assert.Matches("(?s)scene: Main.*scene: Game", main);
+
+		string editor = new HostSession().Run("listen UPDATE_PATTERN int int\nwait 0.1\ntap " + Editor + "PatternContainer/Section0\ntap " + Editor + "Pallette/Button3\ntap " + Editor + "PatternContainer/Section7\nwhere " + Editor + "Pallette/Overlay\nwhere " + Editor + "Pallette/Button3\ntap ChunkCreator/ChangeSceneButton\nshow\n", "--scene", "ChunkCreator");
+		Assert.Contains("heard UPDATE_PATTERN 0 0", editor);
+		Assert.Contains("heard UPDATE_PATTERN 3 7", editor);
+		string at = Regex.Match(editor, "Button3 at (.*)").Groups[1].Value;
+		Assert.Contains("Overlay at " + at, editor);
+		Assert.Contains("scene: Game", editor);
+	}
+
+	static float Number(Match m, int group)
+	{
+		return float.Parse(m.Groups[group].Value, CultureInfo.InvariantCulture);
+	}
+}
