@@ -35,4 +35,9 @@ public class CreditsScreenBehaviour : MonoBehaviour
 		}
 
 	}
+
+	private void Back()
+	{
+		Messenger<_MainMenuBehaviour.STATE>.Broadcast("CHANGE_SCREEN", _MainMenuBehaviour.STATE.MAIN_MENU, MessengerMode.DONT_REQUIRE_LISTENER);
+	}
 }

@@ -304,6 +304,7 @@ public class _MainMenuBehaviour : MonoBehaviour
 				_gameLogo.SetActive(true);
 				_leaderboardScreen.SetActive(false);
 				
+				_mainMenuScreen.SetActive(true);
 				_currentScreen = _mainMenuScreen;
 				
 				if (behaviourStarted && !PlayerProfileModel.Instance.adsDisabled)
