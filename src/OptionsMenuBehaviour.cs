@@ -124,6 +124,7 @@ public class OptionsMenuBehaviour : MonoBehaviour
 	void OnOptionsOk()
 	{	
 		Time.timeScale = 1;
+		PlayerProfileModel.Instance.SaveGameOptions();
 		about.SetActive(false);
 		
 		// Go back to the main menu if we're on that scene

@@ -131,9 +131,11 @@ namespace UnityEngine
 				if (values != null) return values;
 				values = new Dictionary<string, object>();
 				string path = EngineHost.PlayerPrefsPath;
-				if (path != null && File.Exists(path))
+				// A missing or empty file is a device with nothing saved yet.
+				string saved = path != null && File.Exists(path) ? File.ReadAllText(path) : "";
+				if (saved.Trim().Length > 0)
 				{
-					JObject o = JObject.Parse(File.ReadAllText(path));
+					JObject o = JObject.Parse(saved);
 					foreach (JProperty p in o.Properties())
 					{
 						if (p.Value.Type == JTokenType.Integer) values[p.Name] = p.Value.Value<int>();
