@@ -48,11 +48,10 @@ namespace Host
 			Make.Button(aboutButton, "btnOptionsWide", 320, 110, aboutButton, "ShowOptionsMenu");
 			OptionsLabel("Label", aboutButton, "OPTIONS_ABOUT", 0, 0);
 
-			OptionsLabel("GPGSLabel", window, "OPTIONS_GPGS", -250, -220);
-			tk2dButton gpgs = Make.Button("btnGPGS", window, "btnOptionsWide", 360, 110, null, "", 250, -220, -1);
+			// The services' buttons show their logos; their labels read connect or disconnect.
+			tk2dButton gpgs = Make.Button("btnGPGS", window, "btnOptionsGPGS", 480, 110, null, "", 0, -220, -1);
 			Make.Text("Label", gpgs.gameObject, "", 0, 0, -1);
-			OptionsLabel("FacebookLabel", window, "FB_TITLE", -250, -360);
-			tk2dButton facebook = Make.Button("btnFacebook", window, "btnOptionsWide", 360, 110, null, "", 250, -360, -1);
+			tk2dButton facebook = Make.Button("btnFacebook", window, "btnOptionsFacebook", 480, 110, null, "", 0, -360, -1);
 			Make.Text("Label", facebook.gameObject, "", 0, 0, -1);
 
 			GameObject ok = Make.Obj("btnOK", window, 0, -560, -1);
