@@ -14,7 +14,7 @@ public class PurchaseManager{
 	private PurchaseManager()
 	{
 		GoogleIABManager.purchaseSucceededEvent += purchaseSuccessful;
-		GoogleIABManager.purchaseFailedEvent += purchaseCancelled;
+		GoogleIABManager.purchaseFailedEvent += purchaseFailed;
 		GoogleIABManager.queryInventorySucceededEvent += productListReceivedEvent;
 		GoogleIABManager.queryInventoryFailedEvent += productListRequestFailed;
 		
@@ -83,7 +83,6 @@ public class PurchaseManager{
 	void purchaseFailed(string error)
 	{
 		Messenger<string>.Broadcast("PURCHASE_PROGRESS", Strings.Instance.GetString(PURCHASE_FAILED).Replace("[REPLACE]", "Google Play Store").ToUpper());
-		Messenger.Broadcast("PURCHASE_PROGRESS_CLOSE");
 		_purchaseSent = false;
 	}
 	
@@ -107,7 +106,7 @@ public class PurchaseManager{
 	{
 		Messenger.Broadcast("STORE_ITEMS_NOT_LOADED");
 		GoogleIABManager.purchaseSucceededEvent -= purchaseSuccessful;
-		GoogleIABManager.purchaseFailedEvent -= purchaseCancelled;
+		GoogleIABManager.purchaseFailedEvent -= purchaseFailed;
 		GoogleIABManager.queryInventorySucceededEvent -= productListReceivedEvent;
 		GoogleIABManager.queryInventoryFailedEvent -= productListRequestFailed;
 		instance = null;

@@ -223,8 +223,7 @@ public class StoreBehaviour : MonoBehaviour
             }
         }
 
-        // itemIndex is still from the last session until reset below, so the layout choice depends
-        // on that item's type.
+        itemIndex = 0;
         if (store[itemIndex].type == BUNDLE || store[itemIndex].type == GAME_BUNDLE || store[itemIndex].type == INTRO_BUNDLE || store[itemIndex].type == BOOSTER_BUNDLE_1 || store[itemIndex].type == BOOSTER_BUNDLE_2 || store[itemIndex].type == BOOSTER_BUNDLE_3)
         {
             _selectedStore = bundleStore;
@@ -251,10 +250,6 @@ public class StoreBehaviour : MonoBehaviour
 
                 storeBoarder.SetActive(false);
         }
-
-        // Reset after ChangeItem, so the bundle view always starts on the first item only after
-        // the previous index was shown once.
-        itemIndex = 0;
 
     }
 

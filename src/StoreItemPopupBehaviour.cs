@@ -40,6 +40,10 @@ public class StoreItemPopupBehaviour : MonoBehaviour
 	
 	private void Purchase(tk2dButton src)
 	{
+		if(_storeItem.MyStoreItem.type == "talisman")
+			Messenger<string, bool, string>.Broadcast(StoreEvent.STORE_OPEN, StoreBehaviour.TALISMAN, false, ((Talisman.TYPE)_storeItem.MyStoreItem.id).ToString(), MessengerMode.DONT_REQUIRE_LISTENER);
+		else if(_storeItem.MyStoreItem.type == "boobucks")
+			Messenger<string, bool, string>.Broadcast(StoreEvent.STORE_OPEN, StoreBehaviour.BOOBUCKS, true, string.Empty, MessengerMode.DONT_REQUIRE_LISTENER);
 	}
 	
 	private void SetDisplayInfo(StoreItemsInfo selectedItem)

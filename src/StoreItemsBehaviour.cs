@@ -6,6 +6,7 @@ public class StoreItemsBehaviour : MonoBehaviour
     public tk2dSprite sprite;
     public TalismanIcon talisman;
     public tk2dTextMesh amount;
+    private StoreInfo item;
 
     /// <summary>
     /// -1 means no count; the amount label is then hidden. The "0,0" format pads single digits, so
@@ -13,6 +14,7 @@ public class StoreItemsBehaviour : MonoBehaviour
     /// </summary>
     public void SetItem(StoreInfo storeInfo)
     {
+        item = storeInfo;
         if (isTalisman)
         {
             if (storeInfo.talismanAmount == -1)
@@ -45,7 +47,7 @@ public class StoreItemsBehaviour : MonoBehaviour
     {
         if (isTalisman)
         {
-
+            Messenger<StoreInfo>.Broadcast(StoreEvent.STORE_PURCHASE, item, MessengerMode.DONT_REQUIRE_LISTENER);
         }
     }
 }
