@@ -1,0 +1,100 @@
+using System.IO;
+using Newtonsoft.Json.Linq;
+using Rotorz.Tile;
+using UnityEngine;
+
+namespace Host
+{
+	// The store's assets: the item pictures StoreBehaviour loads by the items' "prefab" paths
+	// (StoreItems/BooBucks, StoreItems/Talismans, StoreItems/Bundle; the last two carry a
+	// TalismanIcon child that the store sets to the item's talisman), the three brushes of the tile
+	// strip (its middle tile holds the "PurchaseButton" the store binds to each item), and the
+	// prices the billing service lists for the catalogue's real-money products.
+	public static partial class Assets
+	{
+		public static Brush StoreLeft;
+		public static Brush StoreMiddle;
+		public static Brush StoreRight;
+
+		static partial void RegisterStore()
+		{
+			StoreItem("StoreItems/BooBucks", "StoreBooBucks", false);
+			StoreItem("StoreItems/Talismans", "StoreTalismans", true);
+			StoreItem("StoreItems/Bundle", "StoreBundle", true);
+
+			StoreLeft = StoreBrush("StoreTileLeft");
+			StoreMiddle = StoreBrush("StoreTileMiddle");
+			StorePurchaseButtonOn(StoreMiddle.prefab);
+			StoreRight = StoreBrush("StoreTileRight");
+
+			StoreProducts();
+			StoreScreen.AddCommand();
+		}
+
+		// An item picture; with a talisman, a TalismanIcon child that also shows how many of it
+		// the player owns.
+		static void StoreItem(string path, string spriteName, bool talisman)
+		{
+			GameObject prefab = Prefab(path);
+			Make.Sprite(prefab, spriteName);
+			if(!talisman)
+			{
+				return;
+			}
+			GameObject child = Make.Obj("TalismanIcon", prefab, 0, 0, -1);
+			TalismanIcon icon = child.AddComponent<TalismanIcon>();
+			icon.background = Make.Sprite("Background", child, "TalismanBackdrop", 0, 0, 2);
+			icon.shade = Make.Sprite("Shade", child, "TalismanShade", 0, 0, 1);
+			icon.highlight = Make.Sprite("Highlight", child, "TalismanHighlight", 0, 0, 0.5f);
+			icon.icon = Make.Sprite("Icon", child, "POSESSION", 0, 0, 0);
+			icon.txtQty = Make.Text("txtQty", child, "0", 90, -90, -1);
+			icon.hasQty = true;
+		}
+
+		static Brush StoreBrush(string spriteName)
+		{
+			GameObject prefab = EngineHost.CreatePrefab(spriteName);
+			Make.Sprite(prefab, spriteName);
+			Brush brush = new Brush();
+			brush.name = spriteName;
+			brush.prefab = prefab;
+			return brush;
+		}
+
+		// The buy button of a strip tile: price (a currency symbol or the Boo Bucks coin), what the
+		// item gives, and its savings badge with the burst behind it.
+		static void StorePurchaseButtonOn(GameObject tile)
+		{
+			GameObject go = Make.Obj("PurchaseButton", tile, 0, -300, -2);
+			StorePurchaseButton button = go.AddComponent<StorePurchaseButton>();
+			Make.Button(go, "StoreBuyButton", 360, 140, go, "PurchaseItem");
+			button.cost = Make.Text("txtCost", go, "", 0, 0, -1);
+			button.currencySprite = Make.Sprite("CurrencySprite", go, "BooBucksCoin", -80, 0, -1);
+			button.boobucksSprite = Make.Sprite("BooBucksSprite", go, "BooBucksCoin", -40, -75, -1);
+			button.amountText = Make.Text("txtAmount", go, "", 0, -75, -1);
+			button.savingsGO = Make.Obj("Savings", go, 150, 500, -3);
+			button.savings = Make.Text("txtSavings", button.savingsGO, "", 0, 0, -1);
+			GameObject burst = Make.Obj("Burst", button.savingsGO, 0, 0, 1);
+			button.burst1 = new System.Collections.Generic.List<AnimatableSprite>();
+			button.burst2 = new System.Collections.Generic.List<tk2dSprite>();
+			button.burst1.Add(Make.Sprite("Sliver", burst, "StoreBurstSliver").gameObject.AddComponent<AnimatableSprite>());
+			button.burst2.Add(Make.Sprite("Back", burst, "StoreBurstBack", 0, 0, 1));
+			button.percentCurve = StoreScreen.BurstCurve();
+		}
+
+		// What the Play console lists for the game's products: each real-money item of the
+		// catalogue (JSONAssets/StoreItems) at its price, under the lower-case id the game asks for.
+		static void StoreProducts()
+		{
+			JObject catalogue = JObject.Parse(File.ReadAllText(Path.Combine(EngineHost.ResourcesPath, "JSONAssets", "StoreItems.json")));
+			foreach(JToken item in catalogue["storeInfo"])
+			{
+				string currency = (string)item["currency"];
+				if(item["price"] != null && currency != "Token")
+				{
+					GoogleIAB.Prices[((string)item["id"]).ToLower()] = currency + (string)item["price"];
+				}
+			}
+		}
+	}
+}
