@@ -25,6 +25,7 @@ namespace Host
 			BuildSocial();
 			BuildAds();
 			BuildGamepad();
+			FinishBoard();
 			LoadingScreen = Shared.LoadingScreen();
 		}
 

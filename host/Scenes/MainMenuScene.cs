@@ -62,6 +62,7 @@ namespace Host
 			BuildOptions();
 			BuildSocial();
 			BuildAds();
+			FinishLevelBrief();
 
 			// Built last, so every object it finds by name is there before Awake.
 			Menu = Make.Obj("_MainMenu");
