@@ -2,8 +2,8 @@ using UnityEngine;
 
 namespace Host
 {
-	// The level being played. Its objects come with the jobs that play a level; until then it
-	// holds the camera and the loading screen.
+	// The level being played: the camera, each part's objects (the board part's _MainGame object
+	// first, which the later parts wire into), then FinishBoard, then the loading screen.
 	public static partial class GameScene
 	{
 		public const string Name = "Game";

@@ -73,8 +73,8 @@ namespace Host
 			Make.Button("btnPlay", brief, "btnPlay", 320, 120, brief, "OpenNoTalisman", 200, -380, -2);
 			behaviour.closeButton = Make.Button("btnClose", brief, "btnClose", 100, 100, brief, "Close", 460, 440, -2);
 
-			// Dims the brief behind the objective panel and the picker, and takes the taps meant
-			// for the brief meanwhile.
+			// Dims the brief behind the objective panel and the picker (which fades it in and out),
+			// and takes the taps meant for the brief meanwhile.
 			behaviour.blackOverlay = Make.Off("BlackOverlay", brief, 0, 0, -40);
 			Make.Sprite(behaviour.blackOverlay, "BlackOverlay").color = new Color(0, 0, 0, 0.75f);
 			Make.Box(behaviour.blackOverlay, Shared.ResolutionWidth, Shared.ResolutionHeight);
@@ -86,6 +86,15 @@ namespace Host
 			behaviour.talismanSelect = BuildTalismanPicker(brief, behaviour);
 			behaviour.talSelectedDisplay = BuildSelectedTalisman(brief);
 			behaviour.noTalismanScreen = BuildNoTalismanPopup(brief);
+
+			// The brief opens from the level bar's start button (MenuBarBehaviour.startButton:
+			// MainMenuScreenBehaviour.SelectLevel), which the level select part builds before this
+			// one; until it does, a plain start button in its place.
+			if(MainMenuScreen.transform.Find("MenuBar/btnStart") == null)
+			{
+				GameObject bar = Make.Obj("MenuBar", MainMenuScreen, 0, -600, -20);
+				Make.Button("btnStart", bar, "btnStart", 320, 120, MainMenuScreen, "SelectLevel", 350, 0, -1);
+			}
 		}
 
 		// The picker: a card for each talisman (TalismanConfig order), a close button, and the
@@ -112,6 +121,7 @@ namespace Host
 
 			TweenInOutBehaviour tween = picker.AddComponent<TweenInOutBehaviour>();
 			tween.isTalismanSelect = true;
+			tween.overlay = behaviour.blackOverlay.GetComponent<tk2dSprite>();
 			tween.StartPosition = BriefOffScreen;
 			tween.TweenTimeIn = BriefTweenTime;
 			tween.TweenTimeOut = BriefTweenTime;

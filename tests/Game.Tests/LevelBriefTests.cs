@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+using Xunit;
+
+public class LevelBriefTests
+{
+	const string Brief = "MiddleCenterAnchor/LevelBriefingScreen";
+	const string OpenBrief = "wait 8\ntap MiddleCenterAnchor/MainMenuScreen/MenuBar/btnStart\nwait 3\n";
+
+	// The saved profile of a player who has reached level 7 (classic, with the scare meter), scored
+	// 4,500 on it with two stars, unlocked the lightning talisman and owns the given talismans.
+	static HostSession PlayerOnLevel7(Dictionary<string, int> owned, int selectedTalisman, int money)
+	{
+		Dictionary<string, object> inventory = new Dictionary<string, object>();
+		foreach(KeyValuePair<string, int> t in owned)
+		{
+			inventory[t.Key] = new { id = int.Parse(t.Key), amountOwned = t.Value };
+		}
+		Dictionary<string, object> prefs = new Dictionary<string, object>
+		{
+			{ "highestLevel", 7 }, { "selectedLevel", 7 }, { "money", money },
+			{ "lightningUnlocked", "True" }, { "selectedTalisman", selectedTalisman },
+			{ "talismanInventory", JsonSerializer.Serialize(inventory) },
+		};
+		for(int level = 1; level <= 7; level++)
+		{
+			prefs["Level" + level] = level == 7 ? "{\"score\": 4500,\"stars\": 2,\"time\": 0,\"turns\": 0}" : "{\"score\": 0,\"stars\": 0,\"time\": 0,\"turns\": 0}";
+		}
+		HostSession session = new HostSession();
+		File.WriteAllText(session.PrefsFile, JsonSerializer.Serialize(prefs));
+		return session;
+	}
+
+	[Fact]
+	public void BriefShowsTheLevelPicksATalismanAndPlaysIntoTheLevelIntro()
+	{
+		HostSession session = PlayerOnLevel7(new Dictionary<string, int> { { "0", 5 }, { "1", 2 } }, 0, 0);
+		string output = session.Run(OpenBrief +
+			"show " + Brief + "\n" +
+			"tap " + Brief + "/btnClose\nwait 1\nshow MiddleCenterAnchor\n" +
+			"tap MiddleCenterAnchor/MainMenuScreen/MenuBar/btnStart\nwait 3\n" +
+			"tap " + Brief + "/btnTalisman\nwait 1.5\n" +
+			"tap " + Brief + "/TalismanSelect/TAL_LIGHTNING_NAME_Talisman\nwait 2\n" +
+			"show " + Brief + "/btnTalisman\n" +
+			"tap " + Brief + "/btnPlay\nwait 2.5\nshow\n", "--age", "under");
+
+		string brief = After(output, "show " + Brief);
+		Assert.Contains(Brief + "/txtLevel text=\"LEVEL 7\"", brief);
+		Assert.Contains(Brief + "/txtObjectiveInfo text=\"SCARE 5 FLOORS OF GUESTS\"", brief);
+		Assert.Contains(Brief + "/txtScore text=\"4,500\"", brief);
+		Assert.Contains(Brief + "/btnTalisman/Icon sprite=POSESSION", brief);
+		Assert.Contains(Brief + "/btnTalisman/txtQty text=\"5\"", brief);
+		string menu = After(output, "show MiddleCenterAnchor");
+		Assert.Contains("MiddleCenterAnchor/MainMenuScreen", menu);
+		Assert.DoesNotContain("LevelBriefingScreen", menu);
+
+		string picked = After(output, "show " + Brief + "/btnTalisman");
+		Assert.Contains(Brief + "/btnTalisman/Icon sprite=LIGHTNING", picked);
+		Assert.Contains(Brief + "/btnTalisman/txtQty text=\"2\"", picked);
+
+		string game = output.Substring(output.IndexOf("> tap " + Brief + "/btnPlay"));
+		Assert.Contains("scene: Game", game);
+		Assert.Contains("Main Camera/UI/MiddleCenterAnchor/LevelStartPopup sprite=LevelStartCard rect=(512,420,1000,800)", game);
+		Assert.Contains("LevelStartPopup/txtBanner text=\"LEVEL 7\"", game);
+		Assert.Contains("LevelStartPopup/txtObjectiveInfo text=\"Scare 5 floors of guests\"", game);
+		Assert.Contains("TileSystemContainer/RoomLayer/chunk_0_0/HotelRoom(Clone)/RoomTop", game);
+		Assert.Contains("TalismanEffectContainer/LightningEffects(Clone)", game);
+		Assert.DoesNotContain("Exception", game);
+		Assert.Contains("\"selectedTalisman\": 1", File.ReadAllText(session.PrefsFile));
+	}
+
+	[Fact]
+	public void PlayWithoutThePickedTalismanOffersTheTalismanOrBundleStoreInstead()
+	{
+		string script = OpenBrief + "tap " + Brief + "/btnPlay\nwait 1\nshow " + Brief + "/NoTalismanPopup\n" +
+			"tap " + Brief + "/NoTalismanPopup/btnGetMore\nwait 0.5\nshow\n";
+		Dictionary<string, int> possessionOnly = new Dictionary<string, int> { { "0", 5 } };
+
+		string poor = RunWatchingStore(PlayerOnLevel7(possessionOnly, 1, 0), script);
+		Assert.Contains(Brief + "/NoTalismanPopup/Icon sprite=LIGHTNING", poor);
+		Assert.Contains("STORE_OPEN BUNDLE True LIGHTNING", poor);
+		Assert.DoesNotContain("scene: Game", poor);
+		Assert.DoesNotContain("scene: Empty", poor);
+
+		string rich = RunWatchingStore(PlayerOnLevel7(possessionOnly, 1, 3000), script);
+		Assert.Contains("STORE_OPEN TALISMAN False LIGHTNING", rich);
+		Assert.DoesNotContain("STORE_OPEN BUNDLE", rich);
+		Assert.DoesNotContain("scene: Game", rich);
+	}
+
+	// What a command printed: from its echo to the next command's.
+	static string After(string output, string command)
+	{
+		int start = output.IndexOf("> " + command + "\n") + command.Length + 3;
+		int end = output.IndexOf("\n> ", start);
+		return end < 0 ? output.Substring(start) : output.Substring(start, end - start);
+	}
+
+	// Runs the host like HostSession.Run, and writes each STORE_OPEN message (page, real money,
+	// talisman) into the output as the game sends it.
+	static string RunWatchingStore(HostSession session, string script)
+	{
+		StringWriter output = new StringWriter();
+		Type messenger = session.Type("Stubs", "Messenger`3").MakeGenericType(typeof(string), typeof(bool), typeof(string));
+		Action<string, bool, string> watch = (page, realMoney, subtype) => output.WriteLine("STORE_OPEN " + page + " " + realMoney + " " + subtype);
+		// Listened for once the host has set the engine up (which drops every listener), before the
+		// first command.
+		TextReader commands = new WatchingReader(script, () => messenger.GetMethod("AddListener").Invoke(null, new object[] { "STORE_OPEN", watch }));
+		string[] args = { "--prefs", session.PrefsFile, "--age", "under" };
+		session.Type("Host", "Host.Runner").GetMethod("Run").Invoke(null, new object[] { args, commands, output });
+		return output.ToString();
+	}
+
+	class WatchingReader : StringReader
+	{
+		Action first;
+
+		public WatchingReader(string script, Action first) : base(script)
+		{
+			this.first = first;
+		}
+
+		public override string ReadLine()
+		{
+			if(first != null)
+			{
+				first();
+				first = null;
+			}
+			return base.ReadLine();
+		}
+	}
+}
