@@ -80,13 +80,14 @@ public class LevelBriefTests
 
 		string poor = RunWatchingStore(PlayerOnLevel7(possessionOnly, 1, 0), script);
 		Assert.Contains(Brief + "/NoTalismanPopup/Icon sprite=LIGHTNING", poor);
-		Assert.Contains("STORE_OPEN BUNDLE True LIGHTNING", poor);
+		Assert.Contains("heard STORE_OPEN BUNDLE True LIGHTNING", poor);
+		Assert.Contains("scene: MainMenu", After(poor, "show"));
+		Assert.DoesNotContain("NoTalismanPopup", After(poor, "show"));
 		Assert.DoesNotContain("scene: Game", poor);
-		Assert.DoesNotContain("scene: Empty", poor);
 
 		string rich = RunWatchingStore(PlayerOnLevel7(possessionOnly, 1, 3000), script);
-		Assert.Contains("STORE_OPEN TALISMAN False LIGHTNING", rich);
-		Assert.DoesNotContain("STORE_OPEN BUNDLE", rich);
+		Assert.Contains("heard STORE_OPEN TALISMAN False LIGHTNING", rich);
+		Assert.DoesNotContain("heard STORE_OPEN BUNDLE", rich);
 		Assert.DoesNotContain("scene: Game", rich);
 	}
 
@@ -98,13 +99,13 @@ public class LevelBriefTests
 		return end < 0 ? output.Substring(start) : output.Substring(start, end - start);
 	}
 
-	// Runs the host like HostSession.Run, and writes each STORE_OPEN message (page, real money,
-	// talisman) into the output as the game sends it.
+	// Runs the host like HostSession.Run, and writes each STORE_OPEN message the game sends into
+	// the output as `heard STORE_OPEN PAGE REALMONEY TALISMAN`.
 	static string RunWatchingStore(HostSession session, string script)
 	{
 		StringWriter output = new StringWriter();
 		Type messenger = session.Type("Stubs", "Messenger`3").MakeGenericType(typeof(string), typeof(bool), typeof(string));
-		Action<string, bool, string> watch = (page, realMoney, subtype) => output.WriteLine("STORE_OPEN " + page + " " + realMoney + " " + subtype);
+		Action<string, bool, string> watch = (page, realMoney, subtype) => output.WriteLine("heard STORE_OPEN " + page + " " + realMoney + " " + subtype);
 		// Listened for once the host has set the engine up (which drops every listener), before the
 		// first command.
 		TextReader commands = new WatchingReader(script, () => messenger.GetMethod("AddListener").Invoke(null, new object[] { "STORE_OPEN", watch }));
