@@ -15,8 +15,7 @@ namespace Host
 	//         Pallette                     PatternPalletteBehaviour
 	//           Button0..ButtonN           PatternEditorPalletteButtonBehaviour (effectID), collider
 	//           Overlay                    the chosen entry's marker
-	//     ChangeSceneButton                ChangeSceneButton (Game), collider
-	public static partial class ChunkCreatorScene
+		public static partial class ChunkCreatorScene
 	{
 		// The area-of-effect kinds, in id order (the palette indexes its buttons by effect id).
 		const string AreaOfEffectsAsset = "JSONAssets/visitors/areaOfEffects";
@@ -66,10 +65,6 @@ namespace Host
 			}
 			pallette.palletteOverlay = Make.Sprite("Overlay", palletteObject, "PalletteOverlay", left, 0, -1).gameObject;
 
-			// Back to the level: ChangeSceneButton's target is Game.
-			GameObject change = Make.Sprite("ChangeSceneButton", root, "ChangeSceneButton", Shared.ResolutionWidth - 150, Shared.ResolutionHeight - 100, 0).gameObject;
-			Make.Box(change, 200, 100);
-			change.AddComponent<ChangeSceneButton>().targetScene = SceneConstants.Scene.Game;
 		}
 	}
 }

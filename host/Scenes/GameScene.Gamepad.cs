@@ -44,6 +44,16 @@ namespace Host
 				}
 			}
 			go.AddComponent<ControllerGrid>();
+			BuildSceneButton();
+		}
+
+		// A scene button in the top right corner of the level: ChangeSceneButton asks for the main
+		// menu, and the level's SceneManager loads it.
+		static void BuildSceneButton()
+		{
+			GameObject button = Make.Sprite("ChangeSceneButton", Camera.gameObject, "ChangeSceneButton", Shared.ResolutionWidth / 2f - 60, Shared.ResolutionHeight / 2f - 60, 500).gameObject;
+			Make.Box(button, 100, 100);
+			button.AddComponent<ChangeSceneButton>().targetScene = SceneConstants.Scene.MainMenu;
 		}
 	}
 }

@@ -22,20 +22,22 @@ public class ScenesTests
 	}
 
 	// Started on their own: Main goes on to Game after its wait; in ChunkCreator a palette button
-	// takes the overlay, a section tap reports the palette choice with the section, and the scene
-	// button goes to Game.
+	// takes the overlay, a section tap reports the palette choice with the section, and in Game the
+	// scene button goes to the main menu.
 	[Fact]
 	public void MainGoesToGameAndChunkCreatorUsesPaletteSectionsAndSceneButton()
 	{
 		string main = new HostSession().Run("wait 1\nshow\nwait 1.5\nshow\n", "--scene", "Main");
 		Assert.Matches("(?s)scene: Main.*scene: Game", main);
 
-		string editor = new HostSession().Run("listen UPDATE_PATTERN int int\nwait 0.1\ntap " + Editor + "PatternContainer/Section0\ntap " + Editor + "Pallette/Button3\ntap " + Editor + "PatternContainer/Section7\nwhere " + Editor + "Pallette/Overlay\nwhere " + Editor + "Pallette/Button3\ntap ChunkCreator/ChangeSceneButton\nshow\n", "--scene", "ChunkCreator");
+		string editor = new HostSession().Run("listen UPDATE_PATTERN int int\nwait 0.1\ntap " + Editor + "PatternContainer/Section0\ntap " + Editor + "Pallette/Button3\ntap " + Editor + "PatternContainer/Section7\nwhere " + Editor + "Pallette/Overlay\nwhere " + Editor + "Pallette/Button3\n", "--scene", "ChunkCreator");
 		Assert.Contains("heard UPDATE_PATTERN 0 0", editor);
 		Assert.Contains("heard UPDATE_PATTERN 3 7", editor);
 		string at = Regex.Match(editor, "Button3 at (.*)").Groups[1].Value;
 		Assert.Contains("Overlay at " + at, editor);
-		Assert.Contains("scene: Game", editor);
+
+		string game = new HostSession().Run("wait 1\ntap Main Camera/ChangeSceneButton\nwait 1\nshow\n", "--scene", "Game");
+		Assert.Contains("scene: MainMenu", game);
 	}
 
 	static float Number(Match m, int group)
