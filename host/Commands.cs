@@ -226,7 +226,8 @@ namespace Host
 			}
 		}
 
-		// One line of `show`: path, then text="…", sprite=…, rect=(x,y,w,h) where present.
+		// One line of `show`: path, then text="…", sprite=…, alpha=… (a see-through sprite),
+		// rect=(x,y,w,h) where present.
 		public static string Describe(GameObject go, string path)
 		{
 			StringBuilder line = new StringBuilder(path);
@@ -239,6 +240,11 @@ namespace Host
 			if(sprite != null)
 			{
 				line.Append(" sprite=").Append(sprite);
+			}
+			float? alpha = StandIns.SpriteAlpha(go);
+			if(alpha != null)
+			{
+				line.Append(string.Format(CultureInfo.InvariantCulture, " alpha={0:0.##}", alpha.Value));
 			}
 			Rect? rect = ScreenRect(go);
 			if(rect != null)

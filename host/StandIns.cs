@@ -46,6 +46,18 @@ namespace Host
 			}
 			return sprite.CurrentSprite != null ? sprite.CurrentSprite.name : null;
 		}
+
+		// The opacity of an object's sprite, to two places, when it is see-through (below 1), else
+		// null.
+		public static float? SpriteAlpha(GameObject go)
+		{
+			tk2dBaseSprite sprite = go.GetComponent<tk2dBaseSprite>();
+			if(sprite == null || sprite.color.a >= 1)
+			{
+				return null;
+			}
+			return (float)System.Math.Round(sprite.color.a, 2) + 0f;
+		}
 	}
 }
 

@@ -20,6 +20,7 @@ public class CreaturePackContainerBehaviour : MonoBehaviour
 	
 	void Start () 
 	{	
+		populate();
 	}
 
 	void Update () 
@@ -44,8 +45,20 @@ public class CreaturePackContainerBehaviour : MonoBehaviour
 		_selectedPack 						= cib.VisitorPack.id;
 	}
 	
+	/// <summary>
+	/// Gives each pack icon of the container's tiles its pack: the one whose id is its store item's.
+	/// </summary>
 	private void populate()
 	{
+		VisitorPackVO config 				= (VisitorPackVO)new JsonReader(creaturePacksConfig.text).Deserialize(typeof(VisitorPackVO));
+		foreach(CreaturePackIconBehaviour icon in GetComponentsInChildren<CreaturePackIconBehaviour>())
+		{
+			foreach(VisitorPack pack in config.packs)
+			{
+				if(pack.id == icon.GetComponentInChildren<StoreItemBehaviour>().MyStoreItem.id)
+					icon.VisitorPack 		= pack;
+			}
+		}
 	}
 	
 	private void convertPacksToJSON()

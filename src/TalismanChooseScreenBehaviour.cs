@@ -48,6 +48,8 @@ public class TalismanChooseScreenBehaviour : MonoBehaviour {
         // the starting tiles.
         SetSelectedTalisman(this.selectedTalisman.GetComponent<TalismanIconBehaviour>());
         SetSelectedCreaturePack(this.selectedCreaturePack.GetComponent<CreaturePackIconBehaviour>());
+        this.SetBackgrounds(true, false);
+        this._confirmationPopup.SetActive(false);
 
         this._currentSelection = TalismanTabButtonBehaviour.TYPE.TALISMANS;
 
@@ -85,18 +87,17 @@ public class TalismanChooseScreenBehaviour : MonoBehaviour {
 
     void OnEnable()
     {
-        // Looked up on every enable, and the popup is hidden so the screen always opens in the
-        // main state.
+        // Looked up on every enable. The popup is hidden in Start, so its Awake has run and it
+        // hears SELECT from the first pick on.
         _confirmationPopup = transform.Find("MiddleCenterAnchor/PurchaseConfirmation").gameObject;
         _descriptionBox = transform.Find("BottomCenterAnchor/DescriptionBox").gameObject;
-        _confirmationPopup.SetActive(false);
 
         Messenger<TalismanIconBehaviour>.AddListener("SELECT", this.handleSelectedTalisman);
         Messenger<CreaturePackIconBehaviour>.AddListener("SELECT_CREATURE_PACK", this.handleSelectedPack);
         Messenger<STATE>.AddListener("GET_MORE", SetState);
         Messenger<TalismanTabButtonBehaviour.TYPE>.AddListener("TAB_SELECT", ChangeSelection);
 
-        // The talisman container is left as it is on this first call; see the note in
+        // The containers are left as they are on this first call; see the note in
         // SetBackgrounds.
         this.SetBackgrounds(true, false, true);
     }
@@ -150,13 +151,18 @@ public class TalismanChooseScreenBehaviour : MonoBehaviour {
         PlayerProfileModel.Instance.removeTalismanFromInventory(index);
         PlayerProfileModel.Instance.SaveToPlayerPrefs();
 
-        Messenger<bool>.Broadcast("SHOW_LOADING", true);
+        Messenger<bool, string, bool>.Broadcast("SHOW_LOADING", true, null, false);
         Application.LoadLevel("Game");
     }
 
     private void Store()
     {
         SetState(STATE.STORE);
+    }
+
+    private void GetMore()
+    {
+        Messenger<STATE>.Broadcast("GET_MORE", STATE.POPUP, MessengerMode.DONT_REQUIRE_LISTENER);
     }
 
     private void Back()
@@ -201,8 +207,8 @@ public class TalismanChooseScreenBehaviour : MonoBehaviour {
     }
 
     /// <summary>
-    /// Pass firstRun only from OnEnable; on later calls the talisman container follows the same
-    /// flag as its backgrounds.
+    /// Pass firstRun only from OnEnable; on later calls the talisman and creature containers follow
+    /// the same flags as their backgrounds.
     /// </summary>
     private void SetBackgrounds(bool talisman, bool creature, bool firstRun = false)
     {
@@ -217,14 +223,13 @@ public class TalismanChooseScreenBehaviour : MonoBehaviour {
 
         this._descriptionBox.SetActive(talisman);
 
-        this.creatureContainer.SetActive(creature);
-
         // Oddly enough, if we do this in the Awake method or
         // somewhere in the overall loadup chain, the text doesn't
         // display correctly and we need to take them all out in this
         // scene and just restart the app a few times after it starts
         // working
         if (!firstRun) {
+            this.creatureContainer.SetActive(creature);
             this.talismanContainer.SetActive(talisman);
         }
     }

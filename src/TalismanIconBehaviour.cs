@@ -86,10 +86,7 @@ public class TalismanIconBehaviour : MonoBehaviour
 		Messenger.AddListener("PURCHASE", Purchase);
 		btnSelect.ButtonPressedEvent += SelectTalisman;
 		
-		// _talismanInfo must be assigned before the object is enabled, since CheckUnlock reads it
-		// here.
 		CheckCanAfford();
-		CheckUnlock();
 		updateSelectedDisplay();
 	}
 	
@@ -103,7 +100,10 @@ public class TalismanIconBehaviour : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
+		// _talismanInfo is assigned after the card is painted, which runs Awake and OnEnable, so
+		// CheckUnlock reads it here.
 		CheckCanAfford();
+		CheckUnlock();
 		SetText();
 		SetOwnerQty();
 	}

@@ -83,6 +83,7 @@ public class _MainMenuBehaviour : MonoBehaviour
 		_levelBriefScreen.SetActive(false);
 		_leaderboardScreen = GameObject.Find("Leaderboard");
 		_confirmExitScreen = GameObject.Find("ConfirmExitScreen");
+		_talismanSelectScreen = GameObject.Find("TalismanChooseScreen");
 		
 		// set initial screen
 		_currentScreen = _mainMenuScreen;
@@ -91,6 +92,7 @@ public class _MainMenuBehaviour : MonoBehaviour
 		_credits.SetActive(false);
 		_optionsScreen.SetActive(false);
 		_confirmExitScreen.SetActive(false);
+		_talismanSelectScreen.SetActive(false);
 		
 		// set listeners
 		Messenger<STATE>.AddListener("CHANGE_SCREEN", handleScreenChange);
@@ -347,6 +349,12 @@ public class _MainMenuBehaviour : MonoBehaviour
 			
 			// talisman select
 			case STATE.TALISMAN_SELECT:
+				_currentScreen.SetActive(false);
+				_talismanSelectScreen.SetActive(true);
+				_gameLogo.SetActive(false);
+				_currentScreen = _talismanSelectScreen;
+				if (!PlayerProfileModel.Instance.adsDisabled)
+					Offers.deactivateOffersUI(); // disable offers
 				break;
 			
 			// play game

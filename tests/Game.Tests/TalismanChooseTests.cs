@@ -1,0 +1,110 @@
+using System;
+using Xunit;
+
+public class TalismanChooseTests
+{
+	const string Screen = "TalismanChooseScreen/MiddleCenterAnchor";
+	const string Cards = Screen + "/TalismanTileContainer/chunk_0_0";
+	const string Popup = Screen + "/PurchaseConfirmation";
+	const string Start = "wait 8\ntap MiddleCenterAnchor/MainMenuScreen/btnPlay\nwait 1\n";
+
+	// What the host printed for the command echoed as "> command", up to the next command.
+	static string After(string output, string command)
+	{
+		int from = output.IndexOf("> " + command + "\n", StringComparison.Ordinal);
+		Assert.True(from >= 0, "no command " + command);
+		from += command.Length + 3;
+		int to = output.IndexOf("\n> ", from, StringComparison.Ordinal);
+		return to < 0 ? output.Substring(from) : output.Substring(from, to + 1 - from);
+	}
+
+	[Fact]
+	public void PlayOpensTheScreenAndAPickedTalismanIsBoughtThenSpentIntoTheLevel()
+	{
+		HostSession first = new HostSession();
+		string output = first.Run(Start
+			+ "show TalismanChooseScreen/BottomCenterAnchor\n"
+			+ "console BigSpender\n"
+			+ "tap " + Cards + "/LIGHTNING_Talisman\n"
+			+ "show " + Cards + "/LIGHTNING_Talisman\n"
+			+ "tap " + Cards + "/LIGHTNING_Talisman\n"
+			+ "show TalismanChooseScreen\n"
+			+ "tap " + Screen + "/btnGetMore\n"
+			+ "tap " + Popup + "/TalismanQtyIcon/btnUp\n"
+			+ "show " + Popup + "\n"
+			+ "tap " + Popup + "/btnBuy\n"
+			+ "show " + Screen + "\n"
+			+ "tap " + Screen + "/btnPlay\n"
+			+ "show\n");
+
+		Assert.Contains("DescriptionBox/txtDesc text=\"A GHOST TAKES THE PLACE OF THE NEXT VISITOR IN LINE\"", After(output, "show TalismanChooseScreen/BottomCenterAnchor"));
+		string unlocked = After(output, "show " + Cards + "/LIGHTNING_Talisman");
+		Assert.DoesNotContain("LockedText", unlocked);
+		Assert.Contains("LIGHTNING_Talisman/btnStore", unlocked);
+		string picked = After(output, "show TalismanChooseScreen");
+		Assert.Contains("DescriptionBox/txtDesc text=\"A STORM CHARGES THE GHOSTS WAITING IN LINE\"", picked);
+		Assert.Contains("LIGHTNING_Talisman/SelectedDisplay", picked);
+		Assert.DoesNotContain("POSSESSION_Talisman/SelectedDisplay", picked);
+		Assert.Contains("BooBucks/txtBooBucks text=\"975,000\"", picked);
+		string popup = After(output, "show " + Popup);
+		Assert.Contains("PurchaseConfirmation/txtName text=\"LIGHTNING\"", popup);
+		Assert.Contains("TalismanQtyIcon/txtQty text=\"2\"", popup);
+		Assert.Contains("PurchaseConfirmation/txtPrice text=\"5000\"", popup);
+		string bought = After(output, "show " + Screen);
+		Assert.DoesNotContain("PurchaseConfirmation", bought);
+		Assert.Contains("LIGHTNING_Talisman/txtQty text=\"2\"", bought);
+		Assert.Contains("BooBucks/txtBooBucks text=\"970,000\"", bought);
+		Assert.Contains("scene: Game", After(output, "show"));
+		Assert.DoesNotContain("no listener for SHOW_LOADING", output);
+		Assert.DoesNotContain("NullReferenceException", output);
+
+		string again = new HostSession(first.PrefsFile).Run(Start + "show " + Cards + "\n");
+		Assert.Contains("LIGHTNING_Talisman/txtQty text=\"1\"", again);
+		Assert.Contains("POSSESSION_Talisman/txtQty text=\"5\"", again);
+		Assert.DoesNotContain("LIGHTNING_Talisman/LockedText", again);
+	}
+
+	[Fact]
+	public void ListsScrollToTheirEdgeWithAGlowAPackIsPickedAndBackLeavesTheScreen()
+	{
+		string output = new HostSession().Run(Start
+			+ "tap " + Cards + "/GIANT MONSTER_Talisman\n"
+			+ "show " + Cards + "/GIANT MONSTER_Talisman\n"
+			+ "drag -150 0 1250 450\n"
+			+ "show TalismanChooseScreen\n"
+			+ "wait 1\n"
+			+ "show TalismanChooseScreen/ScrollLimitGlowBarRight\n"
+			+ "tap " + Screen + "/TabCreatures\n"
+			+ "wait 1\n"
+			+ "tapat 1550 800\n"
+			+ "show " + Screen + "/CreatureTileContainer\n"
+			+ "tap " + Screen + "/btnBack\n"
+			+ "show\n");
+
+		// Short of Boo Bucks, a locked card stays locked and nothing is spent.
+		string locked = After(output, "show " + Cards + "/GIANT MONSTER_Talisman");
+		Assert.Contains("GIANT MONSTER_Talisman/LockedText", locked);
+		Assert.DoesNotContain("scaremeter_buy-out_cash_register", output);
+
+		// Dragged left past the right bound, the cards stop there and that edge glows, then fades.
+		string dragged = After(output, "drag -150 0 1250 450") + After(output, "show TalismanChooseScreen");
+		Assert.Contains("TalismanTileContainer rect=(-350,368,1200,800)", dragged);
+		Assert.Contains("ScrollLimitGlowBarRight sprite=ScrollLimitGlowBar\n", dragged);
+		Assert.Contains("ScrollLimitGlowBarLeft sprite=ScrollLimitGlowBar alpha=", dragged);
+		Assert.Contains("ScrollLimitGlowBarRight sprite=ScrollLimitGlowBar alpha=", After(output, "show TalismanChooseScreen/ScrollLimitGlowBarRight"));
+
+		// The creatures tab shows the packs with their names; the picked one is marked.
+		string[] packs = After(output, "show " + Screen + "/CreatureTileContainer").Split('\n');
+		int ghosts = Array.FindIndex(packs, l => l.Contains("sprite=GhostPack"));
+		int monsters = Array.FindIndex(packs, l => l.Contains("sprite=MonsterPack"));
+		int marked = Array.FindIndex(packs, l => l.Contains("/PackSelected"));
+		Assert.True(ghosts >= 0 && monsters > ghosts && marked > monsters, string.Join("\n", packs));
+		Assert.Equal(marked, Array.FindLastIndex(packs, l => l.Contains("/PackSelected")));
+		Assert.Contains("txtName text=\"MONSTERS\"", packs[monsters + 3]);
+
+		string back = After(output, "show");
+		Assert.DoesNotContain("TalismanChooseScreen", back);
+		Assert.Contains("UpperCenterAnchor/GameLogo", back);
+		Assert.DoesNotContain("NullReferenceException", output);
+	}
+}
