@@ -47,11 +47,11 @@ namespace Host
 			BuildSceneButton();
 		}
 
-		// A scene button in the top right corner of the level: ChangeSceneButton asks for the main
+		// A scene button at the left edge of the level: ChangeSceneButton asks for the main
 		// menu, and the level's SceneManager loads it.
 		static void BuildSceneButton()
 		{
-			GameObject button = Make.Sprite("ChangeSceneButton", Camera.gameObject, "ChangeSceneButton", Shared.ResolutionWidth / 2f - 60, Shared.ResolutionHeight / 2f - 60, 500).gameObject;
+			GameObject button = Make.Sprite("ChangeSceneButton", Camera.gameObject, "ChangeSceneButton", -Shared.ResolutionWidth / 2f + 50, 0, 500).gameObject;
 			Make.Box(button, 100, 100);
 			button.AddComponent<ChangeSceneButton>().targetScene = SceneConstants.Scene.MainMenu;
 		}
