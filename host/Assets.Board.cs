@@ -59,19 +59,6 @@ namespace Host
 			}
 
 			RegisterBoardUI();
-			RegisterTalismanEffectStandIns();
-		}
-
-		// _MainGameBehaviour gives TalismanEffectContainer the picked talisman's behaviour, which
-		// loads its effects on waking. The effects are the talisman part's (RegisterTalismans, run
-		// after this, registers them under the same paths); until then, empty ones.
-		static void RegisterTalismanEffectStandIns()
-		{
-			string[] effects = { "PossessionEffects", "LightningEffects", "MonsterEffectTier1", "MonsterEffectTier2", "MonsterEffect" };
-			foreach(string effect in effects)
-			{
-				Prefab("TalismanEffects/" + effect);
-			}
 		}
 
 		static void AddBrush(string name, GameObject prefab)
