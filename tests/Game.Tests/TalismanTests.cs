@@ -1,0 +1,166 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using System.Text.RegularExpressions;
+using Xunit;
+
+public class TalismanTests
+{
+	const string Meter = "Main Camera/UI/MiddleRightAnchor/SpookMeter";
+	const string Queue = "Main Camera/UI/LowerLeftAnchor/TileQueueContainer";
+	const string Effects = "TalismanEffectContainer";
+	// From the menu through the level brief's Play to the end of the level intro.
+	const string PlayLevel = "wait 8\ntap MiddleCenterAnchor/MainMenuScreen/MenuBar/btnStart\nwait 3\ntap MiddleCenterAnchor/LevelBriefingScreen/btnPlay\n";
+
+	// The saved profile of a player on level 7 (classic, with the scare meter) with every talisman
+	// unlocked, five of each, the given one picked and the given Boo Bucks.
+	static HostSession PlayerOnLevel7(int selectedTalisman, int money)
+	{
+		Dictionary<string, object> inventory = new Dictionary<string, object>();
+		for(int id = 0; id < 3; id++)
+		{
+			inventory[id.ToString()] = new { id, amountOwned = 5 };
+		}
+		Dictionary<string, object> prefs = new Dictionary<string, object>
+		{
+			{ "highestLevel", 7 }, { "selectedLevel", 7 }, { "money", money },
+			{ "lightningUnlocked", "True" }, { "monsterUnlocked", "True" }, { "selectedTalisman", selectedTalisman },
+			{ "talismanInventory", JsonSerializer.Serialize(inventory) },
+		};
+		for(int level = 1; level <= 7; level++)
+		{
+			prefs["Level" + level] = "{\"score\": 0,\"stars\": 0,\"time\": 0,\"turns\": 0}";
+		}
+		HostSession session = new HostSession();
+		File.WriteAllText(session.PrefsFile, JsonSerializer.Serialize(prefs));
+		return session;
+	}
+
+	[Fact]
+	public void AFullTierSpendsAPossessionThatSwapsTheFrontVisitorAndEmptiesTheMeter()
+	{
+		HostSession session = PlayerOnLevel7(0, 0);
+		string output = session.Run(PlayLevel + "wait 5\nshow " + Queue + "\n" +
+			"console AddScare 25000\nwait 1\nshow " + Meter + "\n" +
+			"tap " + Meter + "/TalismanRank2\nwait 0.5\nshow " + Effects + "\nshow Main Camera/UI/TransparentCollider\n" +
+			"wait 2\nshow " + Meter + "\nshow " + Queue + "\nshow " + Effects + "\n", "--age", "under");
+
+		string full = After(output, "show " + Meter, 1);
+		Assert.Contains(Meter + "/TalismanIcon/Icon sprite=POSESSION", full);
+		Assert.Contains(Meter + "/TalismanIcon/txtQty text=\"5\"", full);
+		Assert.Contains(Meter + "/Tier2Bar sprite=TerrometerBar2\n", full);
+		Assert.Contains(Meter + "/Tier3Bar sprite=TerrometerBar3 hidden", full);
+		Assert.Contains(Meter + "/TalismanRank1/GreenGlow", full);
+		Assert.Contains(Meter + "/TalismanRank2/GreenGlow", full);
+		Assert.Contains(Meter + "/TalismanRank3/MoneyLabel/txtValue text=\"17,500\"", full);
+
+		Assert.Contains("Sound: 33_soul_swap_2", After(output, "tap " + Meter + "/TalismanRank2", 1));
+		Assert.Contains(Effects + "/PossessionEffects(Clone)/SoulSwirl", After(output, "show " + Effects, 1));
+		Assert.Contains("TransparentCollider rect=(0,0,2048,1536)", After(output, "show Main Camera/UI/TransparentCollider", 1));
+
+		string used = After(output, "show " + Meter, 2);
+		Assert.Contains(Meter + "/TalismanIcon/txtQty text=\"4\"", used);
+		Assert.Contains(Meter + "/Tier2Bar sprite=TerrometerBar2 hidden", used);
+		Assert.Contains(Meter + "/TalismanRank1/MoneyLabel/txtValue text=\"10,000\"", used);
+		Assert.Contains(Meter + "/TalismanRank2/MoneyLabel/txtValue text=\"15,000\"", used);
+		Assert.DoesNotContain("GreenGlow", used);
+
+		// The front visitor became the level's visitor 12 (the Red Imp of its monster pack),
+		// boosted; the others stay in line.
+		string[] before = Cards(After(output, "show " + Queue, 1));
+		string after = After(output, "show " + Queue, 2);
+		Assert.Equal(new[] { "Monster_RedImp", before[1], before[2] }, Cards(after));
+		Assert.Matches(@"TalismanEffectOverlay sprite=TalismanEffectOverlay\n[^\n]*Monster_RedImp_Queue", after);
+		Assert.Equal(Effects + "\n", After(output, "show " + Effects, 2).Replace("scene: Game\n", ""));
+		Assert.DoesNotContain("Exception", output.Substring(output.IndexOf("btnPlay")));
+		Assert.Equal(4, Owned(session, 0));
+	}
+
+	// The giant monster's tiers need 12,000, 30,000 and 50,000 scare: a skull lights only at its
+	// threshold, the meter stops at the last, taps are not taken during the level intro, and a tier
+	// not reached, short of its Boo Bucks, opens the Boo Bucks store.
+	[Fact]
+	public void ASkullLightsAtItsTiersThresholdAndAnUnreachedTierShortOfMoneyOpensTheStore()
+	{
+		HostSession session = PlayerOnLevel7(2, 17499);
+		string output = session.Run(PlayLevel + "wait 1\ntap " + Meter + "/TalismanRank1\nwait 4\n" +
+			"console AddScare 11999\nwait 1\nshow " + Meter + "\n" +
+			"console AddScare 1\nwait 1\nshow " + Meter + "\n" +
+			"console AddScare 17999\nwait 1\nshow " + Meter + "\n" +
+			"console AddScare 1\nwait 1\nshow " + Meter + "\n" +
+			"console AddScare 40000\nwait 1\nshow " + Meter + "\nwhere " + Meter + "/Tier3Bar\n" +
+			"console AddScare -1\nwait 1\nshow " + Meter + "\n" +
+			"listen STORE_OPEN string bool string\ntap " + Meter + "/TalismanRank3\nwait 0.5\nshow Store/Container/BooBucks\n", "--age", "under");
+
+		Assert.DoesNotContain("scaremeter_buy-out_cash_register", output);
+		Assert.Equal(new[] { false, false, false }, Lit(After(output, "show " + Meter, 1)));
+		Assert.Equal(new[] { true, false, false }, Lit(After(output, "show " + Meter, 2)));
+		Assert.Equal(new[] { true, false, false }, Lit(After(output, "show " + Meter, 3)));
+		Assert.Equal(new[] { true, true, false }, Lit(After(output, "show " + Meter, 4)));
+		Assert.Equal(new[] { true, true, true }, Lit(After(output, "show " + Meter, 5)));
+		Assert.Contains(Meter + "/Tier3Bar at (1888,968)", output);
+		Assert.Equal(new[] { true, true, false }, Lit(After(output, "show " + Meter, 6)));
+
+		Assert.Contains("heard STORE_OPEN BOOBUCKS True \n", output);
+		Assert.Contains("BooBucks/txtBooBucks text=\"17,499\"", output);
+		Assert.Equal(5, Owned(session, 2));
+	}
+
+	// Boo Bucks buy a tier at 10,000, 15,000 and 17,500 (42,500 buys all three and leaves none):
+	// each fills the meter to it and lights its skull, and a bought tier is then used like an
+	// earned one.
+	[Fact]
+	public void BooBucksBuyEachTierAtItsPriceAndTheBoughtTierIsThenUsed()
+	{
+		HostSession session = PlayerOnLevel7(1, 42500);
+		string output = session.Run(PlayLevel + "wait 5\n" +
+			"tap " + Meter + "/TalismanRank1\nwait 1\nshow " + Meter + "\n" +
+			"tap " + Meter + "/TalismanRank2\nwait 1\nshow " + Meter + "\n" +
+			"tap " + Meter + "/TalismanRank3\nwait 1.5\nshow " + Meter + "\n" +
+			"tap " + Meter + "/TalismanRank3\nwait 2\nshow " + Meter + "\n", "--age", "under");
+
+		Assert.Equal(new[] { true, false, false }, Lit(After(output, "show " + Meter, 1)));
+		Assert.Equal(new[] { true, true, false }, Lit(After(output, "show " + Meter, 2)));
+		Assert.Equal(new[] { true, true, true }, Lit(After(output, "show " + Meter, 3)));
+		Assert.Equal(3, Regex.Matches(output, "Sound: scaremeter_buy-out_cash_register").Count);
+
+		Assert.Contains("Sound: 30_rainloop3", After(output, "tap " + Meter + "/TalismanRank3", 2));
+		Assert.Equal(new[] { false, false, false }, Lit(After(output, "show " + Meter, 4)));
+		Assert.Equal(4, Owned(session, 1));
+		Assert.Contains("\"money\": 0", File.ReadAllText(session.PrefsFile));
+	}
+
+	// Whether each tier's skull is lit (its green glow shown).
+	static bool[] Lit(string meter)
+	{
+		return Enumerable.Range(1, 3).Select(tier => meter.Contains(Meter + "/TalismanRank" + tier + "/GreenGlow")).ToArray();
+	}
+
+	// The visitors of the queue's cards, front first.
+	static string[] Cards(string queue)
+	{
+		return Regex.Matches(queue, @"/([A-Za-z]+_[A-Za-z]+)_Queue\(Clone\)").Select(m => m.Groups[1].Value).ToArray();
+	}
+
+	// How many of a talisman the saved profile owns.
+	static int Owned(HostSession session, int id)
+	{
+		JsonDocument prefs = JsonDocument.Parse(File.ReadAllText(session.PrefsFile));
+		JsonDocument inventory = JsonDocument.Parse(prefs.RootElement.GetProperty("talismanInventory").GetString());
+		return inventory.RootElement.GetProperty(id.ToString()).GetProperty("amountOwned").GetInt32();
+	}
+
+	// What the n-th run of a command printed: from its echo to the next command's.
+	static string After(string output, string command, int n)
+	{
+		int start = -1;
+		for(int i = 0; i < n; i++)
+		{
+			start = output.IndexOf("> " + command + "\n", start + 1);
+		}
+		start += command.Length + 3;
+		int end = output.IndexOf("\n> ", start);
+		return end < 0 ? output.Substring(start) : output.Substring(start, end - start + 1);
+	}
+}
