@@ -34,8 +34,13 @@ namespace Host
 			{ "Monster_RedImp", "RedImp", "" }, { "Monster_Werewolf", "Werewolf", "walk" } };
 		static readonly string[,] Investigators = { { "Investigator_Agent", "Agent" } };
 
+		// The board's cell size and rows (JSONAssets/TileSystemConfig), which the rooms and the HUD
+		// are laid out by.
+		public static TileSystemConfigVO TileConfig;
+
 		static partial void RegisterBoard()
 		{
+			TileConfig = (TileSystemConfigVO)new JsonFx.Json.JsonReader(((TextAsset)Resources.Load("JSONAssets/TileSystemConfig")).text).Deserialize(typeof(TileSystemConfigVO));
 			RegisterHotelSkins();
 
 			BrushRecords = ScriptableObject.CreateInstance<BrushRecordScriptable>();
@@ -60,6 +65,7 @@ namespace Host
 
 			RegisterBoardUI();
 			RegisterTalismanEffectStandIns();
+			Board.AddCommands();
 		}
 
 		// _MainGameBehaviour gives TalismanEffectContainer the picked talisman's behaviour, which
@@ -123,10 +129,12 @@ namespace Host
 		}
 
 		// A room: its lit top (the first animated sprite, whose lights SwapHotelArt swaps by skin), the
-		// hallway below, the scare label and the hidden suggestion overlay.
+		// hallway below, the scare label and the hidden suggestion overlay; the collider a tap's ray
+		// hits (GameInputBehaviour), a tile in size.
 		static GameObject RoomPrefab()
 		{
 			GameObject room = EngineHost.CreatePrefab(Room);
+			Make.Box(room, TileConfig.tileWidth, TileConfig.tileHeight);
 			tk2dAnimatedSprite top = Make.AnimatedSprite(Make.Obj("RoomTop", room, 0, 20, 0), RoomLights("HotelElevator0"), "LightsOut");
 			top.SetSprite("room_0001");
 			Make.Sprite("RoomBottom", room, "hallway_0008", 0, -35, 1);

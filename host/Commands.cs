@@ -182,7 +182,8 @@ namespace Host
 			Runner.Out.WriteLine(DebugConsole.Run(string.Join(" ", args)));
 		}
 
-		// show [PATH]: the scene name, then each active object under PATH (or every root).
+		// show [PATH]: the scene name, then each active object under PATH (or every root); without
+		// PATH, the board's state too when a level is in play (Board).
 		static void Show(string[] args)
 		{
 			Runner.Out.WriteLine("scene: " + EngineHost.LoadedScene);
@@ -211,6 +212,11 @@ namespace Host
 			if(offers != null)
 			{
 				Runner.Out.WriteLine(offers);
+			}
+			string board = Board.Describe();
+			if(board != null && args.Length == 0)
+			{
+				Runner.Out.WriteLine(board);
 			}
 		}
 

@@ -303,6 +303,7 @@ public class ScoreManager : MonoBehaviour {
 	    	
 	    	for (int j = 0; j < roomTileSystem.columns; j++)
 	    	{
+	    		if (!LevelTileSystemManager.RoomBehaviourExists(roomTileSystem, j)) continue;
 	    		tileVO = roomTileSystem.GetTile(0,j).gameObject.GetComponent<RoomBehaviour>().tileVO;
 	    		if (tileVO.occupied != -1 
 		    		&& tileVO.occupantType == "GUEST") {

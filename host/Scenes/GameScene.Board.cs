@@ -51,6 +51,8 @@ namespace Host
 			MainGame.middleAnchor = MiddleCenter;
 			MainGame.brushRecords = Assets.BrushRecords;
 			MainGame.hotelCollections = Assets.HotelCollections;
+
+			BuildPlay();
 		}
 
 		// Behind the hotel, fixed on screen: the sky and backdrop (the skin's background set joins
