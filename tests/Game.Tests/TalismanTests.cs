@@ -131,6 +131,17 @@ public class TalismanTests
 		Assert.Contains("\"money\": 0", File.ReadAllText(session.PrefsFile));
 	}
 
+	// The giant monster's tile effects mark the five floors in play top floor first: its first
+	// tier adds 1 to each room of the bottom floor only, its second to the bottom three.
+	[Fact]
+	public void TheGiantMonstersTiersRaiseTheRoomsOfTheBottomFloors()
+	{
+		string tier1 = PlayerOnLevel7(2, 0).Run(PlayLevel + "wait 5\nconsole AddScare 12000\nwait 1\ntap " + Meter + "/TalismanRank1\nboard\n", "--age", "under");
+		Assert.Contains("row 2 score 0/2: 5=free 4=free 3=free 2=free\nrow 1 score 0/2: 5=free 4=free 3=free\nrow 0 score 0/2: 5=free+1 4=free+1 3=free+1 2=free+1\n", tier1);
+		string tier2 = PlayerOnLevel7(2, 0).Run(PlayLevel + "wait 5\nconsole AddScare 30000\nwait 1\ntap " + Meter + "/TalismanRank2\nboard\n", "--age", "under");
+		Assert.Contains("row 3 score 0/2: 5=free 4=free 3=free 2=free\nrow 2 score 0/2: 5=free+1 4=free+1 3=free+1 2=free+1\nrow 1 score 0/2: 5=free+1 4=free+1 3=free+1\nrow 0 score 0/2: 5=free+1", tier2);
+	}
+
 	// Whether each tier's skull is lit (its green glow shown).
 	static bool[] Lit(string meter)
 	{
