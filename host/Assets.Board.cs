@@ -65,6 +65,7 @@ namespace Host
 
 			RegisterBoardUI();
 			RegisterTalismanEffectStandIns();
+			RegisterPlay();
 			Board.AddCommands();
 		}
 

@@ -59,9 +59,11 @@ namespace Host
 		}
 
 		// The counts the game keeps (moves, free rooms, floors cleared, score, tokens), then the
-		// floors in view from the top, each with its meter's score against the target and its rooms
-		// from left to right on screen (column, who is in it or `free`, the scare label when shown,
-		// `dark` when the room is out of play), then the queue from its front. Null without a board.
+		// floors in view from the top, each with the screen height of its rooms' middle (it drops as
+		// the camera climbs), its meter's score against the target and its rooms from left to right
+		// on screen (column, who is in it or `free`, the scare label when shown, `(dark)` when the
+		// room is out of play, `(hint)` when its hint is lit), then the queue from its front. Null
+		// without a board.
 		public static string Describe()
 		{
 			if(!HasBoard())
@@ -93,6 +95,18 @@ namespace Host
 				return null;
 			}
 			StringBuilder line = new StringBuilder("row " + row);
+			Rect? rect = null;
+			for(int column = 0; column < rooms.columns && rect == null; column++)
+			{
+				if(LevelTileSystemManager.RoomBehaviourExists(rooms, column))
+				{
+					rect = Commands.ScreenRect(rooms.GetTile(0, column).gameObject);
+				}
+			}
+			if(rect != null)
+			{
+				line.Append(" y=").Append((int)Math.Round(rect.Value.center.y));
+			}
 			RowVO floor = Meter(row);
 			if(floor != null)
 			{
@@ -120,6 +134,10 @@ namespace Host
 				if(!room.GetComponent<RoomBehaviour>().roomActive)
 				{
 					line.Append("(dark)");
+				}
+				if(room.GetComponent<RoomBehaviour>().suggestedRoomDisplay.activeSelf)
+				{
+					line.Append("(hint)");
 				}
 			}
 			return line.ToString();

@@ -128,9 +128,8 @@ public class GameCameraBehaviour : MonoBehaviour
 		// This is the same -50 offset used by OnMoveToBottom, so both land at matching heights.
 		_targetPosition = new  Vector3(_startPosition.x, yPosition - 50, _startPosition.z);
 		
-		// This equals twice yPosition minus 50, not the target y; for example, yPosition 200 gives
-		// a target of 150 and broadcasts 350.
-		var camYPos = _targetPosition.y + yPosition;
+		// The distance the camera moves, which the panning scenery follows.
+		var camYPos = _targetPosition.y - _startPosition.y;
 		
 		gameObject.MoveTo(_targetPosition, speed, CAMERA_EASETYPE, "OnCameraPositionChanged");
 

@@ -43,6 +43,9 @@ namespace Host
 			DifficultyCurve curve = Make.Obj("DifficultyCurves", queue).AddComponent<DifficultyCurve>();
 			curve.investigatorFrequency = new AnimationCurve(new Keyframe(0f, 0.1f), new Keyframe(1f, 0.4f));
 			queue.AddComponent<TileQueueBehaviour>();
+			// The room hint after 6 idle seconds; from level 10 the front visitor shakes for the
+			// last 30% of 10 idle seconds (as long as its 3 s lift) and then places itself.
+			queue.AddComponent<TileQueueTimoutBehaviour>().delayTime = 10f;
 
 			Make.Obj("ScoreManager").AddComponent<ScoreManager>();
 
