@@ -64,6 +64,7 @@ namespace Host
 			}
 
 			RegisterBoardUI();
+			RegisterPlay();
 			Board.AddCommands();
 		}
 
