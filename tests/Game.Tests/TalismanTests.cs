@@ -136,10 +136,16 @@ public class TalismanTests
 	[Fact]
 	public void TheGiantMonstersTiersRaiseTheRoomsOfTheBottomFloors()
 	{
-		string tier1 = PlayerOnLevel7(2, 0).Run(PlayLevel + "wait 5\nconsole AddScare 12000\nwait 1\ntap " + Meter + "/TalismanRank1\nboard\n", "--age", "under");
+		string tier1 = Floors(PlayerOnLevel7(2, 0).Run(PlayLevel + "wait 5\nconsole AddScare 12000\nwait 1\ntap " + Meter + "/TalismanRank1\nboard\n", "--age", "under"));
 		Assert.Contains("row 2 score 0/2: 5=free 4=free 3=free 2=free\nrow 1 score 0/2: 5=free 4=free 3=free\nrow 0 score 0/2: 5=free+1 4=free+1 3=free+1 2=free+1\n", tier1);
-		string tier2 = PlayerOnLevel7(2, 0).Run(PlayLevel + "wait 5\nconsole AddScare 30000\nwait 1\ntap " + Meter + "/TalismanRank2\nboard\n", "--age", "under");
+		string tier2 = Floors(PlayerOnLevel7(2, 0).Run(PlayLevel + "wait 5\nconsole AddScare 30000\nwait 1\ntap " + Meter + "/TalismanRank2\nboard\n", "--age", "under"));
 		Assert.Contains("row 3 score 0/2: 5=free 4=free 3=free 2=free\nrow 2 score 0/2: 5=free+1 4=free+1 3=free+1 2=free+1\nrow 1 score 0/2: 5=free+1 4=free+1 3=free+1\nrow 0 score 0/2: 5=free+1", tier2);
+	}
+
+	// The board's floors without their heights on screen.
+	static string Floors(string output)
+	{
+		return Regex.Replace(output, @"(row \d+) y=-?\d+", "$1");
 	}
 
 	// Whether each tier's skull is lit (its green glow shown).
