@@ -73,4 +73,22 @@ public class PlayTests
 		Assert.Contains("board: moves 9, free rooms 0, floors cleared 0,", Levels.After(output, "board", output.IndexOf("> room 2 3")));
 		Assert.Contains("heard GAME_OVER", output.Substring(output.IndexOf("> room 2 3")));
 	}
+
+	// Left idle, the queue lights hints on the rooms where its front visitor would scare or be
+	// scared (6 s), and from level 10 places that visitor itself (10 s).
+	[Fact]
+	public void AnIdleQueueHintsAndFromLevel10PlacesItself()
+	{
+		string output = Levels.PlayerOn(10).Run(Levels.Play + "board\nwait 5\nboard\nwait 5\nboard\n", "--age", "under");
+		output = output.Substring(output.IndexOf("> tap MiddleCenterAnchor/LevelBriefingScreen/btnPlay"));
+
+		string start = Levels.After(output, "board");
+		Assert.Contains("board: moves 0,", start);
+		Assert.DoesNotContain("(hint)", start);
+		string idle = Levels.After(output, "board", output.IndexOf("> wait 5"));
+		Assert.Contains("board: moves 0,", idle);
+		Assert.Contains("(hint)", idle);
+		Assert.Contains("board: moves 1,", Levels.After(output, "board", output.LastIndexOf("> wait 5")));
+		Assert.DoesNotContain("Exception", output);
+	}
 }

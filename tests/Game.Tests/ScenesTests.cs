@@ -7,18 +7,24 @@ public class ScenesTests
 	const string Grid = "Main Camera/ControllerGrid/chunk_0_0/";
 	const string Editor = "ChunkCreator/VisitorEditor/VisitorPatternEditor/";
 
-	// The pad's stick moves the cursor a cell at a time (left on the stick is left on screen, down
-	// is down) and A asks for a placement at the chosen cell's room, as a world point.
+	// In level 1 (floors of rooms 5, 4, 3 on rows 0 to 2; a ghost first in the queue): the pad's
+	// stick moves the cursor a cell at a time (left on the stick is left on screen, down is down),
+	// A asks for a placement at the chosen cell's room as a world point, and places the queue's
+	// front visitor there when the cell is over a free room (the top rows in view have none).
 	[Fact]
-	public void PadMovesTheCursorAndAsksForAPlacementAtItsCell()
+	public void PadMovesTheCursorAndPlacesAVisitorAtItsCell()
 	{
-		string output = new HostSession().Run("listen INPUT_CELL_SELECTED Vector3 bool\nwait 1\npad a\npad left\npad down\npad a\nshow Main Camera/ControllerGrid\n", "--scene", "Game");
+		string output = Levels.PlayerOn(1).Run(Levels.Play + "listen INPUT_CELL_SELECTED Vector3 bool\npad a\npad left\npad down\npad a\nshow Main Camera/ControllerGrid\nboard\n" +
+			"wait 0.3\npad left\npad down\nwait 0.3\npad left\npad down\nwait 0.3\npad down\npad a\nwait 1\nboard\n", "--age", "under");
 		Assert.Contains(Grid + "Cell1_2 sprite=GridSelect", output);
 		Assert.Single(Regex.Matches(output, "sprite=GridSelect"));
 		MatchCollection heard = Regex.Matches(output, @"heard INPUT_CELL_SELECTED \(([-\d.]+),([-\d.]+),[-\d.]+\) False");
-		Assert.Equal(2, heard.Count);
+		Assert.Equal(3, heard.Count);
 		Assert.True(Number(heard[1], 1) < Number(heard[0], 1));
 		Assert.True(Number(heard[1], 2) < Number(heard[0], 2));
+		Assert.Contains("board: moves 0,", Levels.After(output, "board"));
+		Assert.Contains("board: moves 1,", Levels.After(output, "board", output.IndexOf("> wait 1")));
+		Assert.Contains("row 0 y=904 score 0/1: 5=free+1 4=Ghost_Basic 3=free+1", output);
 	}
 
 	// Started on their own: Main goes on to Game after its wait; in ChunkCreator a palette button
