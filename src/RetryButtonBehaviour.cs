@@ -67,6 +67,7 @@ public class RetryButtonBehaviour : MonoBehaviour
 		if(renderer && renderer.enabled){
 			//now you just reload the level
 			
+			Messenger.Broadcast(Messages.HANDLE_RESET, MessengerMode.DONT_REQUIRE_LISTENER);
 			Messenger.Broadcast(Messages.RELOAD_SCENE, MessengerMode.DONT_REQUIRE_LISTENER);
 			
 			Resources.UnloadUnusedAssets();

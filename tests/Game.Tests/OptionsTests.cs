@@ -43,14 +43,14 @@ public class OptionsTests
 	[Fact]
 	public void InPlayOptionsPauseTheGameUntilOk()
 	{
-		const string open = "wait 1\ntap OptionsButtonAnchor/btnOptions\nwait 1\n";
+		const string open = "wait 1\ntap Main Camera/UI/OptionsButtonAnchor/btnOptions\nwait 1\n";
 		HostSession paused = new HostSession();
-		string output = paused.Run(open + "show OptionsAnchor\n", "--scene", "Game");
+		string output = paused.Run(open + "show Main Camera/UI/OptionsAnchor\n", "--scene", "Game");
 		Assert.Contains("OptionsAnchor/OptionsMenu/btnOK", output);
 		Assert.Equal(0f, TimeScale(paused));
 
 		HostSession resumed = new HostSession();
-		output = resumed.Run(open + "tap OptionsAnchor/OptionsMenu/btnOK\nwait 1\nshow\n", "--scene", "Game");
+		output = resumed.Run(open + "tap Main Camera/UI/OptionsAnchor/OptionsMenu/btnOK\nwait 1\nshow\n", "--scene", "Game");
 		Assert.DoesNotContain("OptionsAnchor/OptionsMenu", After(output, "> show"));
 		Assert.Equal(1f, TimeScale(resumed));
 	}
