@@ -100,7 +100,7 @@ public class ObjectivesManager {
 		}
 		
 		//record level completed
-		PlayerProfileModel.Instance.RecordLevelCompleted(PlayerProfileModel.Instance.currentLevel.levelNumber);
+		if(_objectivesMet) PlayerProfileModel.Instance.RecordLevelCompleted(PlayerProfileModel.Instance.currentLevel.levelNumber);
 		Messenger.Broadcast("GAME_OVER");
 	}
 

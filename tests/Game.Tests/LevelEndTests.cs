@@ -1,0 +1,147 @@
+using System.Collections.Generic;
+using System.IO;
+using Xunit;
+
+public class LevelEndTests
+{
+	const string Hud = "Main Camera/UI/UpperCenterAnchor/";
+	const string Win = "Main Camera/UI/MiddleCenterAnchor/RetryWindowContainer(Clone)";
+	const string Lose = "Main Camera/UI/MiddleCenterAnchor/LoseWindowContainer(Clone)";
+	const string Bar = "MiddleCenterAnchor/MainMenuScreen/MenuBar";
+	const string Options = "Main Camera/UI/OptionsAnchor";
+
+	// Level 4 (turn limit, 12 moves, two scare points a floor) has a fixed queue: ghost, adult,
+	// adult, chef ghost, adult, adult, ghost, adult, adult. A ghost in the middle room of a floor
+	// and an adult either side clear it (7,500 points over three floors: one star).
+	const string WinLevel4 = "room 0 4\nwait 1\nroom 0 5\nwait 1\nroom 0 3\nwait 5\n"
+		+ "room 1 4\nwait 1\nroom 1 5\nwait 1\nroom 1 3\nwait 5\n"
+		+ "room 2 4\nwait 1\nroom 2 5\nwait 1\nroom 2 3\nwait 8\n";
+
+	[Fact]
+	public void WinningCountsTheStarsPaysForThemSavesThemAndUnlocksTheNextLevel()
+	{
+		HostSession session = Levels.PlayerOn(4);
+		string output = session.Run(Levels.Play + "show " + Hud + "MoveCounter\n" + WinLevel4
+			+ "show " + Hud + "MoveCounter\nshow " + Win + "\n"
+			+ "tap " + Win + "/btnNext\nwait 8\nshow " + Bar + "\nshow UpperCenterAnchor/BooBucksButton/txtBooBucks\n", "--age", "under");
+
+		Assert.Contains("MoveCounter/txtMoves text=\"12\"", Levels.After(output, "show " + Hud + "MoveCounter"));
+		// The guest that completes a floor is shocked before it lands, so it takes no move.
+		Assert.Contains("MoveCounter/txtMoves text=\"6\"", Levels.After(output, "show " + Hud + "MoveCounter", output.IndexOf("room 2 3")));
+		string window = Levels.After(output, "show " + Win);
+		Assert.Contains(Win + "/txtLevel text=\"LEVEL 4\"", window);
+		Assert.Contains(Win + "/txtScore text=\"7,500 PTS\"", window);
+		Assert.Contains(Win + "/txtBooBucks text=\"1,000\"", window);
+		Assert.Contains(Win + "/Star1 sprite=hhLvlStar_0002", window);
+		Assert.Contains(Win + "/StarScore1 text=\"1,000\"", window);
+		Assert.Contains(Win + "/Star2 sprite=hhLvlStar_0001", window);
+		Assert.Contains(Win + "/btnNext sprite=btnLevelEnd rect=", window);
+		string menu = Levels.After(output, "show " + Bar);
+		Assert.Contains("scene: MainMenu", menu);
+		Assert.Contains(Bar + "/txtLevel text=\"LEVEL 5\"", menu);
+		Assert.Contains(Bar + "/btnStart/txtStart text=\"START\"", menu);
+		Assert.Contains("txtBooBucks text=\"1,000\"", Levels.After(output, "show UpperCenterAnchor/BooBucksButton/txtBooBucks"));
+
+		// A new run finds the star and the best score.
+		output = new HostSession(session.PrefsFile).Run("wait 8\ndrag 100 0 1024 900\nwait 1.5\nshow " + Bar + "\n"
+			+ "tap " + Bar + "/btnStart\nwait 3\nshow MiddleCenterAnchor/LevelBriefingScreen\n", "--age", "under");
+		string bar = Levels.After(output, "show " + Bar);
+		Assert.Contains(Bar + "/txtLevel text=\"LEVEL 4\"", bar);
+		Assert.Contains(Bar + "/Star1 sprite=LevelStar\n", bar);
+		Assert.Contains(Bar + "/Star2 sprite=LevelStar hidden", bar);
+		Assert.Contains("LevelBriefingScreen/txtScore text=\"7,500\"", Levels.After(output, "show MiddleCenterAnchor/LevelBriefingScreen"));
+	}
+
+	// Level 3 is timed: 3:00, and each cleared floor gives three seconds back.
+	[Fact]
+	public void RunningOutOfTimeLosesPays100AndRetryStartsTheClockAgain()
+	{
+		HostSession session = Levels.PlayerOn(3);
+		string output = session.Run(Levels.Play + "show " + Hud + "Timer\nroom 0 5\nwait 1\nconsole ClearFloor\nshow " + Hud + "Timer\n"
+			+ "wait 185\nshow " + Lose + "\nkey Escape\nwait 1\nshow " + Lose + "/txtMessage\n"
+			+ "tap " + Lose + "/btnRetry\nwait 7\nshow " + Hud + "Timer\nboard\n", "--age", "under");
+
+		Assert.Contains("Timer/txtTime text=\"2:58\"", Levels.After(output, "show " + Hud + "Timer"));
+		Assert.Contains("Timer/txtTime text=\"3:00\"", Levels.After(output, "show " + Hud + "Timer", output.IndexOf("console ClearFloor")));
+		string window = Levels.After(output, "show " + Lose);
+		Assert.Contains(Lose + "/txtLevel text=\"LEVEL 3\"", window);
+		Assert.Contains(Lose + "/txtMessage text=\"TIME RAN OUT!\"", window);
+		// The back key does nothing while the window is up.
+		Assert.Contains(Lose + "/txtMessage", Levels.After(output, "show " + Lose + "/txtMessage"));
+		Assert.Contains("Timer/txtTime text=\"2:5", Levels.After(output, "show " + Hud + "Timer", output.IndexOf("btnRetry")));
+		Assert.Contains("board: moves 0, free rooms 14, floors cleared 0, score 0", Levels.After(output, "board"));
+		string prefs = File.ReadAllText(session.PrefsFile);
+		Assert.Contains("\"money\": 100,", prefs);
+		Assert.Contains("\"Level3\": \"{\\\"score\\\": 0,\\\"stars\\\": 0", prefs);
+		Assert.Contains("\"highestLevel\": 3,", prefs);
+	}
+
+	// A replay below the best: the best score and stars stay, no star is new so nothing is paid
+	// (the money line goes), and below the highest level nothing unlocks.
+	[Fact]
+	public void OnlyNewStarsArePaidAndTheBestScoreStays()
+	{
+		HostSession session = Levels.PlayerOn(5, new Dictionary<string, object>
+		{
+			{ "selectedLevel", 4 }, { "Level4", "{\"score\": 9000,\"stars\": 1,\"time\": 0,\"turns\": 0}" },
+		});
+		string output = session.Run(Levels.Play + WinLevel4 + "show " + Win + "\ntap " + Win + "/btnNext\nwait 8\nshow " + Bar + "\n", "--age", "under");
+
+		string window = Levels.After(output, "show " + Win);
+		Assert.Contains(Win + "/Star1 sprite=hhLvlStar_0002", window);
+		Assert.Contains(Win + "/StarScore1 text=\"\"", window);
+		Assert.Contains(Win + "/txtScore text=\"7,500 PTS\"", window);
+		Assert.DoesNotContain("txtBooBucks", window);
+		Assert.Contains(Bar + "/txtLevel text=\"LEVEL 4\"", Levels.After(output, "show " + Bar));
+		string prefs = File.ReadAllText(session.PrefsFile);
+		Assert.Contains("\"Level4\": \"{\\\"score\\\": 9000,\\\"stars\\\": 1", prefs);
+		Assert.Contains("\"highestLevel\": 5,", prefs);
+		Assert.Contains("\"money\": 0,", prefs);
+	}
+
+	// Level 5 asks for 5,000 points over its four floors: floors cleared (here by the debug
+	// console, each with one visitor in it) for fewer points lose, and the level is not recorded
+	// as completed. The lose window's Menu leaves for the main menu, and the level is played
+	// afresh from there.
+	[Fact]
+	public void ClearingEveryFloorShortOfTheTargetScoreLoses()
+	{
+		HostSession session = Levels.PlayerOn(5);
+		string script = Levels.Play + "show " + Hud + "TargetScore\n";
+		for(int row = 0; row < 4; row++)
+		{
+			script += "room " + row + " 5\nwait 1\nconsole ClearFloor\nwait 4\n";
+		}
+		string output = session.Run(script + "show " + Lose + "/txtMessage\ntap " + Lose + "/btnMenu\nwait 4\n"
+			+ "show UpperCenterAnchor/BooBucksButton/txtBooBucks\n" + Levels.Play.Substring("wait 8\n".Length) + "board\n", "--age", "under");
+
+		Assert.Contains("TargetScore/txtTarget text=\"5,000\"", Levels.After(output, "show " + Hud + "TargetScore"));
+		Assert.Contains("txtMessage text=\"YOU NEEDED 5,000 POINTS!\"", Levels.After(output, "show " + Lose + "/txtMessage"));
+		Assert.Contains("scene: MainMenu\nUpperCenterAnchor/BooBucksButton/txtBooBucks text=\"100\"", Levels.After(output, "show UpperCenterAnchor/BooBucksButton/txtBooBucks"));
+		Assert.Contains("board: moves 0, free rooms 14, floors cleared 0, score 0", Levels.After(output, "board"));
+		string prefs = File.ReadAllText(session.PrefsFile);
+		Assert.Contains("\"levelsCompleted\": \"[]\"", prefs);
+		Assert.Contains("\"money\": 100,", prefs);
+	}
+
+	// In play: the back key opens the options and closes the top window, the menu key opens and
+	// closes them; restart plays the level afresh, back leaves it for the menu.
+	[Fact]
+	public void InGameKeysAndButtons()
+	{
+		string output = Levels.PlayerOn(1).Run(Levels.Play + "room 0 4\nwait 1\n"
+			+ "key Escape\nwait 1\nshow " + Options + "\nkey Escape\nwait 1\nshow " + Options + "\n"
+			+ "key Menu\nwait 1\nshow " + Options + "\nkey Menu\nwait 1\nshow " + Options + "\n"
+			+ "board\ntap Main Camera/UI/UpperLeftAnchor/btnRestart\nwait 7\nboard\n"
+			+ "tap Main Camera/UI/UpperLeftAnchor/btnBack\nwait 4\nshow " + Bar + "/txtLevel\n", "--age", "under");
+
+		string[] shows = output.Split("> show " + Options + "\n");
+		Assert.Contains(Options + "/OptionsMenu/btnOK", shows[1]);
+		Assert.DoesNotContain("OptionsMenu", shows[2].Substring(0, shows[2].IndexOf("> ")));
+		Assert.Contains(Options + "/OptionsMenu/btnOK", shows[3]);
+		Assert.DoesNotContain("OptionsMenu", shows[4].Substring(0, shows[4].IndexOf("> ")));
+		Assert.Contains("board: moves 1,", Levels.After(output, "board"));
+		Assert.Contains("board: moves 0, free rooms 9,", Levels.After(output, "board", output.IndexOf("btnRestart")));
+		Assert.Contains("scene: MainMenu\n" + Bar + "/txtLevel text=\"LEVEL 1\"", Levels.After(output, "show " + Bar + "/txtLevel"));
+	}
+}
