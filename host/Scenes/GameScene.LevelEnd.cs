@@ -6,13 +6,12 @@ namespace Host
 	// objective's counter (LevelObjectivesUIBehaviour shows only the one the level's objective
 	// asks for): the clock of a timed level (LevelTimerBehaviour), the moves left of a turn limit
 	// level (MoveCounterBehaviour) or the score to reach (TargetScoreBehaviour), each with its icon,
-	// both pulsing when time or moves run low; at the top left the back button that leaves the
-	// level (InGameBackButtonBehaviour) and the restart button (RestartButtonBehaviour); and the
-	// win and lose windows (Assets.LevelEnd.cs) handed to the level's object.
+	// both pulsing when time or moves run low; at the top left, under the floor counter, the back
+	// button that leaves the level (InGameBackButtonBehaviour) and the restart button
+	// (RestartButtonBehaviour); and the win and lose windows (Assets.LevelEnd.cs) handed to the
+	// level's object.
 	public static partial class GameScene
 	{
-		public static GameObject UpperLeft;
-
 		static partial void BuildLevelEnd()
 		{
 			tk2dSprite icon;
@@ -20,11 +19,10 @@ namespace Host
 			ObjectiveCounter("MoveCounter", LevelObjectivesUIBehaviour.TYPE.LEVEL_MOVES_LEFT, "MovesIcon", "txtMoves", out icon).AddComponent<MoveCounterBehaviour>().icon = icon;
 			ObjectiveCounter("TargetScore", LevelObjectivesUIBehaviour.TYPE.TARGET_SCORE, "TargetIcon", "txtTarget", out icon).AddComponent<TargetScoreBehaviour>().icon = icon;
 
-			UpperLeft = Shared.Anchor("UpperLeftAnchor", ScaledTk2dCameraAnchor.Anchor.UpperLeft, Camera, UI);
-			GameObject back = Make.Obj("btnBack", UpperLeft, 110, -110, -50);
+			GameObject back = Make.Obj("btnBack", UpperLeft, 110, -420, -50);
 			back.AddComponent<InGameBackButtonBehaviour>();
 			Make.Button(back, "btnInGameBack", 140, 140, back, "ButtonClick");
-			GameObject restart = Make.Obj("btnRestart", UpperLeft, 270, -110, -50);
+			GameObject restart = Make.Obj("btnRestart", UpperLeft, 270, -420, -50);
 			restart.AddComponent<RestartButtonBehaviour>();
 			Make.Button(restart, "btnRestart", 140, 140, restart, "ButtonClick");
 
