@@ -110,7 +110,8 @@ public class LevelEndTests
 		string script = Levels.Play + "show " + Hud + "TargetScore\n";
 		for(int row = 0; row < 4; row++)
 		{
-			script += "room " + row + " 5\nwait 1\nconsole ClearFloor\nwait 4\n";
+			// Two columns apart from the floor below, out of reach of any ghost placed there.
+			script += "room " + row + " " + (row % 2 == 0 ? 5 : 3) + "\nwait 1\nconsole ClearFloor\nwait 4\n";
 		}
 		string output = session.Run(script + "show " + Lose + "/txtMessage\ntap " + Lose + "/btnMenu\nwait 4\n"
 			+ "show UpperCenterAnchor/BooBucksButton/txtBooBucks\n" + Levels.Play.Substring("wait 8\n".Length) + "board\n", "--age", "under");
