@@ -2,21 +2,20 @@ using UnityEngine;
 
 namespace Host
 {
-	// In play: the HUD's options button (OptionsButtonBehaviour) opens the options window, the one
-	// the menu has (MainMenuScene.BuildOptionsWindow), which pauses the level while it is open.
-	// _MainGameBehaviour opens the same window on the back and menu keys (its optionsMenu).
+	// In play: the HUD's options button (OptionsButtonBehaviour, top right) opens the options window,
+	// the one the menu has (MainMenuScene.BuildOptionsWindow), which pauses the level while it is
+	// open. _MainGameBehaviour opens the same window on the back and menu keys (its optionsMenu).
+	// Both hang from the HUD's anchors under UI, so they stay on screen while the camera climbs.
 	public static partial class GameScene
 	{
 		public static GameObject OptionsMenu;
 
 		static partial void BuildOptions()
 		{
-			GameObject middle = Shared.Anchor("OptionsAnchor", ScaledTk2dCameraAnchor.Anchor.MiddleCenter, Camera);
-			OptionsMenu = Make.Off("OptionsMenu", middle, 0, 0, -300);
+			OptionsMenu = Make.Off("OptionsMenu", MiddleCenter, 0, 0, -300);
 			MainMenuScene.BuildOptionsWindow(OptionsMenu);
 
-			GameObject upperRight = Shared.Anchor("OptionsButtonAnchor", ScaledTk2dCameraAnchor.Anchor.UpperRight, Camera);
-			GameObject button = Make.Obj("btnOptions", upperRight, -110, -110, -50);
+			GameObject button = Make.Obj("btnOptions", UpperRight, -110, -110, -50);
 			button.AddComponent<OptionsButtonBehaviour>().optionsMenuGameObject = OptionsMenu;
 			Make.Button(button, "btnOptions", 140, 140, button, "ShowOptionsMenu");
 

@@ -3,7 +3,8 @@ using UnityEngine;
 namespace Host
 {
 	// The level being played: the camera, each part's objects (the board part's _MainGame object
-	// first, which the later parts wire into), then FinishBoard, then the loading screen.
+	// first, which the later parts wire into), then FinishBoard, then the loading screen (under the
+	// HUD's MiddleCenterAnchor, so it covers the screen wherever the camera has climbed).
 	public static partial class GameScene
 	{
 		public const string Name = "Game";
@@ -26,7 +27,7 @@ namespace Host
 			BuildAds();
 			BuildGamepad();
 			FinishBoard();
-			LoadingScreen = Shared.LoadingScreen();
+			LoadingScreen = Shared.LoadingScreen(MiddleCenter);
 		}
 
 		// Job parts: a job adds GameScene.<Part>.cs with `static partial void Build<Part>()`

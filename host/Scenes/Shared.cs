@@ -41,10 +41,14 @@ namespace Host
 
 		// The loading overlay (LoadScreenBehaviour): the overlay itself ("LoadScreen": backdrop,
 		// LoadText, Eye) starts hidden; "Fade" is a full-screen black sprite, clear until a faded
-		// load. It sits in front of everything, in the middle of the screen.
-		public static LoadScreenBehaviour LoadingScreen()
+		// load. It sits in front of everything, in the middle of the screen: a root at z -900, or,
+		// where the camera moves, under `middle` (the camera's middle-centre anchor, whose layer
+		// stands at z -500) at the same depth.
+		public static LoadScreenBehaviour LoadingScreen(GameObject middle = null)
 		{
-			GameObject root = Make.Obj("LoadingScreen", null, ResolutionWidth / 2f, ResolutionHeight / 2f, -900);
+			GameObject root = middle == null
+				? Make.Obj("LoadingScreen", null, ResolutionWidth / 2f, ResolutionHeight / 2f, -900)
+				: Make.Obj("LoadingScreen", middle, 0, 0, -400);
 			GameObject overlay = Make.Off("LoadScreen", root);
 			Make.Sprite("Backdrop", overlay, "LoadScreenBackdrop", 0, 0, 5);
 			tk2dTextMesh text = Make.Text("LoadText", overlay, "LOADING", 0, -200, 0);
