@@ -145,7 +145,7 @@ public class OptionsMenuBehaviour : MonoBehaviour
 	{
 		if(src != null)
 		{
-			tk2dTextMesh label = src.gameObject.GetComponentInChildren<tk2dTextMesh>();
+			tk2dTextMesh label = src.gameObject.GetComponentsInChildren<tk2dTextMesh>(true)[0];
 			if(isEnabled)
 			{
 				// An enabled state shows "disconnect", because pressing the button then logs out.

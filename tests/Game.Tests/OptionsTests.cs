@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class OptionsTests
@@ -40,19 +41,43 @@ public class OptionsTests
 		Assert.Contains("btnGPGS/Label text=\"DISCONNECT\"", shows[4]);
 	}
 
+	// In play, after a cleared floor has moved the camera up, the HUD's options button and the
+	// window it opens are still on screen, and the loading screen in its middle; the window
+	// pauses the level until its OK.
 	[Fact]
-	public void InPlayOptionsPauseTheGameUntilOk()
+	public void InPlayOptionsStayOnScreenAsTheCameraClimbsAndPauseTheGameUntilOk()
 	{
-		const string open = "wait 1\ntap OptionsButtonAnchor/btnOptions\nwait 1\n";
-		HostSession paused = new HostSession();
-		string output = paused.Run(open + "show OptionsAnchor\n", "--scene", "Game");
-		Assert.Contains("OptionsAnchor/OptionsMenu/btnOK", output);
+		const string button = "Main Camera/UI/UpperRightAnchor/btnOptions";
+		const string window = "Main Camera/UI/MiddleCenterAnchor/OptionsMenu";
+		const string loading = "Main Camera/UI/MiddleCenterAnchor/LoadingScreen";
+		HostSession paused = Levels.PlayerOn(1);
+		string output = paused.Run(Levels.Play + "room 0 4\nwait 1\nroom 0 3\nwait 6\nboard\nshow " + button + "\n"
+			+ "tap " + button + "\nwait 1\nshow " + window + "/btnOK\nwhere " + loading + "\n", "--age", "under");
+		Assert.Contains("floors cleared 1,", After(output, "> board"));
+		Assert.True(OnScreen(After(output, "> show " + button)), output);
+		Assert.True(OnScreen(After(output, "> show " + window + "/btnOK")), output);
+		Assert.Contains(loading + " at (1024,768)", output);
 		Assert.Equal(0f, TimeScale(paused));
+		// Under age the window hides its service buttons, whose labels it still sets on opening.
+		Assert.DoesNotContain("Exception", output);
 
 		HostSession resumed = new HostSession();
-		output = resumed.Run(open + "tap OptionsAnchor/OptionsMenu/btnOK\nwait 1\nshow\n", "--scene", "Game");
-		Assert.DoesNotContain("OptionsAnchor/OptionsMenu", After(output, "> show"));
+		output = resumed.Run("wait 1\ntap " + button + "\nwait 1\ntap " + window + "/btnOK\nwait 1\nshow\n", "--scene", "Game");
+		Assert.DoesNotContain(window, After(output, "> show"));
 		Assert.Equal(1f, TimeScale(resumed));
+	}
+
+	// Whether the first collider `show` printed lies wholly on the 2048 x 1536 screen.
+	static bool OnScreen(string shown)
+	{
+		Match rect = Regex.Match(shown, @"rect=\((-?\d+),(-?\d+),(\d+),(\d+)\)");
+		Assert.True(rect.Success, shown);
+		int[] r = new int[4];
+		for(int i = 0; i < 4; i++)
+		{
+			r[i] = int.Parse(rect.Groups[i + 1].Value);
+		}
+		return r[0] >= 0 && r[1] >= 0 && r[0] + r[2] <= 2048 && r[1] + r[3] <= 1536;
 	}
 
 	static float TimeScale(HostSession session)
