@@ -28,7 +28,6 @@ namespace Host
 			StoreRight = StoreBrush("StoreTileRight");
 
 			StoreProducts();
-			StoreScreen.AddCommand();
 		}
 
 		// An item picture; with a talisman, a TalismanIcon child that also shows how many of it

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -141,24 +140,6 @@ namespace Host
 		public static AnimationCurve BurstCurve()
 		{
 			return new AnimationCurve(new Keyframe(0, 0.6f), new Keyframe(1, 1.2f));
-		}
-
-		// `store TYPE real|bucks [SUBTYPE]`: sends STORE_OPEN as the game's openers do (the level
-		// brief, the scare meter's skulls, a talisman card's store button, the bundle offers):
-		// the store type (BOOBUCKS, TALISMAN, BUNDLE, GAME_BUNDLE, INTRO_BUNDLE, BOOSTER_BUNDLE_1..3),
-		// real money or Boo Bucks, and the talisman it is for (a Talisman.TYPE name); then a frame.
-		public static void AddCommand()
-		{
-			Commands.Add("store", args =>
-			{
-				if(args.Length < 2 || (args[1] != "real" && args[1] != "bucks"))
-				{
-					throw new ArgumentException("usage: store TYPE real|bucks [SUBTYPE]");
-				}
-				string subtype = args.Length > 2 ? args[2] : string.Empty;
-				Messenger<string, bool, string>.Broadcast(StoreEvent.STORE_OPEN, args[0], args[1] == "real", subtype, MessengerMode.DONT_REQUIRE_LISTENER);
-				Commands.Frame();
-			});
 		}
 	}
 }
