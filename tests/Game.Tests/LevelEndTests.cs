@@ -8,7 +8,7 @@ public class LevelEndTests
 	const string Win = "Main Camera/UI/MiddleCenterAnchor/RetryWindowContainer(Clone)";
 	const string Lose = "Main Camera/UI/MiddleCenterAnchor/LoseWindowContainer(Clone)";
 	const string Bar = "MiddleCenterAnchor/MainMenuScreen/MenuBar";
-	const string Options = "Main Camera/UI/OptionsAnchor";
+	const string Options = "Main Camera/UI/MiddleCenterAnchor";
 
 	// Level 4 (turn limit, 12 moves, two scare points a floor) has a fixed queue: ghost, adult,
 	// adult, chef ghost, adult, adult, ghost, adult, adult. A ghost in the middle room of a floor
