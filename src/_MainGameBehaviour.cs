@@ -125,6 +125,7 @@ public class _MainGameBehaviour : MonoBehaviour
 		
 		// Register to be told when the game is over..	
 		Messenger.AddListener("GAME_OVER", LevelComplete);
+		Messenger.AddListener("SHOW_LEVEL_END_SCREEN", ShowLevelEndScreen);
 		Messenger.AddListener("SHOW_STORE", ShowStore);
 		Messenger.AddListener("HIDE_STORE", HideStore);
 		Messenger<bool>.AddListener("ENABLE_BACK_BUTTON", onBackBtnEnabled);
@@ -180,6 +181,7 @@ public class _MainGameBehaviour : MonoBehaviour
 
 		// remove listeners	
 		Messenger.RemoveListener("GAME_OVER", LevelComplete);
+		Messenger.RemoveListener("SHOW_LEVEL_END_SCREEN", ShowLevelEndScreen);
 		Messenger.RemoveListener("SHOW_STORE", ShowStore);
 		Messenger.RemoveListener("HIDE_STORE", HideStore);
 		Messenger<bool>.RemoveListener("ENABLE_BACK_BUTTON", onBackBtnEnabled);
@@ -313,6 +315,15 @@ public class _MainGameBehaviour : MonoBehaviour
 		// Setting gameOver stops the back button from doing anything for the rest of the level.
 		gameOver = true;
 		
+		// the tokens collected go on the slot machine first; it sends SHOW_LEVEL_END_SCREEN when they are gone
+		if (GameModel.Instance.tokens > 0)
+		{
+			_slotMachineWindow = (GameObject)Instantiate(slotMachineWindowPrefab);
+			_slotMachineWindow.transform.parent = middleAnchor.transform;
+			_slotMachineWindow.GetComponent<SlotMachineControllerBehaviour>().SetLocalPosition();
+			return;
+		}
+		
 		// check if we won
 		if (ObjectivesManager.Instance.objectivesMet)
 		{		
@@ -346,6 +357,12 @@ public class _MainGameBehaviour : MonoBehaviour
 			// set the objectives loss in game model
 			GameModel.Instance.objectiveLoss = true;
 		}
+	}
+	
+	private void ShowLevelEndScreen()
+	{
+		Destroy(_slotMachineWindow);
+		LevelComplete();
 	}
 	
 	/// <summary>
