@@ -24,9 +24,7 @@ public class MoneyLabelBehaviour : MonoBehaviour
 	void OnUpdateScore()
 	{
         int money;
-        // Each UPDATE_TOKENS message adds 100 to the stored money as well as refreshing the label,
-        // so every broadcast counts.
-        money = PlayerProfileModel.Instance.money += 100;
+        money = PlayerProfileModel.Instance.money;
 		GetComponent<tk2dTextMesh>().text = money.ToString("###,###,##0");
 		GetComponent<tk2dTextMesh>().Commit();
 	}

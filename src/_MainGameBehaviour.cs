@@ -120,6 +120,7 @@ public class _MainGameBehaviour : MonoBehaviour
 				
 		// Register debug commands.
 		DebugConsole.RegisterCommand("ClearFloor", DebugClearFloor);
+		DebugConsole.RegisterCommand("AddToken", GameModel.Instance.ConsoleAddToken);
 		
 		LevelTileSystemManager.Instance.mainCamera = Camera.mainCamera;
 		

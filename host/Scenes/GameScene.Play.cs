@@ -63,7 +63,7 @@ namespace Host
 		}
 
 		// The tokens: the icon a dropped token flies to (TokenIconBehaviour: it swells and sparkles
-		// as one lands), their count, and the Boo Bucks, which a token adds to (MoneyLabelBehaviour).
+		// as one lands), their count, and the Boo Bucks (MoneyLabelBehaviour).
 		static void BuildTokenCounter()
 		{
 			GameObject icon = Make.Obj("TokenIcon", UpperRight, -560, -110, -20);
