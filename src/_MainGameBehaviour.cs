@@ -120,11 +120,13 @@ public class _MainGameBehaviour : MonoBehaviour
 				
 		// Register debug commands.
 		DebugConsole.RegisterCommand("ClearFloor", DebugClearFloor);
+		DebugConsole.RegisterCommand("AddToken", GameModel.Instance.ConsoleAddToken);
 		
 		LevelTileSystemManager.Instance.mainCamera = Camera.mainCamera;
 		
 		// Register to be told when the game is over..	
 		Messenger.AddListener("GAME_OVER", LevelComplete);
+		Messenger.AddListener("SHOW_LEVEL_END_SCREEN", ShowLevelEndScreen);
 		Messenger.AddListener("SHOW_STORE", ShowStore);
 		Messenger.AddListener("HIDE_STORE", HideStore);
 		Messenger<bool>.AddListener("ENABLE_BACK_BUTTON", onBackBtnEnabled);
@@ -180,6 +182,7 @@ public class _MainGameBehaviour : MonoBehaviour
 
 		// remove listeners	
 		Messenger.RemoveListener("GAME_OVER", LevelComplete);
+		Messenger.RemoveListener("SHOW_LEVEL_END_SCREEN", ShowLevelEndScreen);
 		Messenger.RemoveListener("SHOW_STORE", ShowStore);
 		Messenger.RemoveListener("HIDE_STORE", HideStore);
 		Messenger<bool>.RemoveListener("ENABLE_BACK_BUTTON", onBackBtnEnabled);
@@ -313,6 +316,15 @@ public class _MainGameBehaviour : MonoBehaviour
 		// Setting gameOver stops the back button from doing anything for the rest of the level.
 		gameOver = true;
 		
+		// the tokens collected go on the slot machine first; it sends SHOW_LEVEL_END_SCREEN when they are gone
+		if (GameModel.Instance.tokens > 0)
+		{
+			_slotMachineWindow = (GameObject)Instantiate(slotMachineWindowPrefab);
+			_slotMachineWindow.transform.parent = middleAnchor.transform;
+			_slotMachineWindow.GetComponent<SlotMachineControllerBehaviour>().SetLocalPosition();
+			return;
+		}
+		
 		// check if we won
 		if (ObjectivesManager.Instance.objectivesMet)
 		{		
@@ -346,6 +358,12 @@ public class _MainGameBehaviour : MonoBehaviour
 			// set the objectives loss in game model
 			GameModel.Instance.objectiveLoss = true;
 		}
+	}
+	
+	private void ShowLevelEndScreen()
+	{
+		Destroy(_slotMachineWindow);
+		LevelComplete();
 	}
 	
 	/// <summary>
