@@ -28,6 +28,7 @@ namespace Host
 			Add("show", Show);
 			Add("where", Where);
 			Add("listen", Listen);
+			Add("offers", StandIns.OffersCommand);
 			Add("quit", Quit);
 		}
 
@@ -309,6 +310,11 @@ namespace Host
 			if(sprite != null)
 			{
 				line.Append(" sprite=").Append(sprite);
+			}
+			string texture = StandIns.TextureName(go);
+			if(texture != null)
+			{
+				line.Append(" texture=\"").Append(texture).Append('"');
 			}
 			Rect? rect = ScreenRect(go);
 			if(rect != null)

@@ -10,7 +10,7 @@ namespace Host
 	// of the input.
 	public static class Runner
 	{
-		public const string Usage = "usage: dotnet run --project host -- [--prefs FILE] [--age over|under] [--scene NAME] [SCRIPT]";
+		public const string Usage = "usage: dotnet run --project host -- [--prefs FILE] [--age over|under] [--scene NAME] [--facebook ID:NAME|none] [--playgames NAME|none] [SCRIPT]";
 
 		// The screen is the size of the game's camera resolution (Scenes/Shared.cs), a landscape
 		// tablet, so one world unit is one screen pixel.
@@ -26,14 +26,18 @@ namespace Host
 			string age = "over";
 			string scene = InitScene.Name;
 			string script = null;
+			string facebook = null;
+			string playGames = null;
 			for(int i = 0; i < args.Length; i++)
 			{
 				string a = args[i];
-				if((a == "--prefs" || a == "--age" || a == "--scene") && i + 1 < args.Length)
+				if((a == "--prefs" || a == "--age" || a == "--scene" || a == "--facebook" || a == "--playgames") && i + 1 < args.Length)
 				{
 					string value = args[++i];
 					if(a == "--prefs") prefs = value;
 					else if(a == "--age") age = value;
+					else if(a == "--facebook") facebook = value;
+					else if(a == "--playgames") playGames = value;
 					else scene = value;
 				}
 				else if(!a.StartsWith("--") && script == null)
@@ -46,7 +50,7 @@ namespace Host
 					return 2;
 				}
 			}
-			if(age != "over" && age != "under")
+			if((age != "over" && age != "under") || (facebook != null && facebook != "none" && facebook.IndexOf(':') < 1))
 			{
 				output.WriteLine(Usage);
 				return 2;
@@ -64,7 +68,7 @@ namespace Host
 			}
 
 			Out = output;
-			StandIns.Apply(age == "under");
+			StandIns.Apply(age == "under", facebook, playGames);
 			EngineHost.Out = output;
 			EngineHost.PlayerPrefsPath = Path.GetFullPath(prefs);
 			EngineHost.ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");

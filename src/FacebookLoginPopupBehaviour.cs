@@ -73,6 +73,7 @@ public class FacebookLoginPopupBehaviour : MonoBehaviour
 		UISoundManager.PlayButtonClick();
 		doNotAllow();
 		FacebookController.Instance.LogOut();
+		gameObject.SetActive(false);
 		if(!PlayerProfileModel.Instance.adsDisabled)
 		{
 			Offers.activateOffersUI(Offers.OffersCornerToDisplayFrom.BOTTOM_RIGHT);

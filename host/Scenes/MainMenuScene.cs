@@ -92,21 +92,10 @@ namespace Host
 			screen.bats = bats;
 		}
 
-		// The social prompt: hidden by its own Awake, shown on CONNECT_TO_FACEBOOK (a first start
-		// with no Facebook session), told by HIDE_FACEBOOK to stay hidden for an under-age player.
+		// The Facebook prompt (SocialWindows.LoginPopup), in front of the menu's screens.
 		static void BuildFacebookLoginPopup()
 		{
-			FacebookLoginPopup = Make.Obj("FacebookLoginPopup", MiddleCenter, 0, 0, -400);
-			Make.Sprite(FacebookLoginPopup, "PopupBackdrop");
-			tk2dTextMesh message = Make.Text("txtMessage", FacebookLoginPopup, "", 0, 120, -1);
-			tk2dTextMesh wanna = Make.Text("wannaText", FacebookLoginPopup, "Play with your friends?", 0, 40, -1);
-			GameObject connect = Make.Button("btnConnect", FacebookLoginPopup, "btnFacebookConnect", 360, 120, FacebookLoginPopup, "Connect", 0, -120, -1).gameObject;
-			Make.Button("btnClose", FacebookLoginPopup, "btnClose", 100, 100, FacebookLoginPopup, "Close", 380, 220, -1);
-
-			FacebookLoginPopupBehaviour popup = FacebookLoginPopup.AddComponent<FacebookLoginPopupBehaviour>();
-			popup.btnConnect = connect;
-			popup.txtMessage = message;
-			popup.wannaText = wanna;
+			FacebookLoginPopup = SocialWindows.LoginPopup(MiddleCenter, -400);
 		}
 
 		// Job parts (see the class comment), one per part so that each job has its own file.

@@ -228,9 +228,15 @@ namespace Prime31
 			ServiceStandIns.Later(() => completionHandler(error, result));
 		}
 
+		/// <summary>
+		/// The player's profile picture: blank, named after whose it is.
+		/// </summary>
 		public void fetchProfileImageForUserId(string userId, Action<Texture2D> completionHandler)
 		{
-			ServiceStandIns.Later(() => completionHandler(new Texture2D(50, 50)));
+			ScoreEntry user = FindUser(userId);
+			Texture2D picture = new Texture2D(50, 50);
+			picture.name = "picture of " + (user != null ? user.name : userId);
+			ServiceStandIns.Later(() => completionHandler(picture));
 		}
 
 		static ScoreEntry FindUser(string node)

@@ -1,0 +1,91 @@
+using System;
+using Xunit;
+
+public class SocialTests
+{
+	const string Menu = "MiddleCenterAnchor/MainMenuScreen";
+	const string Popup = "MiddleCenterAnchor/FacebookLoginPopup";
+	const string Options = "MiddleCenterAnchor/OptionsMenuScreen";
+	const string Dialogs = "MiddleCenterAnchor/PlayServices";
+
+	[Fact]
+	public void FacebookLoginShowsTheFriendAnEarlierRunStoredSendsAchievementsAndLogsOut()
+	{
+		HostSession ann = new HostSession();
+		ann.Run("wait 8\ntap " + Popup + "/btnConnect\nwait 2\n", "--facebook", "2000:Ann");
+
+		string output = new HostSession(ann.PrefsFile).Run("wait 8\n"
+			+ "tap " + Popup + "/btnConnect\nwait 2\n"
+			+ "tap " + Menu + "/MenuBar/btnStart\nwait 3\n"
+			+ "show MiddleCenterAnchor/LevelBriefingScreen/FriendsPanel\n"
+			+ "console BigSpender\n"
+			+ "tap MiddleCenterAnchor/LevelBriefingScreen/btnClose\nwait 1\n"
+			+ "tap " + Menu + "/btnOptions\nwait 1\ntap " + Options + "/btnFacebook\n"
+			+ "tap " + Options + "/btnOK\nwait 1\n"
+			+ "tap " + Menu + "/btnLeaderboards\nwait 1\nshow MiddleCenterAnchor/Leaderboard\n");
+		string brief = Between(output, "> show MiddleCenterAnchor/LevelBriefingScreen/FriendsPanel", "> console");
+		Assert.Contains("FriendsPanel/txtStatus text=\"FRIENDS ON THIS LEVEL\"", brief);
+		Assert.Contains("FriendsPanel/Users/Friend1/Picture texture=\"picture of Ann\"", brief);
+		Assert.DoesNotContain("Friend2", brief);
+		Assert.Contains("Facebook: Local Player gained the achievement http://www.game-site.example/achievements/ACHIEVEMENT_ROLLING_IN_THE_DOUGH.html", output);
+		string board = Between(output, "> show MiddleCenterAnchor/Leaderboard", null);
+		Assert.Contains("Leaderboard/NoConnection/btnLogin", board);
+		Assert.DoesNotContain("Friend1", board);
+	}
+
+	[Fact]
+	public void PlayGamesSignInSubmitsTheScoreAndEarnedAchievementsShowsThemAndSignsOut()
+	{
+		string output = new HostSession().Run("wait 8\n"
+			+ "tap " + Popup + "/btnClose\nwait 1\n"
+			+ "console BigSpender\n"
+			+ "tap " + Menu + "/MenuBar/btnSignIn\nwait 1\n"
+			+ "tap " + Dialogs + "/PlayServicesDialog/btnConnect\nwait 1\n"
+			+ "tap " + Menu + "/MenuBar/btnLeaderBoard\nwait 1\n"
+			+ "tap " + Dialogs + "/LeaderAchievementsDialog/btnLeaderboards\n"
+			+ "tap " + Menu + "/MenuBar/btnLeaderBoard\nwait 1\n"
+			+ "tap " + Dialogs + "/LeaderAchievementsDialog/btnAchievements\n"
+			+ "tap " + Menu + "/btnOptions\nwait 1\ntap " + Options + "/btnGPGS\n"
+			+ "tap " + Options + "/btnOK\nwait 1\nshow " + Menu + "/MenuBar\n");
+		Assert.Contains("Play Games: achievement unlocked: GPGS_ACHIEVEMENT_ROLLING_IN_THE_DOUGH", Between(output, "> tap " + Dialogs + "/PlayServicesDialog/btnConnect", "> wait"));
+		Assert.Contains("Play Games: leaderboard YOUR_LEADERBOARD_ID (AllTime): Local Player 1", output);
+		Assert.Contains("Play Games: achievements of Local Player: GPGS_ACHIEVEMENT_ROLLING_IN_THE_DOUGH", output);
+		string bar = Between(output, "> show " + Menu + "/MenuBar", null);
+		Assert.Contains("MenuBar/btnSignIn", bar);
+		Assert.DoesNotContain("MenuBar/btnLeaderBoard", bar);
+	}
+
+	[Fact]
+	public void DecliningThePromptClosesItAndAFailedSignInSaysSo()
+	{
+		string output = new HostSession().Run("wait 8\n"
+			+ "tap " + Popup + "/btnClose\nwait 1\nshow " + Popup + "\n"
+			+ "tap " + Menu + "/MenuBar/btnSignIn\nwait 1\n"
+			+ "tap " + Dialogs + "/PlayServicesDialog/btnConnect\nwait 1\nshow " + Dialogs + "\n", "--playgames", "none");
+		Assert.Contains("error: show: no active object " + Popup, output);
+		Assert.Contains(Dialogs + "/PlayServicesFailed/txtFailure text=\"Could not connect to PLAY GAME SERVICES\"", output);
+	}
+
+	[Fact]
+	public void UnderAgePlayerSeesNoSocialButton()
+	{
+		string output = new HostSession().Run("wait 8\nshow\n"
+			+ "tap " + Menu + "/MenuBar/btnStart\nwait 2\nshow MiddleCenterAnchor/LevelBriefingScreen\n"
+			+ "tap MiddleCenterAnchor/LevelBriefingScreen/btnClose\nwait 1\n"
+			+ "tap " + Menu + "/btnOptions\nwait 1\nshow " + Options + "\n", "--age", "under");
+		Assert.Contains("/MenuBar/btnStart", output);
+		Assert.Contains(Options + "/btnOK", output);
+		foreach(string button in new[] { "btnSignIn", "btnLeaderBoard", "FacebookLoginPopup", "btnConnect", "btnLogin", "btnGPGS", "btnFacebook", "PlayServicesDialog" })
+		{
+			Assert.DoesNotContain("/" + button, output);
+		}
+	}
+
+	static string Between(string output, string from, string to)
+	{
+		int start = output.IndexOf(from, StringComparison.Ordinal);
+		Assert.True(start >= 0, "missing " + from);
+		int end = to == null ? -1 : output.IndexOf(to, start + from.Length, StringComparison.Ordinal);
+		return end < 0 ? output.Substring(start) : output.Substring(start, end - start);
+	}
+}
