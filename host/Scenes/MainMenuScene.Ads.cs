@@ -16,19 +16,19 @@ namespace Host
 			Make.Button(video, "btnFreeBooBucks", 240, 120, video, "ButtonClick");
 			Make.Text("Label", video, "FREE BOO BUCKS", 0, 0, -1);
 
-			AdsWindows.OffersBlocker(MiddleCenter);
+			AdsWindows.OffersBlocker(MiddleCenter, -850);
 		}
 	}
 
 	// What MainMenu and Game both hold for the ads.
 	public static class AdsWindows
 	{
-		// A collider over the whole screen, in front of everything but the loading screen: off
-		// until the offers wall opens (OffersEvent.ENABLED, from _InitScene's offers callback),
-		// then it takes the taps meant for the game beneath the wall until the wall closes.
-		public static GameObject OffersBlocker(GameObject parent)
+		// A collider over the whole screen, at depth z, in front of the scene's windows: off until
+		// the offers wall opens (OffersEvent.ENABLED, from _InitScene's offers callback), then it
+		// takes the taps meant for the game beneath the wall until the wall closes.
+		public static GameObject OffersBlocker(GameObject parent, float z)
 		{
-			GameObject blocker = Make.Obj("OffersClickBlocker", parent, 0, 0, -850);
+			GameObject blocker = Make.Obj("OffersClickBlocker", parent, 0, 0, z);
 			Make.Box(blocker, Shared.ResolutionWidth, Shared.ResolutionHeight);
 			blocker.AddComponent<OffersColliderClickBlockBehaviour>();
 			return blocker;
