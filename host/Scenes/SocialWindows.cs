@@ -80,6 +80,34 @@ namespace Host
 			Make.Text("Label", button.gameObject, label, 0, 0, -1);
 		}
 
+		// The won level's share button and its confirm, in the win window (a prefab: the confirm,
+		// saved shown, hides itself as each copy wakes). The button opens the confirm
+		// (OptionsButtonBehaviour, the game's button that shows an object); its OK sends SHARE_SCORE
+		// (the level's score and number) for the feed, Cancel drops it. ShareButtonBehaviour shows
+		// "shared" under the button and greys and disables it once the post is sent; a failure or a
+		// cancel leaves it as it was. Under-age players don't get the button.
+		public static void ShareButton(GameObject window, float x, float y)
+		{
+			GameObject confirm = Make.Obj("ShareConfirm", window, 0, 0, -30);
+			Make.Sprite(confirm, "PopupBackdrop");
+			Make.Box(confirm, 900, 600);
+			ShareScoreConfirmBehaviour confirmBehaviour = confirm.AddComponent<ShareScoreConfirmBehaviour>();
+			confirmBehaviour.txtMessage = Make.Text("txtMessage", confirm, "", 0, 120, -1);
+			Labelled(Make.Button("btnOkay", confirm, "btnOkay", 240, 120, confirm, "OnOkay", -200, -160, -1), "SHARE");
+			Labelled(Make.Button("btnCancel", confirm, "btnCancel", 240, 120, confirm, "OnCancel", 200, -160, -1), "CANCEL");
+
+			GameObject share = Make.Obj("btnShare", window, x, y, -2);
+			share.AddComponent<OptionsButtonBehaviour>().optionsMenuGameObject = confirm;
+			Make.Button(share, "btnShare", 300, 120, share, "ShowOptionsMenu");
+			ShareButtonBehaviour behaviour = share.AddComponent<ShareButtonBehaviour>();
+			behaviour.ShareText = Make.Text("txtShare", share, "SHARE", 0, 0, -1).gameObject;
+			behaviour.loadText = Make.Text("txtLoading", share, "...", 100, 0, -1);
+			behaviour.loadText.gameObject.SetActive(false);
+			behaviour.successText = Make.Text("txtShared", share, "SHARED", 0, -100, -1);
+			behaviour.successText.gameObject.SetActive(false);
+			behaviour.shareConfirm = confirm;
+		}
+
 		// Slots of a friends panel (FacebookUserBehaviour: the friend's picture on "Picture").
 		public const int FriendSlots = 4;
 

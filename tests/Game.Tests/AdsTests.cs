@@ -35,6 +35,27 @@ public class AdsTests
 		Assert.DoesNotContain("heard STORE_OPEN", seventh);
 	}
 
+	// Level 3 is timed (3:00): left alone, it is lost.
+	const string LoseLevel3 = Levels.Play + "wait 185\n";
+
+	const string Lose = "Main Camera/UI/MiddleCenterAnchor/LoseWindowContainer(Clone)";
+
+	[Fact]
+	public void AFifthLossAfterFourOffersABoosterBundleAndTheWayBackToTheMenuShowsAFuseAd()
+	{
+		HostSession session = Levels.PlayerOn(3, new System.Collections.Generic.Dictionary<string, object> { { "PREF_LEVEL_FAILS", 4 } });
+		string output = session.Run("listen STORE_OPEN string bool string\n" + LoseLevel3
+			+ "show Store/Container/BundleStore/txtTitle\nshow Main Camera/UI/AdsAnchor\n"
+			+ "tap Store/Container/btnClose\nwait 1\ntap " + Lose + "/btnLevelSelect\nwait 5\nshow " + Menu + "/MenuBar/txtLevel\n", "--age", "under");
+		Assert.Contains("Flurry: level_started level=3", output);
+		Assert.Contains("Flurry: level_failed level=3", output);
+		Assert.Contains("heard STORE_OPEN BOOSTER_BUNDLE_1 True POSESSION", output);
+		Assert.Contains("BundleStore/txtTitle text=\"LITTLE BOOSTER\"", output);
+		Assert.Contains("AdsAnchor/btnFreeBooBucks", Levels.After(output, "show Main Camera/UI/AdsAnchor"));
+		Assert.Contains("Fuse: ad shown", Levels.After(output, "wait 5"));
+		Assert.Contains("\"PREF_LEVEL_FAILS\": 1,", File.ReadAllText(session.PrefsFile));
+	}
+
 	[Fact]
 	public void TheOffersWallBlocksTapsAndTheBackKeyUntilClosedAndRemovedAdsShowNoOffers()
 	{
@@ -48,11 +69,13 @@ public class AdsTests
 		Assert.DoesNotContain("Store/Container", blocked);
 		Assert.Contains("ConfirmExitScreen/btnOkay", Between(output, "> show MiddleCenterAnchor/ConfirmExitScreen", null));
 
-		HostSession noAds = new HostSession();
-		File.WriteAllText(noAds.PrefsFile, "{ \"PREF_ADS_DISABLED\": \"True\" }");
-		string none = noAds.Run("wait 8\ntap " + Menu + "/btnOffers\nshow " + Menu + "\noffers\n", "--age", "under");
+		string none = Levels.PlayerOn(1, new System.Collections.Generic.Dictionary<string, object> { { "PREF_ADS_DISABLED", "True" } }).Run(
+			"wait 8\ntap " + Menu + "/btnOffers\nshow " + Menu + "\noffers\n" + Levels.Play.Substring("wait 8\n".Length)
+			+ "tap Main Camera/UI/UpperLeftAnchor/btnBack\nwait 5\nshow " + Menu + "/MenuBar/txtLevel\n", "--age", "under");
 		Assert.DoesNotContain("offers button: shown", none);
 		Assert.Contains("error: offers: no offers button on screen", none);
+		Assert.Contains("scene: MainMenu", Levels.After(none, "show " + Menu + "/MenuBar/txtLevel"));
+		Assert.DoesNotContain("Fuse: ad shown", none);
 	}
 
 	static string Between(string output, string from, string to)

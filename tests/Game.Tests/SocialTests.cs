@@ -66,16 +66,45 @@ public class SocialTests
 		Assert.Contains(Dialogs + "/PlayServicesFailed/txtFailure text=\"Could not connect to PLAY GAME SERVICES\"", output);
 	}
 
+	// Level 4's queue cleared floor by floor (LevelEndTests): a win.
+	const string WinLevel4 = "room 0 4\nwait 1\nroom 0 5\nwait 1\nroom 0 3\nwait 5\n"
+		+ "room 1 4\nwait 1\nroom 1 5\nwait 1\nroom 1 3\nwait 5\n"
+		+ "room 2 4\nwait 1\nroom 2 5\nwait 1\nroom 2 3\nwait 8\n";
+	const string Win = "Main Camera/UI/MiddleCenterAnchor/RetryWindowContainer(Clone)";
+	const string GamePopup = "Main Camera/UI/SocialAnchor/FacebookLoginPopup";
+	const string Share = "tap " + Win + "/btnShare\nwait 1\nshow " + Win + "/ShareConfirm/txtMessage\ntap " + Win + "/ShareConfirm/btnOkay\nwait 1\n"
+		+ "tap " + GamePopup + "/btnConnect\nwait 2\n";
+
+	[Fact]
+	public void AWonLevelIsSharedAfterConfirmingAndLoggingInAndAFailedLoginSaysSo()
+	{
+		string output = Levels.PlayerOn(4).Run(Levels.Play + WinLevel4 + Share
+			+ "show " + Win + "/btnShare\ntap " + Win + "/btnShare\nwait 1\nshow " + Win + "\n");
+		Assert.Contains("ShareConfirm/txtMessage text=\"I JUST REACHED LEVEL 4! CAN YOU SCARE MORE GUESTS THAN ME?\"", output);
+		Assert.Contains("Facebook: Local Player posted to the feed: {\"message\":\"\",\"link\":\"http://www.game-site.example/share\"", output);
+		Assert.Contains("\"caption\":\"I just reached level 4! Can you scare more guests than me?\"", output);
+		Assert.Contains(Win + "/btnShare/txtShared text=\"SHARED\"", Levels.After(output, "show " + Win + "/btnShare"));
+		// Once sent the button is off: a tap opens no confirm.
+		Assert.DoesNotContain("ShareConfirm", Levels.After(output, "show " + Win));
+
+		string failed = Levels.PlayerOn(4).Run(Levels.Play + WinLevel4 + Share + "show " + GamePopup + "\nshow " + Win + "/btnShare\n", "--facebook", "none");
+		Assert.DoesNotContain("posted to the feed", failed);
+		Assert.Contains(GamePopup + "/txtMessage text=\"Sharing failed. Connect to Facebook and try again\"", failed);
+		Assert.DoesNotContain("txtShared", Levels.After(failed, "show " + Win + "/btnShare"));
+	}
+
 	[Fact]
 	public void UnderAgePlayerSeesNoSocialButton()
 	{
-		string output = new HostSession().Run("wait 8\nshow\n"
+		string output = Levels.PlayerOn(4).Run("wait 8\nshow\n"
 			+ "tap " + Menu + "/MenuBar/btnStart\nwait 2\nshow MiddleCenterAnchor/LevelBriefingScreen\n"
 			+ "tap MiddleCenterAnchor/LevelBriefingScreen/btnClose\nwait 1\n"
-			+ "tap " + Menu + "/btnOptions\nwait 1\nshow " + Options + "\n", "--age", "under");
+			+ "tap " + Menu + "/btnOptions\nwait 1\nshow " + Options + "\ntap " + Options + "/btnOK\nwait 1\n"
+			+ Levels.Play.Substring("wait 8\n".Length) + WinLevel4 + "show\n", "--age", "under");
 		Assert.Contains("/MenuBar/btnStart", output);
 		Assert.Contains(Options + "/btnOK", output);
-		foreach(string button in new[] { "btnSignIn", "btnLeaderBoard", "FacebookLoginPopup", "btnConnect", "btnLogin", "btnGPGS", "btnFacebook", "PlayServicesDialog" })
+		Assert.Contains(Win + "/btnNext", output);
+		foreach(string button in new[] { "btnSignIn", "btnLeaderBoard", "FacebookLoginPopup", "btnConnect", "btnLogin", "btnGPGS", "btnFacebook", "PlayServicesDialog", "btnShare" })
 		{
 			Assert.DoesNotContain("/" + button, output);
 		}
