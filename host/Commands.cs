@@ -28,6 +28,7 @@ namespace Host
 			Add("show", Show);
 			Add("where", Where);
 			Add("listen", Listen);
+			Add("offers", StandIns.OffersCommand);
 			Add("quit", Quit);
 		}
 
@@ -320,6 +321,11 @@ namespace Host
 			if(alpha != null)
 			{
 				line.Append(string.Format(CultureInfo.InvariantCulture, " alpha={0:0.##}", alpha.Value));
+			}
+			string texture = StandIns.TextureName(go);
+			if(texture != null)
+			{
+				line.Append(" texture=\"").Append(texture).Append('"');
 			}
 			Rect? rect = ScreenRect(go);
 			if(rect != null)

@@ -1,0 +1,88 @@
+using System;
+using System.IO;
+using Xunit;
+
+public class AdsTests
+{
+	const string Menu = "MiddleCenterAnchor/MainMenuScreen";
+	const string Video = Menu + "/btnFreeBooBucks";
+	const string Money = "UpperCenterAnchor/BooBucksButton/txtBooBucks";
+	const string Blocker = "MiddleCenterAnchor/OffersClickBlocker";
+
+	[Fact]
+	public void RewardedVideosAddTheirCreditsAndTheButtonGoesWhenNoneAreLeft()
+	{
+		string output = new HostSession().Run("wait 8\n"
+			+ "tap " + Video + "\nwait 1\nshow " + Money + "\n"
+			+ "tap " + Video + "\ntap " + Video + "\nwait 1\nshow " + Menu + "\nshow " + Money + "\n", "--age", "under");
+		Assert.Contains("SuperSonic: ad played, 2 left", output);
+		Assert.Contains(Money + " text=\"50\"", output);
+		Assert.Contains("SuperSonic: ad played, 0 left", output);
+		Assert.Contains(Money + " text=\"150\"", output);
+		Assert.DoesNotContain(Video, output.Substring(output.LastIndexOf("> show " + Menu, StringComparison.Ordinal)));
+	}
+
+	[Fact]
+	public void TheSixthSessionOffersTheIntroBundleOnce()
+	{
+		HostSession session = new HostSession();
+		File.WriteAllText(session.PrefsFile, "{ \"PREF_SESSION_NUMBERS\": 5 }");
+		string sixth = session.Run("listen STORE_OPEN string bool string\nwait 8\nshow MiddleCenterAnchor/Store/Container/BundleStore/txtTitle\n", "--age", "under");
+		Assert.Contains("heard STORE_OPEN INTRO_BUNDLE True POSESSION", sixth);
+		Assert.Contains("BundleStore/txtTitle text=\"WELCOME BUNDLE\"", sixth);
+
+		string seventh = new HostSession(session.PrefsFile).Run("listen STORE_OPEN string bool string\nwait 8\n", "--age", "under");
+		Assert.DoesNotContain("heard STORE_OPEN", seventh);
+	}
+
+	// Level 3 is timed (3:00): left alone, it is lost.
+	const string LoseLevel3 = Levels.Play + "wait 185\n";
+
+	const string Lose = "Main Camera/UI/MiddleCenterAnchor/LoseWindowContainer(Clone)";
+
+	[Fact]
+	public void AFifthLossAfterFourOffersABoosterBundleAndTheWayBackToTheMenuShowsAFuseAd()
+	{
+		HostSession session = Levels.PlayerOn(3, new System.Collections.Generic.Dictionary<string, object> { { "PREF_LEVEL_FAILS", 4 } });
+		string output = session.Run("listen STORE_OPEN string bool string\n" + LoseLevel3
+			+ "show Main Camera/UI/MiddleCenterAnchor/Store/Container/BundleStore/txtTitle\nshow Main Camera/UI/AdsAnchor\n"
+			+ "tap Main Camera/UI/MiddleCenterAnchor/Store/Container/btnClose\nwait 1\ntap " + Lose + "/btnLevelSelect\nwait 5\nshow " + Menu + "/MenuBar/txtLevel\n", "--age", "under");
+		Assert.Contains("Flurry: level_started level=3", output);
+		Assert.Contains("Flurry: level_failed level=3", output);
+		Assert.Contains("heard STORE_OPEN BOOSTER_BUNDLE_1 True POSESSION", output);
+		Assert.Contains("BundleStore/txtTitle text=\"LITTLE BOOSTER\"", output);
+		Assert.Contains("AdsAnchor/btnFreeBooBucks", Levels.After(output, "show Main Camera/UI/AdsAnchor"));
+		Assert.Contains("Fuse: ad shown", Levels.After(output, "wait 5"));
+		Assert.Contains("\"PREF_LEVEL_FAILS\": 1,", File.ReadAllText(session.PrefsFile));
+	}
+
+	[Fact]
+	public void TheOffersWallBlocksTapsAndTheBackKeyUntilClosedAndRemovedAdsShowNoOffers()
+	{
+		string output = new HostSession().Run("wait 8\n"
+			+ "tap " + Menu + "/btnOffers\noffers\nshow " + Blocker + "\n"
+			+ "tap " + Menu + "/btnStore\nkey Escape\nwait 1\nshow MiddleCenterAnchor\n"
+			+ "offers close\nkey Escape\nwait 1\nshow MiddleCenterAnchor/ConfirmExitScreen\n", "--age", "under");
+		Assert.Contains(Blocker + " rect=(0,0,2048,1536)\noffers button: shown TOP_LEFT\noffers wall: open", output);
+		string blocked = Between(output, "> show MiddleCenterAnchor\n", "> offers close");
+		Assert.DoesNotContain("ConfirmExitScreen", blocked);
+		Assert.DoesNotContain("Store/Container", blocked);
+		Assert.Contains("ConfirmExitScreen/btnOkay", Between(output, "> show MiddleCenterAnchor/ConfirmExitScreen", null));
+
+		string none = Levels.PlayerOn(1, new System.Collections.Generic.Dictionary<string, object> { { "PREF_ADS_DISABLED", "True" } }).Run(
+			"wait 8\ntap " + Menu + "/btnOffers\nshow " + Menu + "\noffers\n" + Levels.Play.Substring("wait 8\n".Length)
+			+ "tap Main Camera/UI/UpperLeftAnchor/btnBack\nwait 5\nshow " + Menu + "/MenuBar/txtLevel\n", "--age", "under");
+		Assert.DoesNotContain("offers button: shown", none);
+		Assert.Contains("error: offers: no offers button on screen", none);
+		Assert.Contains("scene: MainMenu", Levels.After(none, "show " + Menu + "/MenuBar/txtLevel"));
+		Assert.DoesNotContain("Fuse: ad shown", none);
+	}
+
+	static string Between(string output, string from, string to)
+	{
+		int start = output.IndexOf(from, StringComparison.Ordinal);
+		Assert.True(start >= 0, "missing " + from);
+		int end = to == null ? -1 : output.IndexOf(to, start + from.Length, StringComparison.Ordinal);
+		return end < 0 ? output.Substring(start) : output.Substring(start, end - start);
+	}
+}
