@@ -39,6 +39,7 @@ public class FacebookUserBehaviour : MonoBehaviour
 		{ 
 			_userInfo = value;
 			hasUser = true;
+			SetText();
 			// Setting a user starts the picture request right away; value must not be null.
 			SetImage(_userInfo.userId.ToString());
 		}
@@ -182,6 +183,9 @@ public class FacebookUserBehaviour : MonoBehaviour
 	
 	private void SetText()
 	{
+		tk2dTextMesh label = GetComponentsInChildren<tk2dTextMesh>(true)[0];
+		label.text = _userInfo.name + "\n" + _userInfo.score;
+		label.Commit();
 	}
 	
 

@@ -108,7 +108,8 @@ namespace Host
 			behaviour.shareConfirm = confirm;
 		}
 
-		// Slots of a friends panel (FacebookUserBehaviour: the friend's picture on "Picture").
+		// Slots of a friends panel (FacebookUserBehaviour: the friend's picture on "Picture", name and
+		// score on "txtName").
 		public const int FriendSlots = 4;
 
 		// A panel of the friends who have reached the chosen level (FBUsersContainerBehaviour): its
@@ -127,6 +128,7 @@ namespace Host
 				Make.Sprite(slot, "FriendFrame");
 				GameObject picture = Make.Obj("Picture", slot, 0, 0, -1);
 				picture.AddComponent<MeshRenderer>();
+				Make.Text("txtName", slot, "", 0, -90, -1);
 				slots[i] = slot.AddComponent<FacebookUserBehaviour>();
 				slots[i].img = picture;
 				slots[i].defaultImage = Make.Texture("FacebookSilhouette");

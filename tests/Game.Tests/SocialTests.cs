@@ -26,6 +26,7 @@ public class SocialTests
 		string brief = Between(output, "> show MiddleCenterAnchor/LevelBriefingScreen/FriendsPanel", "> console");
 		Assert.Contains("FriendsPanel/txtStatus text=\"FRIENDS ON THIS LEVEL\"", brief);
 		Assert.Contains("FriendsPanel/Users/Friend1/Picture texture=\"picture of Ann\"", brief);
+		Assert.Contains("FriendsPanel/Users/Friend1/txtName text=\"Ann\n1\"", brief);
 		Assert.DoesNotContain("Friend2", brief);
 		Assert.Contains("Facebook: Local Player gained the achievement http://www.game-site.example/achievements/ACHIEVEMENT_ROLLING_IN_THE_DOUGH.html", output);
 		string board = Between(output, "> show MiddleCenterAnchor/Leaderboard", null);
