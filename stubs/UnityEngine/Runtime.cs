@@ -778,7 +778,8 @@ namespace UnityEngine
 
 		internal static void RequestLoad(string name, AsyncOperation op)
 		{
-			if (!scenes.ContainsKey(name))
+			// A null name is logged and loads nothing, as the engine does, rather than throwing.
+			if (name == null || !scenes.ContainsKey(name))
 			{
 				Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
 				return;

@@ -10,7 +10,7 @@ public class LevelEndTests
 	const string Bar = "MiddleCenterAnchor/MainMenuScreen/MenuBar";
 	const string Options = "Main Camera/UI/MiddleCenterAnchor";
 
-	// Level 4 (turn limit, 12 moves, two scare points a floor) has a fixed queue: ghost, adult,
+	// Level 4 (turn limit, 8 moves, two scare points a floor) has a fixed queue: ghost, adult,
 	// adult, chef ghost, adult, adult, ghost, adult, adult. A ghost in the middle room of a floor
 	// and an adult either side clear it (7,500 points over three floors: one star).
 	const string WinLevel4 = "room 0 4\nwait 1\nroom 0 5\nwait 1\nroom 0 3\nwait 5\n"
@@ -25,9 +25,9 @@ public class LevelEndTests
 			+ "show " + Hud + "MoveCounter\nshow " + Win + "\n"
 			+ "tap " + Win + "/btnNext\nwait 8\nshow " + Bar + "\nshow UpperCenterAnchor/BooBucksButton/txtBooBucks\n", "--age", "under");
 
-		Assert.Contains("MoveCounter/txtMoves text=\"12\"", Levels.After(output, "show " + Hud + "MoveCounter"));
+		Assert.Contains("MoveCounter/txtMoves text=\"8\"", Levels.After(output, "show " + Hud + "MoveCounter"));
 		// The guest that completes a floor is shocked before it lands, so it takes no move.
-		Assert.Contains("MoveCounter/txtMoves text=\"6\"", Levels.After(output, "show " + Hud + "MoveCounter", output.IndexOf("room 2 3")));
+		Assert.Contains("MoveCounter/txtMoves text=\"2\"", Levels.After(output, "show " + Hud + "MoveCounter", output.IndexOf("room 2 3")));
 		string window = Levels.After(output, "show " + Win);
 		Assert.Contains(Win + "/txtLevel text=\"LEVEL 4\"", window);
 		Assert.Contains(Win + "/txtScore text=\"7,500 PTS\"", window);
@@ -50,6 +50,30 @@ public class LevelEndTests
 		Assert.Contains(Bar + "/Star1 sprite=LevelStar\n", bar);
 		Assert.Contains(Bar + "/Star2 sprite=LevelStar hidden", bar);
 		Assert.Contains("LevelBriefingScreen/txtScore text=\"7,500\"", Levels.After(output, "show MiddleCenterAnchor/LevelBriefingScreen"));
+	}
+
+	// Each visitor that lands takes a move. A ghost in the corner scares only its neighbour, so
+	// no floor clears: the eighth move ends the level with a room still free, and retry starts the
+	// count again.
+	[Fact]
+	public void RunningOutOfMovesLosesPays100AndRetryStartsTheCountAgain()
+	{
+		HostSession session = Levels.PlayerOn(4);
+		string script = Levels.Play;
+		for(int move = 0; move < 8; move++)
+		{
+			script += "room " + move / 3 + " " + (5 - move % 3) + "\nwait 1\n";
+		}
+		string output = session.Run(script + "wait 2\nshow " + Hud + "MoveCounter\nboard\nshow " + Lose + "\n"
+			+ "tap " + Lose + "/btnRetry\nwait 7\nshow " + Hud + "MoveCounter\n", "--age", "under");
+
+		Assert.Contains("MoveCounter/txtMoves text=\"0\"", Levels.After(output, "show " + Hud + "MoveCounter"));
+		Assert.Contains("board: moves 8, free rooms 1, floors cleared 0,", Levels.After(output, "board"));
+		string window = Levels.After(output, "show " + Lose);
+		Assert.Contains(Lose + "/txtLevel text=\"LEVEL 4\"", window);
+		Assert.Contains(Lose + "/txtMessage text=\"YOU RAN OUT OF MOVES!\"", window);
+		Assert.Contains("MoveCounter/txtMoves text=\"8\"", Levels.After(output, "show " + Hud + "MoveCounter", output.IndexOf("btnRetry")));
+		Assert.Contains("\"money\": 100,", File.ReadAllText(session.PrefsFile));
 	}
 
 	// Level 3 is timed: 3:00, and each cleared floor gives three seconds back.
