@@ -59,7 +59,8 @@ public class LevelEndTests
 	public void RunningOutOfMovesLosesPays100AndRetryStartsTheCountAgain()
 	{
 		HostSession session = Levels.PlayerOn(4);
-		string script = Levels.Play;
+		const string info = "MiddleCenterAnchor/LevelBriefingScreen/txtObjectiveInfo";
+		string script = Levels.Play.Replace("tap MiddleCenterAnchor/LevelBriefingScreen/btnPlay", "show " + info + "\ntap MiddleCenterAnchor/LevelBriefingScreen/btnPlay");
 		for(int move = 0; move < 8; move++)
 		{
 			script += "room " + move / 3 + " " + (5 - move % 3) + "\nwait 1\n";
@@ -67,6 +68,8 @@ public class LevelEndTests
 		string output = session.Run(script + "wait 2\nshow " + Hud + "MoveCounter\nboard\nshow " + Lose + "\n"
 			+ "tap " + Lose + "/btnRetry\nwait 7\nshow " + Hud + "MoveCounter\n", "--age", "under");
 
+		// The brief gives the limit as a number of moves, not as a time.
+		Assert.Contains(info + " text=\"SCARE 3 FLOORS IN 8 MOVES\"", output);
 		Assert.Contains("MoveCounter/txtMoves text=\"0\"", Levels.After(output, "show " + Hud + "MoveCounter"));
 		Assert.Contains("board: moves 8, free rooms 1, floors cleared 0,", Levels.After(output, "board"));
 		string window = Levels.After(output, "show " + Lose);
