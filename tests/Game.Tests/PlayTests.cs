@@ -1,3 +1,8 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 // Level 1: floors of rooms 5, 4 and 3 on rows 0 to 2, one scare point a floor, and a fixed queue:
@@ -90,5 +95,121 @@ public class PlayTests
 		Assert.Contains("(hint)", idle);
 		Assert.Contains("board: moves 1,", Levels.After(output, "board", output.LastIndexOf("> wait 5")));
 		Assert.DoesNotContain("Exception", output);
+	}
+
+	// Level 10's floors come from two chunks: chunk 5 paints floors 0 to 6 (three or four rooms),
+	// chunk 6 floors 7 to 9 (four rooms, columns 5 to 2), nothing above. Its queue is random, so a
+	// greedy player reads the board after each move, until the first floor of the second chunk has
+	// been filled and cleared (floors clear from the bottom only); a game lost to the queue's luck
+	// (a few in a hundred) is played again.
+	[Fact]
+	public void FloorsOfTheSecondChunkArePaintedAndPlayed()
+	{
+		string text = "";
+		for(int game = 0; game < 3 && GreedyPlayer.Cleared(text) < 8; game++)
+		{
+			HostSession session = Levels.PlayerOn(10);
+			StringWriter output = new StringWriter();
+			session.Type("Host", "Host.Runner").GetMethod("Run").Invoke(null,
+				new object[] { new string[] { "--prefs", session.PrefsFile, "--age", "under" }, new GreedyPlayer(output), output });
+			text = output.ToString();
+		}
+
+		Assert.Matches(@"row 6 y=\d+ score \d+/2: 5=\S+ 4=\S+ 3=\S+\n", text);
+		foreach(int row in new int[] { 7, 8, 9 })
+		{
+			Assert.Matches(@"row " + row + @" y=\d+ score \d+/2: 5=\S+ 4=\S+ 3=\S+ 2=\S+\n", text);
+		}
+		Assert.DoesNotMatch(@"row 1\d ", text);
+		Assert.Matches(@"> room [789] \d\n", text);
+		Assert.True(GreedyPlayer.Cleared(text) >= 8);
+		Assert.Contains("Floors/txtTotalFloors text=\"10\"", text);
+		Assert.DoesNotContain("Exception", text);
+	}
+
+	// Into level 10, then each move: the front visitor into the room after which the floors score
+	// most, each floor weighing a quarter of the one below it: its guests' scare up to the target,
+	// the best free room's scare label, its free rooms. An imp scares the rooms beside it by 1, a
+	// werewolf those beside it by 2 and the two below it by 1.
+	class GreedyPlayer : TextReader
+	{
+		readonly StringWriter output;
+		bool full;
+		readonly Queue<string> commands = new Queue<string>((Levels.Play + "show Main Camera/UI/UpperLeftAnchor/Floors\nboard").Split('\n'));
+
+		public GreedyPlayer(StringWriter output)
+		{
+			this.output = output;
+		}
+
+		public override string ReadLine()
+		{
+			if(commands.Count == 0)
+			{
+				string text = output.ToString();
+				string board = text.Substring(text.LastIndexOf("board: moves"));
+				Dictionary<int, Dictionary<int, (string who, int scare)>> floors = new Dictionary<int, Dictionary<int, (string who, int scare)>>();
+				foreach(Match row in Regex.Matches(board, @"^row (\d+) [^:]*:(.*)$", RegexOptions.Multiline))
+				{
+					floors[int.Parse(row.Groups[1].Value)] = Regex.Matches(row.Groups[2].Value, @" (\d+)=([A-Za-z_]+)([+-]\d+)?(\S*)").Where(room => !room.Groups[4].Value.Contains("dark"))
+						.ToDictionary(room => int.Parse(room.Groups[1].Value), room => (room.Groups[2].Value, room.Groups[3].Success ? int.Parse(room.Groups[3].Value) : 0));
+				}
+				if(Cleared(board) >= 8 || (full && board.Contains("free rooms 0,")))
+				{
+					return null;
+				}
+				// No free room: the game is over, unless a floor is still clearing.
+				full = board.Contains("free rooms 0,");
+				if(full)
+				{
+					commands.Enqueue("board");
+					return "wait 6";
+				}
+				string front = Regex.Match(board, @"queue: (\w+)").Groups[1].Value;
+				double best = double.MinValue;
+				string move = null;
+				foreach(int row in floors.Keys)
+				{
+					foreach(int column in floors[row].Keys.Where(c => floors[row][c].who == "free"))
+					{
+						Dictionary<int, Dictionary<int, (string who, int scare)>> after = floors.ToDictionary(f => f.Key, f => new Dictionary<int, (string who, int scare)>(f.Value));
+						after[row][column] = front.StartsWith("Guest") ? ("Guest", floors[row][column].scare) : ("Ghost", 0);
+						if(!front.StartsWith("Guest"))
+						{
+							Scare(after, row, column - 1, front.Contains("Werewolf") ? 2 : 1);
+							Scare(after, row, column + 1, front.Contains("Werewolf") ? 2 : 1);
+							Scare(after, row - 1, column, front.Contains("Werewolf") ? 1 : 0);
+							Scare(after, row - 2, column, front.Contains("Werewolf") ? 1 : 0);
+						}
+						double worth = after.Sum(f => (Math.Min(f.Value.Values.Where(r => r.who.StartsWith("Guest")).Sum(r => r.scare), 2) * 10
+							+ Math.Min(f.Value.Values.Where(r => r.who == "free").Select(r => r.scare).DefaultIfEmpty(0).Max(), 2) * 3
+							+ Math.Min(f.Value.Values.Count(r => r.who == "free"), 2)) * Math.Pow(4, floors.Keys.Min() - f.Key));
+						if(worth > best)
+						{
+							best = worth;
+							move = "room " + row + " " + column;
+						}
+					}
+				}
+				commands.Enqueue("wait 6");
+				commands.Enqueue("board");
+				return move;
+			}
+			return commands.Dequeue();
+		}
+
+		public static int Cleared(string output)
+		{
+			Match cleared = Regex.Match(output, @"floors cleared (\d+)", RegexOptions.RightToLeft);
+			return cleared.Success ? int.Parse(cleared.Groups[1].Value) : 0;
+		}
+
+		static void Scare(Dictionary<int, Dictionary<int, (string who, int scare)>> floors, int row, int column, int by)
+		{
+			if(floors.ContainsKey(row) && floors[row].ContainsKey(column))
+			{
+				floors[row][column] = (floors[row][column].who, floors[row][column].scare + by);
+			}
+		}
 	}
 }
