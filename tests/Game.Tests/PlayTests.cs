@@ -97,16 +97,16 @@ public class PlayTests
 		Assert.DoesNotContain("Exception", output);
 	}
 
-	// Level 10's floors come from two chunks: chunk 5 paints floors 0 to 6 (three or four rooms),
-	// chunk 6 floors 7 to 9 (four rooms, columns 5 to 2), nothing above. Its queue is random, so a
-	// greedy player reads the board after each move, until the first floor of the second chunk has
-	// been filled and cleared (floors clear from the bottom only); a game lost to the queue's luck
-	// (a few in a hundred) is played again.
+	// Level 10's floors come from three chunks: chunk 5 twice (floors 0 to 13, painted at the
+	// start) and chunk 6 (floors 14 to 16, four rooms, columns 5 to 2), painted as the camera climbs
+	// once the bottom floor reaches the second chunk; nothing above. Its queue is random, so a
+	// greedy player reads the board after each move until ten floors are cleared and floor 14 is in
+	// view (floors clear from the bottom only); a game lost to the queue's luck is played again.
 	[Fact]
-	public void FloorsOfTheSecondChunkArePaintedAndPlayed()
+	public void FloorsOfTheLastChunkArePaintedAsTheCameraClimbs()
 	{
 		string text = "";
-		for(int game = 0; game < 3 && GreedyPlayer.Cleared(text) < 8; game++)
+		for(int game = 0; game < 3 && GreedyPlayer.Cleared(text) < 10; game++)
 		{
 			HostSession session = Levels.PlayerOn(10);
 			StringWriter output = new StringWriter();
@@ -116,14 +116,10 @@ public class PlayTests
 		}
 
 		Assert.Matches(@"row 6 y=\d+ score \d+/2: 5=\S+ 4=\S+ 3=\S+\n", text);
-		foreach(int row in new int[] { 7, 8, 9 })
-		{
-			Assert.Matches(@"row " + row + @" y=\d+ score \d+/2: 5=\S+ 4=\S+ 3=\S+ 2=\S+\n", text);
-		}
-		Assert.DoesNotMatch(@"row 1\d ", text);
-		Assert.Matches(@"> room [789] \d\n", text);
-		Assert.True(GreedyPlayer.Cleared(text) >= 8);
-		Assert.Contains("Floors/txtTotalFloors text=\"10\"", text);
+		Assert.Matches(@"row 14 y=\d+ score \d+/2: 5=\S+ 4=\S+ 3=\S+ 2=\S+\n", text);
+		Assert.DoesNotMatch(@"row 1[7-9] ", text);
+		Assert.True(GreedyPlayer.Cleared(text) >= 10);
+		Assert.Contains("Floors/txtTotalFloors text=\"17\"", text);
 		Assert.DoesNotContain("Exception", text);
 	}
 
@@ -154,7 +150,7 @@ public class PlayTests
 					floors[int.Parse(row.Groups[1].Value)] = Regex.Matches(row.Groups[2].Value, @" (\d+)=([A-Za-z_]+)([+-]\d+)?(\S*)").Where(room => !room.Groups[4].Value.Contains("dark"))
 						.ToDictionary(room => int.Parse(room.Groups[1].Value), room => (room.Groups[2].Value, room.Groups[3].Success ? int.Parse(room.Groups[3].Value) : 0));
 				}
-				if(Cleared(board) >= 8 || (full && board.Contains("free rooms 0,")))
+				if(Cleared(board) >= 10 || (full && board.Contains("free rooms 0,")))
 				{
 					return null;
 				}
