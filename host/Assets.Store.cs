@@ -40,14 +40,7 @@ namespace Host
 			{
 				return;
 			}
-			GameObject child = Make.Obj("TalismanIcon", prefab, 0, 0, -1);
-			TalismanIcon icon = child.AddComponent<TalismanIcon>();
-			icon.background = Make.Sprite("Background", child, "TalismanBackdrop", 0, 0, 2);
-			icon.shade = Make.Sprite("Shade", child, "TalismanShade", 0, 0, 1);
-			icon.highlight = Make.Sprite("Highlight", child, "TalismanHighlight", 0, 0, 0.5f);
-			icon.icon = Make.Sprite("Icon", child, "POSESSION", 0, 0, 0);
-			icon.txtQty = Make.Text("txtQty", child, "0", 90, -90, -1);
-			icon.hasQty = true;
+			Make.TalismanIcon(prefab, 0, 90, -90);
 		}
 
 		static Brush StoreBrush(string spriteName)

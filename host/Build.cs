@@ -59,6 +59,21 @@ namespace Host
 			return Text(Obj(name, parent, x, y, z), text);
 		}
 
+		// A TalismanIcon child: backdrop, shade, highlight and icon in the talisman's colours, and the
+		// count owned at (qtyX, qtyY).
+		public static TalismanIcon TalismanIcon(GameObject parent, float y, float qtyX, float qtyY)
+		{
+			GameObject child = Obj("TalismanIcon", parent, 0, y, -1);
+			TalismanIcon icon = child.AddComponent<TalismanIcon>();
+			icon.background = Sprite("Background", child, "TalismanBackdrop", 0, 0, 3);
+			icon.shade = Sprite("Shade", child, "TalismanShade", 0, 0, 2);
+			icon.highlight = Sprite("Highlight", child, "TalismanHighlight", 0, 0, 1);
+			icon.icon = Sprite("Icon", child, "POSESSION", 0, 0, 0);
+			icon.txtQty = Text("txtQty", child, "0", qtyX, qtyY, -1);
+			icon.hasQty = true;
+			return icon;
+		}
+
 		// A box collider of w x h (x d) world units, centred on the object.
 		public static BoxCollider Box(GameObject go, float w, float h, float d = 1)
 		{

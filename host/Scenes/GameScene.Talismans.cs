@@ -31,14 +31,7 @@ namespace Host
 			meter.tier2Bar = Bar("Tier2Bar", 1);
 			meter.tier3Bar = Bar("Tier3Bar", 2);
 
-			GameObject icon = Make.Obj("TalismanIcon", SpookMeter, 0, 420, -1);
-			TalismanIcon talismanIcon = icon.AddComponent<TalismanIcon>();
-			talismanIcon.background = Make.Sprite("Backdrop", icon, "TalismanBackdrop", 0, 0, 3);
-			talismanIcon.shade = Make.Sprite("Shade", icon, "TalismanShade", 0, 0, 2);
-			talismanIcon.highlight = Make.Sprite("Highlight", icon, "TalismanHighlight", 0, 0, 1);
-			talismanIcon.icon = Make.Sprite("Icon", icon, "POSESSION", 0, 0, 0);
-			talismanIcon.txtQty = Make.Text("txtQty", icon, "0", 60, -60, -1);
-			talismanIcon.hasQty = true;
+			TalismanIcon talismanIcon = Make.TalismanIcon(SpookMeter, 420, 60, -60);
 			meter.talismanIcon = talismanIcon;
 			meter.talismanBackDrop = talismanIcon.background;
 			meter.talismanShade = talismanIcon.shade;
