@@ -9,34 +9,16 @@ public class LevelBriefTests
 	const string Brief = "MiddleCenterAnchor/LevelBriefingScreen";
 	const string OpenBrief = "wait 8\ntap MiddleCenterAnchor/MainMenuScreen/MenuBar/btnStart\nwait 3\n";
 
-	// The saved profile of a player who has reached level 7 (classic, with the scare meter), scored
-	// 4,500 on it with two stars, unlocked the lightning talisman and owns the given talismans.
-	static HostSession PlayerOnLevel7(Dictionary<string, int> owned, int selectedTalisman, int money)
+	// A player on level 7 who scored 4,500 on it with two stars and owns the given talismans.
+	static HostSession PlayerOnLevel7(Dictionary<int, int> owned, int selectedTalisman, int money)
 	{
-		Dictionary<string, object> inventory = new Dictionary<string, object>();
-		foreach(KeyValuePair<string, int> t in owned)
-		{
-			inventory[t.Key] = new { id = int.Parse(t.Key), amountOwned = t.Value };
-		}
-		Dictionary<string, object> prefs = new Dictionary<string, object>
-		{
-			{ "highestLevel", 7 }, { "selectedLevel", 7 }, { "money", money },
-			{ "lightningUnlocked", "True" }, { "selectedTalisman", selectedTalisman },
-			{ "talismanInventory", JsonSerializer.Serialize(inventory) },
-		};
-		for(int level = 1; level <= 7; level++)
-		{
-			prefs["Level" + level] = level == 7 ? "{\"score\": 4500,\"stars\": 2,\"time\": 0,\"turns\": 0}" : "{\"score\": 0,\"stars\": 0,\"time\": 0,\"turns\": 0}";
-		}
-		HostSession session = new HostSession();
-		File.WriteAllText(session.PrefsFile, JsonSerializer.Serialize(prefs));
-		return session;
+		return Levels.PlayerOnLevel7(owned, selectedTalisman, money, new Dictionary<string, object> { { "Level7", "{\"score\": 4500,\"stars\": 2,\"time\": 0,\"turns\": 0}" } });
 	}
 
 	[Fact]
 	public void BriefShowsTheLevelPicksATalismanAndPlaysIntoTheLevelIntro()
 	{
-		HostSession session = PlayerOnLevel7(new Dictionary<string, int> { { "0", 5 }, { "1", 2 } }, 0, 0);
+		HostSession session = PlayerOnLevel7(new Dictionary<int, int> { { 0, 5 }, { 1, 2 } }, 0, 0);
 		string output = session.Run(OpenBrief +
 			"show " + Brief + "\n" +
 			"tap " + Brief + "/btnClose\nwait 1\nshow MiddleCenterAnchor\n" +
@@ -76,7 +58,7 @@ public class LevelBriefTests
 	{
 		string script = OpenBrief + "tap " + Brief + "/btnPlay\nwait 1\nshow " + Brief + "/NoTalismanPopup\n" +
 			"tap " + Brief + "/NoTalismanPopup/btnGetMore\nwait 0.5\nshow\n";
-		Dictionary<string, int> possessionOnly = new Dictionary<string, int> { { "0", 5 } };
+		Dictionary<int, int> possessionOnly = new Dictionary<int, int> { { 0, 5 } };
 
 		string poor = RunWatchingStore(PlayerOnLevel7(possessionOnly, 1, 0), script);
 		Assert.Contains(Brief + "/NoTalismanPopup/Icon sprite=LIGHTNING", poor);

@@ -33,6 +33,30 @@ public static class Levels
 		return session;
 	}
 
+	// A player on level 7 (classic, with the scare meter) with the lightning talisman unlocked, who
+	// owns the given talismans (id, count), has the given one picked and the given Boo Bucks.
+	public static HostSession PlayerOnLevel7(Dictionary<int, int> owned, int selectedTalisman, int money, Dictionary<string, object> more = null)
+	{
+		Dictionary<string, object> inventory = new Dictionary<string, object>();
+		foreach(KeyValuePair<int, int> talisman in owned)
+		{
+			inventory[talisman.Key.ToString()] = new { id = talisman.Key, amountOwned = talisman.Value };
+		}
+		Dictionary<string, object> prefs = new Dictionary<string, object>
+		{
+			{ "money", money }, { "lightningUnlocked", "True" }, { "selectedTalisman", selectedTalisman },
+			{ "talismanInventory", JsonSerializer.Serialize(inventory) },
+		};
+		if(more != null)
+		{
+			foreach(KeyValuePair<string, object> pair in more)
+			{
+				prefs[pair.Key] = pair.Value;
+			}
+		}
+		return PlayerOn(7, prefs);
+	}
+
 	// What a command printed: from its echo to the next command's.
 	public static string After(string output, string command, int from = 0)
 	{

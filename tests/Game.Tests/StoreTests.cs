@@ -20,11 +20,7 @@ public class StoreTests
 	// given one picked and the given Boo Bucks.
 	static HostSession PlayerOnLevel7(int selectedTalisman, int money)
 	{
-		string inventory = JsonSerializer.Serialize(new Dictionary<string, object> { { "0", new { id = 0, amountOwned = 5 } } });
-		return Levels.PlayerOn(7, new Dictionary<string, object>
-		{
-			{ "money", money }, { "lightningUnlocked", "True" }, { "selectedTalisman", selectedTalisman }, { "talismanInventory", inventory },
-		});
+		return Levels.PlayerOnLevel7(new Dictionary<int, int> { { 0, 5 } }, selectedTalisman, money);
 	}
 
 	// 2,500 Boo Bucks and no lightning talisman: the brief's popup opens the talismans page, the

@@ -17,24 +17,7 @@ public class TalismanTests
 	// unlocked, five of each, the given one picked and the given Boo Bucks.
 	static HostSession PlayerOnLevel7(int selectedTalisman, int money)
 	{
-		Dictionary<string, object> inventory = new Dictionary<string, object>();
-		for(int id = 0; id < 3; id++)
-		{
-			inventory[id.ToString()] = new { id, amountOwned = 5 };
-		}
-		Dictionary<string, object> prefs = new Dictionary<string, object>
-		{
-			{ "highestLevel", 7 }, { "selectedLevel", 7 }, { "money", money },
-			{ "lightningUnlocked", "True" }, { "monsterUnlocked", "True" }, { "selectedTalisman", selectedTalisman },
-			{ "talismanInventory", JsonSerializer.Serialize(inventory) },
-		};
-		for(int level = 1; level <= 7; level++)
-		{
-			prefs["Level" + level] = "{\"score\": 0,\"stars\": 0,\"time\": 0,\"turns\": 0}";
-		}
-		HostSession session = new HostSession();
-		File.WriteAllText(session.PrefsFile, JsonSerializer.Serialize(prefs));
-		return session;
+		return Levels.PlayerOnLevel7(new Dictionary<int, int> { { 0, 5 }, { 1, 5 }, { 2, 5 } }, selectedTalisman, money, new Dictionary<string, object> { { "monsterUnlocked", "True" } });
 	}
 
 	[Fact]
