@@ -83,6 +83,7 @@ public class PurchaseManager{
 	void purchaseFailed(string error)
 	{
 		Messenger<string>.Broadcast("PURCHASE_PROGRESS", Strings.Instance.GetString(PURCHASE_FAILED).Replace("[REPLACE]", "Google Play Store").ToUpper());
+		Messenger.Broadcast("PURCHASE_PROGRESS_CLOSE");
 		_purchaseSent = false;
 	}
 	

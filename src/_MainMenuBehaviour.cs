@@ -93,6 +93,7 @@ public class _MainMenuBehaviour : MonoBehaviour
 		_optionsScreen.SetActive(false);
 		_confirmExitScreen.SetActive(false);
 		_talismanSelectScreen.SetActive(false);
+		_storeScreen.SetActive(false);
 		
 		// set listeners
 		Messenger<STATE>.AddListener("CHANGE_SCREEN", handleScreenChange);

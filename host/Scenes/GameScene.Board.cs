@@ -78,19 +78,5 @@ namespace Host
 				Make.Sprite("Cloud2", bank, "Cloud2", 500, 40, 0);
 			}
 		}
-
-		// After every part is built: the store _MainGameBehaviour closes on waking (HideStore) is the
-		// store part's (BuildStore); without one, a closed, empty, switched-off store stands in.
-		static void FinishBoard()
-		{
-			if(MainGame.store == null)
-			{
-				GameObject store = Make.Off("Store", MiddleCenter, 0, 0, -100);
-				StoreBehaviour behaviour = store.AddComponent<StoreBehaviour>();
-				behaviour.container = Make.Obj("Container", store);
-				Make.Sprite(behaviour.container, "StoreContainer");
-				MainGame.store = behaviour;
-			}
-		}
 	}
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Host
 {
 	// The level being played: the camera, each part's objects (the board part's _MainGame object
-	// first, which the later parts wire into), then FinishBoard, then the loading screen (under the
+	// first, which the later parts wire into), then the loading screen (under the
 	// HUD's MiddleCenterAnchor, so it covers the screen wherever the camera has climbed).
 	public static partial class GameScene
 	{
@@ -26,7 +26,6 @@ namespace Host
 			BuildSocial();
 			BuildAds();
 			BuildGamepad();
-			FinishBoard();
 			LoadingScreen = Shared.LoadingScreen(MiddleCenter);
 		}
 

@@ -198,7 +198,7 @@ namespace Host
 		// store (BuildStore).
 		static void FinishLevelBrief()
 		{
-			talismanPicker.store = Store.GetComponentInChildren<StoreBehaviour>();
+			talismanPicker.store = StoreOverlay;
 		}
 	}
 }

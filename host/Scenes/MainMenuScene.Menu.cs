@@ -3,9 +3,9 @@ using UnityEngine;
 namespace Host
 {
 	// The menu's own screens: the buttons of the main menu screen (MainMenuScreenBehaviour's
-	// messages, the terms and offers buttons), the store screen's shell with its Back
-	// (StoreScreenBehaviour), the credits screen, the leaderboard's close button, and the exit
-	// prompt the back key opens (ConfirmExitBehaviour). The screens' contents that other parts
+	// messages, the terms and offers buttons), the store screen (MainMenuScene.StoreScreen.cs), the
+	// credits screen, the leaderboard's close button, and the exit prompt the back key opens
+	// (ConfirmExitBehaviour). The screens' contents that other parts
 	// fill (store pages, options, level brief, the leaderboard's friends) come from their files.
 	public static partial class MainMenuScene
 	{
@@ -45,18 +45,6 @@ namespace Host
 			GameObject go = Make.Button(name, MainMenuScreen, "btnMenu", 240, 120, target, message, x, y, -10).gameObject;
 			Make.Text("Label", go, label, 0, 0, -1);
 			return go;
-		}
-
-		// The store screen (CHANGE_SCREEN STORE shows it in place of the menu): its selected item
-		// popup, hidden each time it shows, and Back to the menu. The pages inside come with the
-		// store. _MainMenuBehaviour must find it active and hides it only on leaving the store, so
-		// its Back shows on the menu until the first visit.
-		static void BuildStoreScreen()
-		{
-			GameObject anchor = Make.Obj("MiddleCenterAnchor", Store);
-			Make.Sprite("SelectedItemPopup", anchor, "StoreItemPopup", 0, 0, -20);
-			Make.Button("btnBack", Store, "btnBack", 160, 120, Store, "Back", -900, 680, -30);
-			Store.AddComponent<StoreScreenBehaviour>();
 		}
 
 		// Fills `parent`, the object shown as the credits screen: backdrop, title, the names, and

@@ -2,16 +2,17 @@ using UnityEngine;
 
 namespace Host
 {
-	// The main menu's store: the overlay on the `Store` object, and the Boo Bucks button at the
-	// top of the menu (the player's Boo Bucks; a tap opens the store on its Boo Bucks page; its
-	// backdrop shows only on the menu's main screen).
+	// The main menu's store: the overlay (StoreOverlay, apart from the `Store` screen so that it
+	// hears STORE_OPEN whichever screen shows, and in front of them all, the level brief's talisman
+	// picker included), and the Boo Bucks button at the top of the menu (the player's Boo Bucks; a
+	// tap opens the store on its Boo Bucks page; its backdrop shows only on the menu's main screen).
 	public static partial class MainMenuScene
 	{
 		public static StoreBehaviour StoreOverlay;
 
 		static partial void BuildStore()
 		{
-			StoreOverlay = StoreScreen.Build(Store);
+			StoreOverlay = StoreScreen.Build(StoreOverlayObject);
 
 			GameObject button = Make.Obj("BooBucksButton", UpperCenter, -760, -110, -50);
 			GameObject background = Make.Sprite("Background", button, "BooBucksButtonBackdrop", 0, 0, 1).gameObject;

@@ -6,7 +6,7 @@ namespace Host
 	// The talisman choose screen (TalismanChooseScreenBehaviour), opened by the menu's Play: two
 	// scrolling tile lists (talisman cards and creature packs) switched by two tabs, the selected
 	// talisman's description, the Boo Bucks, the confirm popup for buying more of a talisman, and
-	// the Back, Store, Get more and Play buttons. The screen has anchors of its own; its root sits at
+	// the Back (the button and the back key), Store, Get more and Play buttons. The screen has anchors of its own; its root sits at
 	// the world origin, so the scroll bounds' local x is a world x as the scroll and the tile
 	// lists read it.
 	public static partial class MainMenuScene
@@ -99,6 +99,9 @@ namespace Host
 			screen.creatureBgR = creatureBgR;
 			screen.talismanBgFlat = talismanBgFlat;
 			screen.creatureBgFlat = creatureBgFlat;
+			BackBtnCloseBehaviour back = root.AddComponent<BackBtnCloseBehaviour>();
+			back.TargetObject = root;
+			back.MessageName = "Back";
 		}
 
 		// A list's container: the collider MenuTileSystemBehaviour sizes to the grid, 270 above the

@@ -20,6 +20,7 @@ namespace Host
 		public static GameObject GameLogo;
 		public static GameObject InfoBoxSlider;
 		public static GameObject Store;
+		public static GameObject StoreOverlayObject;
 		public static GameObject Credits;
 		public static GameObject OptionsMenuScreen;
 		public static GameObject LevelBriefingScreen;
@@ -44,7 +45,9 @@ namespace Host
 			InfoBoxSlider.AddComponent<InfoBoxSliderBehaviour>();
 
 			MainMenuScreen = Make.Obj("MainMenuScreen", MiddleCenter);
-			Store = Make.Obj("Store", MiddleCenter, 0, 0, -100);
+			// The store overlay wakes (and closes itself, STORE_CLOSED) before the screens listen.
+			StoreOverlayObject = Make.Obj("StoreOverlay", MiddleCenter, 0, 0, -350);
+			Store = Make.Obj("Store", null, 0, 0, -50);
 			Credits = Make.Obj("Credits", MiddleCenter, 0, 0, -100);
 			OptionsMenuScreen = Make.Obj("OptionsMenuScreen", MiddleCenter, 0, 0, -200);
 			LevelBriefingScreen = Make.Obj("LevelBriefingScreen", MiddleCenter, 0, 0, -200);

@@ -13,8 +13,8 @@ namespace Host
 		// The Facebook prompt: hidden by its own Awake; CONNECT_TO_FACEBOOK shows it with Connect
 		// (a start with no Facebook session, a friends panel's or the options' connect, a share
 		// while logged out), SHARE_SCORE_FAIL and FB_INIT_FAILED with the failure message only;
-		// HIDE_FACEBOOK keeps it hidden for an under-age player. Connect logs in, Close logs out
-		// and stops asking this run.
+		// HIDE_FACEBOOK keeps it hidden for an under-age player. Connect logs in, Close (the button
+		// or the back key) logs out and stops asking this run.
 		public static GameObject LoginPopup(GameObject parent, float z)
 		{
 			GameObject popup = Make.Obj("FacebookLoginPopup", parent, 0, 0, z);
@@ -28,6 +28,9 @@ namespace Host
 			behaviour.btnConnect = connect;
 			behaviour.txtMessage = message;
 			behaviour.wannaText = wanna;
+			BackBtnCloseBehaviour back = popup.AddComponent<BackBtnCloseBehaviour>();
+			back.TargetObject = popup;
+			back.MessageName = "Close";
 			return popup;
 		}
 

@@ -26,6 +26,10 @@ namespace UnityEngine
 			Runtime.scenes[name] = build;
 		}
 
+		// While a scene builds: go's tree wakes (Awake, OnEnable) before the rest of the scene, as objects
+		// stored first in a scene file do; the rest wakes root by root, parents before children.
+		public static void LoadFirst(GameObject go) { Runtime.loadFirst.Add(go); }
+
 		// What Resources.Load(path) returns.
 		public static void RegisterAsset(string path, Object asset)
 		{

@@ -29,6 +29,7 @@ namespace UnityEngine
 		internal static int loadedIndex = -1;
 		static string pendingLoad;
 		static readonly List<AsyncOperation> pendingOps = new List<AsyncOperation>();
+		internal static readonly List<GameObject> loadFirst = new List<GameObject>();
 		static bool pendingQuit;
 		internal static bool cancelQuit, quitRequested;
 
@@ -817,6 +818,8 @@ namespace UnityEngine
 			{
 				suspended--;
 			}
+			foreach (GameObject go in loadFirst.ToArray()) Refresh(go);
+			loadFirst.Clear();
 			foreach (GameObject root in new List<GameObject>(Roots())) Refresh(root);
 			foreach (AsyncOperation op in pendingOps) op.m_Done = true;
 			pendingOps.Clear();

@@ -27,7 +27,7 @@ public class AdsTests
 	{
 		HostSession session = new HostSession();
 		File.WriteAllText(session.PrefsFile, "{ \"PREF_SESSION_NUMBERS\": 5 }");
-		string sixth = session.Run("listen STORE_OPEN string bool string\nwait 8\nshow MiddleCenterAnchor/Store/Container/BundleStore/txtTitle\n", "--age", "under");
+		string sixth = session.Run("listen STORE_OPEN string bool string\nwait 8\nshow MiddleCenterAnchor/StoreOverlay/Container/BundleStore/txtTitle\n", "--age", "under");
 		Assert.Contains("heard STORE_OPEN INTRO_BUNDLE True POSESSION", sixth);
 		Assert.Contains("BundleStore/txtTitle text=\"WELCOME BUNDLE\"", sixth);
 
@@ -45,12 +45,14 @@ public class AdsTests
 	{
 		HostSession session = Levels.PlayerOn(3, new System.Collections.Generic.Dictionary<string, object> { { "PREF_LEVEL_FAILS", 4 } });
 		string output = session.Run("listen STORE_OPEN string bool string\n" + LoseLevel3
-			+ "show Main Camera/UI/MiddleCenterAnchor/Store/Container/BundleStore/txtTitle\nshow Main Camera/UI/AdsAnchor\n"
-			+ "tap Main Camera/UI/MiddleCenterAnchor/Store/Container/btnClose\nwait 1\ntap " + Lose + "/btnLevelSelect\nwait 5\nshow " + Menu + "/MenuBar/txtLevel\n", "--age", "under");
+			+ "show Main Camera/UI/MiddleCenterAnchor/StoreOverlay/Container/BundleStore/txtTitle\nshow Main Camera/UI/AdsAnchor\n"
+			+ "listen PURCHASE_PROGRESS string\ntap Main Camera/UI/MiddleCenterAnchor/StoreOverlay/Container/BundleStore/btnBuy\nwait 0.5\n"
+			+ "tap Main Camera/UI/MiddleCenterAnchor/StoreOverlay/Container/btnClose\nwait 1\ntap " + Lose + "/btnLevelSelect\nwait 5\nshow " + Menu + "/MenuBar/txtLevel\n", "--age", "under");
 		Assert.Contains("Flurry: level_started level=3", output);
 		Assert.Contains("Flurry: level_failed level=3", output);
 		Assert.Contains("heard STORE_OPEN BOOSTER_BUNDLE_1 True POSESSION", output);
 		Assert.Contains("BundleStore/txtTitle text=\"LITTLE BOOSTER\"", output);
+		Assert.Contains("heard PURCHASE_PROGRESS PURCHASE FAILED", output);
 		Assert.Contains("AdsAnchor/btnFreeBooBucks", Levels.After(output, "show Main Camera/UI/AdsAnchor"));
 		Assert.Contains("Fuse: ad shown", Levels.After(output, "wait 5"));
 		Assert.Contains("\"PREF_LEVEL_FAILS\": 1,", File.ReadAllText(session.PrefsFile));

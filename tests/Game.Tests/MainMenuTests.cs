@@ -17,7 +17,7 @@ public class MainMenuTests
 			"tap " + Menu + "/btnCredits\nshow\n" +
 			"tap MiddleCenterAnchor/Credits/btnBack\nshow\n" +
 			"tap " + Menu + "/btnStore\nshow\n" +
-			"tap MiddleCenterAnchor/Store/btnBack\nshow\n" +
+			"tap Store/MiddleCenterAnchor/btnBack\nshow\n" +
 			"tap " + Menu + "/btnLeaderboards\nshow\n" +
 			"tap MiddleCenterAnchor/Leaderboard/btnClose\nshow\n" +
 			"tap " + Menu + "/btnCredits\nkey Escape\nshow\n" +
@@ -40,10 +40,10 @@ public class MainMenuTests
 		Assert.DoesNotContain("MiddleCenterAnchor/Credits", shows[1]);
 
 		// Store: in place of the menu; Back returns to it.
-		Assert.Contains("MiddleCenterAnchor/Store/btnBack", shows[2]);
+		Assert.Contains("Store/MiddleCenterAnchor/btnBack", shows[2]);
 		Assert.DoesNotContain(Menu + "/btnStore", shows[2]);
 		AssertMenu(shows[3]);
-		Assert.DoesNotContain("MiddleCenterAnchor/Store", shows[3]);
+		Assert.DoesNotContain("Store/MiddleCenterAnchor", shows[3]);
 
 		// Friends leaderboard: over the menu; its close button hides it.
 		Assert.Contains("MiddleCenterAnchor/Leaderboard/btnClose", shows[4]);

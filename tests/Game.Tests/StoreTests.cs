@@ -7,7 +7,7 @@ using Xunit;
 // meter's skull in play, a talisman card's store button, the menu's Boo Bucks button.
 public class StoreTests
 {
-	const string Store = "MiddleCenterAnchor/Store/Container";
+	const string Store = "MiddleCenterAnchor/StoreOverlay/Container";
 	const string FirstTile = Store + "/SingleStore/chunk_0_0/StoreTileMiddle(Clone)";
 	const string Money = "UpperCenterAnchor/BooBucksButton/txtBooBucks";
 	const string Brief = "MiddleCenterAnchor/LevelBriefingScreen";
@@ -37,14 +37,14 @@ public class StoreTests
 			"show " + FirstTile + "/PurchaseButton/txtCost\nshow " + Store + "/DisableAds/txtCost\n" +
 			"tap " + Store + "/btnClose\nwait 1\n" + NoTalismanStore +
 			"tap " + FirstTile + "/PurchaseButton\nwait 1\n" +
-			"show MiddleCenterAnchor/Store\nshow " + Brief + "/btnTalisman/txtQty\nshow " + Money + "\n", "--age", "under");
+			"show MiddleCenterAnchor/StoreOverlay\nshow " + Brief + "/btnTalisman/txtQty\nshow " + Money + "\n", "--age", "under");
 		string page = Levels.After(output, "show " + FirstTile + "/Talismans(Clone)/TalismanIcon");
 		Assert.Contains("TalismanIcon/Icon sprite=LIGHTNING", page);
 		Assert.Contains("TalismanIcon/txtQty text=\"0\"", page);
 		Assert.Contains(Store + "/OutOfBooBucks/txtWarning text=\"NOT ENOUGH BOO BUCKS\"", output);
 		Assert.Contains(FirstTile + "/PurchaseButton/txtCost text=\"$0.99\"", output);
 		Assert.Contains(Store + "/DisableAds/txtCost text=\"$1.99\"", output);
-		Assert.DoesNotContain(Store, Levels.After(output, "show MiddleCenterAnchor/Store"));
+		Assert.DoesNotContain(Store, Levels.After(output, "show MiddleCenterAnchor/StoreOverlay"));
 		Assert.Contains(Brief + "/btnTalisman/txtQty text=\"1\"", output);
 		Assert.Contains(Money + " text=\"0\"", output);
 
@@ -54,8 +54,34 @@ public class StoreTests
 		Assert.Contains(Money + " text=\"0\"", again);
 	}
 
+	// The menu's STORE screen: its talismans tab lists the talismans; a tapped item opens the popup,
+	// whose BUY opens the store on that talisman, bought for Boo Bucks; on the Boo Bucks tab the
+	// same way ends in billing, which refuses. The back key leaves the screen, and the Boo Bucks
+	// button still opens the store on the menu.
+	[Fact]
+	public void MenuStoreScreenItemsAreBoughtThroughTheStore()
+	{
+		const string screen = "Store/MiddleCenterAnchor";
+		const string popup = screen + "/SelectedItemPopup";
+		string output = PlayerOnLevel7(0, 5000).Run("wait 8\ntap MiddleCenterAnchor/MainMenuScreen/btnStore\nwait 1\n" +
+			"show " + screen + "/TALISMANSPage\ntapat 1325 768\nwait 0.5\nshow " + popup + "\n" +
+			"tap " + popup + "/btnPurchase\nwait 1\ntapat 574 568\nwait 1\nshow " + Money + "\n" +
+			"tap " + popup + "/btnClose\ntap " + screen + "/TabBar/Tab2\nwait 1\ntapat 875 768\nwait 0.5\n" +
+			"tap " + popup + "/btnPurchase\nwait 1\nlisten PURCHASE_PROGRESS string\ntapat 574 568\nwait 0.5\n" +
+			"tap " + Store + "/btnClose\nwait 1\nkey Escape\nwait 1\nshow Store\n" +
+			"tap UpperCenterAnchor/BooBucksButton\nwait 1\nshow " + Store + "/BooBucks\n", "--age", "under");
+		Assert.Contains("StoreItemSelectButton(Clone)/ItemName text=\"GIANT MONSTER\"", Levels.After(output, "show " + screen + "/TALISMANSPage"));
+		Assert.Contains(popup + "/StoreItem/ItemName text=\"LIGHTNING\"", output);
+		Assert.Contains("Flurry: bought_ingame item=store_talisman_1", output);
+		Assert.Contains(Money + " text=\"2,500\"", output);
+		Assert.Contains("heard PURCHASE_PROGRESS PURCHASE FAILED", output);
+		Assert.Contains("error: show: no active object Store", output);
+		Assert.Contains(Store + "/BooBucks/txtBooBucks text=\"2,500\"", Levels.After(output, "show " + Store + "/BooBucks"));
+	}
+
 	// In play, short of a tier's Boo Bucks, its skull opens the level's store on the Boo Bucks
-	// page; billing refuses the unpaid purchase, and the store says so and stays open.
+	// page; billing refuses the unpaid purchase: the store says so, closes its message and stays
+	// open with nothing granted.
 	[Fact]
 	public void BillingRefusesAnUnpaidPurchaseAndTheStoreSaysSo()
 	{
@@ -63,11 +89,9 @@ public class StoreTests
 		const string tile = "Main Camera/UI/" + FirstTile;
 		string output = PlayerOnLevel7(0, 0).Run(Levels.Play +
 			"tap Main Camera/UI/MiddleRightAnchor/SpookMeter/TalismanRank1\nwait 1\n" +
-			"tap " + tile + "/PurchaseButton\nwait 0.2\n" +
-			"show " + store + "/PurchaseProgress\n" +
-			"tap " + store + "/PurchaseProgress/btnOk\n" +
+			"listen PURCHASE_PROGRESS string\ntap " + tile + "/PurchaseButton\nwait 0.5\n" +
 			"show " + store + "\n", "--age", "under");
-		Assert.Contains(store + "/PurchaseProgress/txtProgress text=\"PURCHASE FAILED. PLEASE CHECK YOUR GOOGLE PLAY STORE ACCOUNT\"", output);
+		Assert.Contains("heard PURCHASE_PROGRESS PURCHASE FAILED. PLEASE CHECK YOUR GOOGLE PLAY STORE ACCOUNT", output);
 		string after = output.Substring(output.LastIndexOf("> show"));
 		Assert.DoesNotContain("PurchaseProgress", after);
 		Assert.Contains(store + "/BooBucks/txtBooBucks text=\"0\"", after);

@@ -74,7 +74,7 @@ public class TalismanTests
 			"console AddScare 1\nwait 1\nshow " + Meter + "\n" +
 			"console AddScare 40000\nwait 1\nshow " + Meter + "\nwhere " + Meter + "/Tier3Bar\n" +
 			"console AddScare -1\nwait 1\nshow " + Meter + "\n" +
-			"listen STORE_OPEN string bool string\ntap " + Meter + "/TalismanRank3\nwait 0.5\nshow Main Camera/UI/MiddleCenterAnchor/Store/Container/BooBucks\n", "--age", "under");
+			"listen STORE_OPEN string bool string\ntap " + Meter + "/TalismanRank3\nwait 0.5\nshow Main Camera/UI/MiddleCenterAnchor/StoreOverlay/Container/BooBucks\n", "--age", "under");
 
 		Assert.DoesNotContain("scaremeter_buy-out_cash_register", output);
 		Assert.Equal(new[] { false, false, false }, Lit(After(output, "show " + Meter, 1)));
