@@ -8,7 +8,8 @@ namespace Host
 	// is the pay line), the row of Lights that switch on while the reels spin
 	// (SlotMachineLightBehaviour), and the HandleWindow beside it: the chasing LeftLights and
 	// RightLights (SlotMachineHandleLightBehaviour), the Handle (SlotMachineHandleBehaviour, pulled
-	// by a press on its collider) and btnCashout (SlotMachineCashoutButtonBehaviour).
+	// by a press on its collider) and btnCashout (SlotMachineCashoutButtonBehaviour); behind them a
+	// backdrop over the screen.
 	// Clips: the handle's pull starts the reels half way (StartReels); a reel spins with
 	// SlotReelAnimation, whose faces passing by change (ChangeReel1, ChangeReel2) while the pay line
 	// keeps the result the machine set on it, then stops with SlotReelCompleteAnimation. The reels
@@ -29,6 +30,10 @@ namespace Host
 			// In front of the board and HUD, behind the end windows (z -250).
 			machine.localX = -150;
 			machine.localZ = -200;
+			// A dimmed backdrop over the whole screen behind the machine takes the taps meant for
+			// the rooms and the HUD's buttons while it is up.
+			GameObject blocker = Make.Sprite("Blocker", SlotMachineWindow, "BlackOverlay", 150, 0, 5).gameObject;
+			Make.Box(blocker, Shared.ResolutionWidth, Shared.ResolutionHeight);
 
 			machine.reels = new SlotMachineReelBehaviour[Reels];
 			for(int i = 0; i < Reels; i++)

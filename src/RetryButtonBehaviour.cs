@@ -33,12 +33,12 @@ public class RetryButtonBehaviour : MonoBehaviour
     /// </summary>
     void Awake()
     {
-
+        Messenger.AddListener("INPUT_A_BUTTON", OnAButtonPress);
     }
 
     void OnDestroy()
     {
-
+        Messenger.RemoveListener("INPUT_A_BUTTON", OnAButtonPress);
     }
 
 

@@ -316,12 +316,17 @@ public class _MainGameBehaviour : MonoBehaviour
 		// Setting gameOver stops the back button from doing anything for the rest of the level.
 		gameOver = true;
 		
-		// the tokens collected go on the slot machine first; it sends SHOW_LEVEL_END_SCREEN when they are gone
+		// the tokens collected go on one slot machine first, with a timed level's clock stopped; it sends SHOW_LEVEL_END_SCREEN when they are gone
 		if (GameModel.Instance.tokens > 0)
 		{
-			_slotMachineWindow = (GameObject)Instantiate(slotMachineWindowPrefab);
-			_slotMachineWindow.transform.parent = middleAnchor.transform;
-			_slotMachineWindow.GetComponent<SlotMachineControllerBehaviour>().SetLocalPosition();
+			if (_slotMachineWindow == null)
+			{
+				LevelTimerBehaviour clock = (LevelTimerBehaviour)FindObjectOfType(typeof(LevelTimerBehaviour));
+				if (clock != null) clock.CancelInvoke("Countdown");
+				_slotMachineWindow = (GameObject)Instantiate(slotMachineWindowPrefab);
+				_slotMachineWindow.transform.parent = middleAnchor.transform;
+				_slotMachineWindow.GetComponent<SlotMachineControllerBehaviour>().SetLocalPosition();
+			}
 			return;
 		}
 		
@@ -333,10 +338,10 @@ public class _MainGameBehaviour : MonoBehaviour
 			ShowLevelWinScreen();
 			
 			// save out the level of the game completed
-			if (GameModel.Instance.levelNumber == PlayerProfileModel.Instance.highestLevel)
+			if (GameModel.Instance.levelNumber == PlayerProfileModel.Instance.highestLevel && GameModel.Instance.levelNumber < PlayerProfileModel.Instance.levels.levelInfo.Length)
 			{
-				// Only a win on the highest unlocked level sets unlockLevel; the main menu reads
-				// it to start the unlock sequence.
+				// Only a win on the highest unlocked level, with a level after it, sets
+				// unlockLevel; the main menu reads it to start the unlock sequence.
 				PlayerProfileModel.Instance.unlockLevel = true;
 				PlayerProfileModel.Instance.SaveToPlayerPrefs();
 			}

@@ -5,7 +5,7 @@ namespace Host
 {
 	// The chunk editor's objects: the pattern editor (a 3 x 3 grid of pattern sections, one for
 	// each direction of a visitor's area of effect, and a palette of the area-of-effect kinds with
-	// an overlay on the chosen one) and a scene button back to Game.
+	// an overlay on the chosen one).
 	//
 	//   ChunkCreator                       ChunkCreatorBehaviour
 	//     VisitorEditor                    VisitorEditorBehaviour

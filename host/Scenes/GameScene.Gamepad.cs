@@ -44,16 +44,6 @@ namespace Host
 				}
 			}
 			go.AddComponent<ControllerGrid>();
-			BuildSceneButton();
-		}
-
-		// A scene button at the left edge of the level: ChangeSceneButton asks for the main
-		// menu, and the level's SceneManager loads it.
-		static void BuildSceneButton()
-		{
-			GameObject button = Make.Sprite("ChangeSceneButton", Camera.gameObject, "ChangeSceneButton", -Shared.ResolutionWidth / 2f + 50, 0, 500).gameObject;
-			Make.Box(button, 100, 100);
-			button.AddComponent<ChangeSceneButton>().targetScene = SceneConstants.Scene.MainMenu;
 		}
 	}
 }

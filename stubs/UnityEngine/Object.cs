@@ -72,6 +72,20 @@ namespace UnityEngine
 			Runtime.DestroyNow(obj);
 		}
 
+		// The first component of that type on an active object of the scene, or null.
+		public static Object FindObjectOfType(Type type)
+		{
+			foreach (GameObject go in Runtime.objects)
+			{
+				if (go.destroyed || go.isPrefab || !go.activeInHierarchy) continue;
+				foreach (Component c in go.components)
+				{
+					if (!c.destroyed && type.IsInstanceOfType(c)) return c;
+				}
+			}
+			return null;
+		}
+
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject;

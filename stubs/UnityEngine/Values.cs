@@ -310,7 +310,10 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static readonly System.Random rng = new System.Random();
+		static System.Random rng = new System.Random();
+
+		// Starts the sequence again from a seed, so a run can be played the same way twice.
+		public static int seed { set { rng = new System.Random(value); } }
 
 		// Inclusive of both ends.
 		public static float Range(float min, float max) { return min + (float)(rng.NextDouble() * ((double)max - min)); }

@@ -37,6 +37,8 @@ public class HostSession : AssemblyLoadContext
 		args[1] = PrefsFile;
 		options.CopyTo(args, 2);
 		StringWriter output = new StringWriter();
+		// The game's random draws (the queue's visitors, the slot machine) the same on every run.
+		Type("Stubs", "UnityEngine.Random").GetProperty("seed").SetValue(null, 1);
 		MethodInfo run = Type("Host", "Host.Runner").GetMethod("Run");
 		run.Invoke(null, new object[] { args, new StringReader(script), output });
 		return output.ToString();

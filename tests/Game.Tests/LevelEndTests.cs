@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class LevelEndTests
@@ -171,5 +172,37 @@ public class LevelEndTests
 		Assert.Contains("board: moves 1,", Levels.After(output, "board"));
 		Assert.Contains("board: moves 0, free rooms 9,", Levels.After(output, "board", output.IndexOf("btnRestart")));
 		Assert.Contains("scene: MainMenu\n" + Bar + "/txtLevel text=\"LEVEL 1\"", Levels.After(output, "show " + Bar + "/txtLevel"));
+	}
+
+	// Level 10, the last of the data, won as the highest level (each floor with a visitor cleared
+	// by the debug console's ClearFloor): back on the menu the strip still browses both ways, and no
+	// level's record is reset.
+	[Fact]
+	public void WinningTheLastLevelLeavesTheMenuAndTheRecordsAsTheyWere()
+	{
+		Dictionary<string, object> records = new Dictionary<string, object>();
+		for(int level = 1; level <= 10; level++)
+		{
+			records["Level" + level] = "{\"score\": 100,\"stars\": 1,\"time\": 0,\"turns\": 0}";
+		}
+		string script = Levels.Play;
+		for(int floor = 0; floor < 17; floor++)
+		{
+			// Floors 0 and 7 start with an imp, 2 and 9 with a guest; the rest get the queue's front.
+			script += (floor < 14 && (floor % 7 == 0 || floor % 7 == 2) ? "" : "room " + floor + " 3\nwait 1\n") + "console ClearFloor\nwait 4\n";
+		}
+		for(int pull = 0; pull < 6; pull++)
+		{
+			script += "tap Main Camera/UI/MiddleCenterAnchor/SlotMachineWindow(Clone)/HandleWindow/Handle\nwait 6\n";
+		}
+		HostSession session = Levels.PlayerOn(10, records);
+		string output = session.Run(script + "wait 3\ntap " + Win + "/btnNext\nwait 10\nshow " + Bar + "/txtLevel\n"
+			+ "drag -300 0 1024 900\nwait 3\ndrag 300 0 1024 900\nwait 3\nshow " + Bar + "/txtLevel\n", "--age", "under");
+		Assert.Contains("Flurry: level_completed level=10", output);
+		Assert.Contains(Bar + "/txtLevel text=\"LEVEL 10\"", Levels.After(output, "show " + Bar + "/txtLevel"));
+		Assert.DoesNotContain(Bar + "/txtLevel text=\"LEVEL 10\"", Levels.After(output, "show " + Bar + "/txtLevel", output.IndexOf("drag 300")));
+		Assert.DoesNotContain("Exception", output);
+		string prefs = File.ReadAllText(session.PrefsFile);
+		Assert.Equal(10, Regex.Matches(prefs, Regex.Escape("score\\\": 100,")).Count);
 	}
 }

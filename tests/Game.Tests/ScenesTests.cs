@@ -28,10 +28,9 @@ public class ScenesTests
 	}
 
 	// Started on their own: Main goes on to Game after its wait; in ChunkCreator a palette button
-	// takes the overlay, a section tap reports the palette choice with the section, and in Game the
-	// scene button goes to the main menu.
+	// takes the overlay, and a section tap reports the palette choice with the section.
 	[Fact]
-	public void MainGoesToGameAndChunkCreatorUsesPaletteSectionsAndSceneButton()
+	public void MainGoesToGameAndChunkCreatorUsesPaletteSections()
 	{
 		string main = new HostSession().Run("wait 1\nshow\nwait 1.5\nshow\n", "--scene", "Main");
 		Assert.Matches("(?s)scene: Main.*scene: Game", main);
@@ -41,9 +40,6 @@ public class ScenesTests
 		Assert.Contains("heard UPDATE_PATTERN 3 7", editor);
 		string at = Regex.Match(editor, "Button3 at (.*)").Groups[1].Value;
 		Assert.Contains("Overlay at " + at, editor);
-
-		string game = new HostSession().Run("wait 1\ntap Main Camera/ChangeSceneButton\nwait 1\nshow\n", "--scene", "Game");
-		Assert.Contains("scene: MainMenu", game);
 	}
 
 	static float Number(Match m, int group)

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -76,5 +77,36 @@ public class SlotMachineTests
 		Assert.Contains("tokens 0", Levels.After(output, "board"));
 		Assert.Contains("\"money\": 17500,", File.ReadAllText(session.PrefsFile));
 		Assert.DoesNotContain("Exception", output.Substring(output.IndexOf("btnPlay")));
+	}
+
+	// Level 3 (timed, four floors) won with tokens (a floor's visitor may drop more): the machine
+	// stops the clock and takes the taps meant for the HUD's back and restart and for the rooms;
+	// when the tokens are spent the win window shows, and the pad's A retries from it.
+	[Fact]
+	public void TheMachineHoldsTheLevelAsItEndedUntilTheEndWindow()
+	{
+		string script = Levels.Play + "console AddToken\nconsole AddToken\n";
+		for(int floor = 0; floor < 4; floor++)
+		{
+			script += "room " + floor + " 4\nwait 1\nconsole ClearFloor\nwait 5\n";
+		}
+		script += "show Main Camera/UI/UpperCenterAnchor/Timer/txtTime\nboard\nwait 200\nshow Main Camera/UI/UpperCenterAnchor/Timer/txtTime\n"
+			+ "tap Main Camera/UI/UpperLeftAnchor/btnBack\ntap Main Camera/UI/UpperLeftAnchor/btnRestart\nroom 3 3\nwait 1\nboard\n";
+		for(int pull = 0; pull < 6; pull++)
+		{
+			script += "tap " + Window + "/HandleWindow/Handle\nwait 6\n";
+		}
+		string output = Levels.PlayerOn(3).Run(script + "show Main Camera/UI/MiddleCenterAnchor\npad a\nwait 3\n", "--age", "under");
+		string[] clock = Regex.Matches(output, "txtTime text=\"(.*)\"").Select(m => m.Groups[1].Value).ToArray();
+		Assert.Equal(clock[0], clock[1]);
+		string[] boards = Regex.Matches(output, "board: .*").Select(m => m.Value).ToArray();
+		Assert.Contains("floors cleared 4", boards[0]);
+		Assert.Equal(boards[0], boards[1]);
+		Assert.Single(Regex.Matches(output, "Flurry: level_completed level=3"));
+		string end = Levels.After(output, "show Main Camera/UI/MiddleCenterAnchor");
+		Assert.Contains(End + "/txtLevel text=\"LEVEL 3\"", end);
+		Assert.DoesNotContain("LoseWindow", end);
+		Assert.DoesNotContain("SlotMachineWindow", end);
+		Assert.Contains("Flurry: level_replay level=3", output.Substring(output.IndexOf("> pad a")));
 	}
 }
