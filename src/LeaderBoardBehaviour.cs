@@ -18,6 +18,7 @@ public class LeaderBoardBehaviour : MonoBehaviour
 	
 	private void fbInitSuccess()
 	{
+		noConnection = false;
 	}
 	
 	private void fbInitFailed()

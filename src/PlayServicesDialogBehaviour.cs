@@ -19,6 +19,7 @@ public class PlayServicesDialogBehaviour : MonoBehaviour
 		Messenger.AddListener("SHOW_GPGS_DIALOG", displayLeaderAchievChoice);
 		Messenger.AddListener("SHOW_GPGS_CONNECT", displayGPGSConnect);
 		Messenger.AddListener("GPGS_INIT_FAILED", displayGPGSFailed);
+		Messenger.AddListener("GPGS_INITIALIZED", signInSucceeded);
 
 		leaderAchievementsDialog.SetActive(false);
 		playServicesDialog.SetActive(false);
@@ -34,6 +35,7 @@ public class PlayServicesDialogBehaviour : MonoBehaviour
 		Messenger.RemoveListener("SHOW_GPGS_CONNECT", displayGPGSConnect);
 		Messenger.RemoveListener("SHOW_GPGS_DIALOG", displayLeaderAchievChoice);
 		Messenger.RemoveListener("GPGS_INIT_FAILED", displayGPGSFailed);
+		Messenger.RemoveListener("GPGS_INITIALIZED", signInSucceeded);
 	}
 
 	void OnEnable()
@@ -79,6 +81,11 @@ public class PlayServicesDialogBehaviour : MonoBehaviour
 			playServicesFailed.SetActive(true);
 			attemptedSignIn = false;
 		}
+	}
+
+	void signInSucceeded()
+	{
+		attemptedSignIn = false;
 	}
 
 	void Connect()

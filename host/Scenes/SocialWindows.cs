@@ -84,11 +84,11 @@ namespace Host
 		}
 
 		// The won level's share button and its confirm, in the win window (a prefab: the confirm,
-		// saved shown, hides itself as each copy wakes). The button opens the confirm
-		// (OptionsButtonBehaviour, the game's button that shows an object); its OK sends SHARE_SCORE
-		// (the level's score and number) for the feed, Cancel drops it. ShareButtonBehaviour shows
-		// "shared" under the button and greys and disables it once the post is sent; a failure or a
-		// cancel leaves it as it was. Under-age players don't get the button.
+		// saved shown, hides itself as each copy wakes; the button holds it in shareConfirm, but no
+		// code opens it). The button's tap (ShareButtonBehaviour.OnClick) sends SHARE_SCORE (the
+		// level's score and number) for the feed and shows loading dots in place of "share"; once
+		// the post is sent it shows "shared" under the button and greys and disables it; a failure
+		// or a cancel puts "share" back. Under-age players don't get the button.
 		public static void ShareButton(GameObject window, float x, float y)
 		{
 			GameObject confirm = Make.Obj("ShareConfirm", window, 0, 0, -30);
@@ -100,8 +100,7 @@ namespace Host
 			Labelled(Make.Button("btnCancel", confirm, "btnCancel", 240, 120, confirm, "OnCancel", 200, -160, -1), "CANCEL");
 
 			GameObject share = Make.Obj("btnShare", window, x, y, -2);
-			share.AddComponent<OptionsButtonBehaviour>().optionsMenuGameObject = confirm;
-			Make.Button(share, "btnShare", 300, 120, share, "ShowOptionsMenu");
+			Make.Button(share, "btnShare", 300, 120, share, "OnClick");
 			ShareButtonBehaviour behaviour = share.AddComponent<ShareButtonBehaviour>();
 			behaviour.ShareText = Make.Text("txtShare", share, "SHARE", 0, 0, -1).gameObject;
 			behaviour.loadText = Make.Text("txtLoading", share, "...", 100, 0, -1);

@@ -7,9 +7,10 @@ public class SocialTests
 	const string Popup = "MiddleCenterAnchor/FacebookLoginPopup";
 	const string Options = "MiddleCenterAnchor/OptionsMenuScreen";
 	const string Dialogs = "MiddleCenterAnchor/PlayServices";
+	const string Board = "MiddleCenterAnchor/Leaderboard";
 
 	[Fact]
-	public void FacebookLoginShowsTheFriendAnEarlierRunStoredSendsAchievementsAndLogsOut()
+	public void FacebookLoginShowsTheFriendAnEarlierRunStoredSendsAchievementsLogsOutAndBackIn()
 	{
 		HostSession ann = new HostSession();
 		ann.Run("wait 8\ntap " + Popup + "/btnConnect\nwait 2\n", "--facebook", "2000:Ann");
@@ -22,16 +23,22 @@ public class SocialTests
 			+ "tap MiddleCenterAnchor/LevelBriefingScreen/btnClose\nwait 1\n"
 			+ "tap " + Menu + "/btnOptions\nwait 1\ntap " + Options + "/btnFacebook\n"
 			+ "tap " + Options + "/btnOK\nwait 1\n"
-			+ "tap " + Menu + "/btnLeaderboards\nwait 1\nshow MiddleCenterAnchor/Leaderboard\n");
+			+ "tap " + Menu + "/btnLeaderboards\nwait 1\nshow " + Board + "\n"
+			+ "tap " + Board + "/NoConnection/btnLogin\nwait 2\ntap " + Board + "/btnClose\nwait 1\n"
+			+ "tap " + Menu + "/btnLeaderboards\nwait 1\nshow " + Board + "\n");
 		string brief = Between(output, "> show MiddleCenterAnchor/LevelBriefingScreen/FriendsPanel", "> console");
 		Assert.Contains("FriendsPanel/txtStatus text=\"FRIENDS ON THIS LEVEL\"", brief);
 		Assert.Contains("FriendsPanel/Users/Friend1/Picture texture=\"picture of Ann\"", brief);
 		Assert.Contains("FriendsPanel/Users/Friend1/txtName text=\"Ann\n1\"", brief);
 		Assert.DoesNotContain("Friend2", brief);
 		Assert.Contains("Facebook: Local Player gained the achievement http://www.game-site.example/achievements/ACHIEVEMENT_ROLLING_IN_THE_DOUGH.html", output);
-		string board = Between(output, "> show MiddleCenterAnchor/Leaderboard", null);
+		string board = Between(output, "> show " + Board, "> tap " + Board);
 		Assert.Contains("Leaderboard/NoConnection/btnLogin", board);
 		Assert.DoesNotContain("Friend1", board);
+		// Logged in again, the reopened leaderboard shows the friend and no connection notice.
+		string relogged = output.Substring(output.LastIndexOf("> show " + Board, StringComparison.Ordinal));
+		Assert.Contains("Leaderboard/Friends/Users/Friend1/Picture texture=\"picture of Ann\"", relogged);
+		Assert.DoesNotContain("NoConnection", relogged);
 	}
 
 	[Fact]
@@ -73,25 +80,30 @@ public class SocialTests
 		+ "room 2 4\nwait 1\nroom 2 5\nwait 1\nroom 2 3\nwait 8\n";
 	const string Win = "Main Camera/UI/MiddleCenterAnchor/RetryWindowContainer(Clone)";
 	const string GamePopup = "Main Camera/UI/SocialAnchor/FacebookLoginPopup";
-	const string Share = "tap " + Win + "/btnShare\nwait 1\nshow " + Win + "/ShareConfirm/txtMessage\ntap " + Win + "/ShareConfirm/btnOkay\nwait 1\n"
-		+ "tap " + GamePopup + "/btnConnect\nwait 2\n";
+	const string Share = "tap " + Win + "/btnShare\nwait 1\nshow " + Win + "/btnShare\ntap " + GamePopup + "/btnConnect\nwait 2\n";
 
 	[Fact]
-	public void AWonLevelIsSharedAfterConfirmingAndLoggingInAndAFailedLoginSaysSo()
+	public void AWonLevelIsSharedAfterLoggingInWithDotsWhileWaitingAndAFailedLoginSaysSo()
 	{
 		string output = Levels.PlayerOn(4).Run(Levels.Play + WinLevel4 + Share
 			+ "show " + Win + "/btnShare\ntap " + Win + "/btnShare\nwait 1\nshow " + Win + "\n");
-		Assert.Contains("ShareConfirm/txtMessage text=\"I JUST REACHED LEVEL 4! CAN YOU SCARE MORE GUESTS THAN ME?\"", output);
+		string waiting = Levels.After(output, "show " + Win + "/btnShare");
+		Assert.Contains(Win + "/btnShare/txtLoading text=\"...\"", waiting);
+		Assert.DoesNotContain("txtShare", waiting);
 		Assert.Contains("Facebook: Local Player posted to the feed: {\"message\":\"\",\"link\":\"http://www.game-site.example/share\"", output);
 		Assert.Contains("\"caption\":\"I just reached level 4! Can you scare more guests than me?\"", output);
-		Assert.Contains(Win + "/btnShare/txtShared text=\"SHARED\"", Levels.After(output, "show " + Win + "/btnShare"));
-		// Once sent the button is off: a tap opens no confirm.
-		Assert.DoesNotContain("ShareConfirm", Levels.After(output, "show " + Win));
+		string shared = Levels.After(output, "show " + Win + "/btnShare", output.IndexOf("posted to the feed"));
+		Assert.Contains(Win + "/btnShare/txtShared text=\"SHARED\"", shared);
+		Assert.DoesNotContain("txtShare text", shared);
+		// Once sent the button is off: a tap shares no more.
+		Assert.DoesNotContain("txtLoading", Levels.After(output, "show " + Win));
 
 		string failed = Levels.PlayerOn(4).Run(Levels.Play + WinLevel4 + Share + "show " + GamePopup + "\nshow " + Win + "/btnShare\n", "--facebook", "none");
 		Assert.DoesNotContain("posted to the feed", failed);
 		Assert.Contains(GamePopup + "/txtMessage text=\"Sharing failed. Connect to Facebook and try again\"", failed);
-		Assert.DoesNotContain("txtShared", Levels.After(failed, "show " + Win + "/btnShare"));
+		string notShared = Levels.After(failed, "show " + Win + "/btnShare", failed.IndexOf("show " + GamePopup + "\n"));
+		Assert.Contains(Win + "/btnShare/txtShare text=\"SHARE\"", notShared);
+		Assert.DoesNotContain("txtShared", notShared);
 	}
 
 	[Fact]
