@@ -138,9 +138,9 @@ public class LevelBriefBehaviour : MonoBehaviour {
 		string objective = Strings.Instance.GetString(PlayerProfileModel.Instance.levels.levelInfo[level].objective);
 		string objectiveDesc = Strings.Instance.GetString(PlayerProfileModel.Instance.levels.levelInfo[level].objective + "_GOAL");
 
-        // A timed level's value is shown as minutes and seconds, so 90 becomes 1:30; others as
-        // numbers.
-        if (PlayerProfileModel.Instance.levels.levelInfo[level].objective != "TIMED")
+        // Values of 1000 or more are shown as scores; smaller ones as minutes and seconds, so 90
+        // becomes 1:30.
+        if (PlayerProfileModel.Instance.levels.levelInfo[level].objectiveValue >= 1000)
         {
             objectiveDesc = objectiveDesc.Replace("[REPLACE]", PlayerProfileModel.Instance.levels.levelInfo[level].objectiveValue.ToString("###,###,##0"));
         }

@@ -48,8 +48,9 @@ public class TalismanChooseScreenBehaviour : MonoBehaviour {
         // the starting tiles.
         SetSelectedTalisman(this.selectedTalisman.GetComponent<TalismanIconBehaviour>());
         SetSelectedCreaturePack(this.selectedCreaturePack.GetComponent<CreaturePackIconBehaviour>());
+        // The purchase popup learns the marked talisman as it would from a tap on the card.
+        Messenger<TalismanIconBehaviour>.Broadcast("SELECT", this.selectedTalisman.GetComponent<TalismanIconBehaviour>(), MessengerMode.DONT_REQUIRE_LISTENER);
         this.SetBackgrounds(true, false);
-        this._confirmationPopup.SetActive(false);
 
         this._currentSelection = TalismanTabButtonBehaviour.TYPE.TALISMANS;
 
@@ -87,23 +88,28 @@ public class TalismanChooseScreenBehaviour : MonoBehaviour {
 
     void OnEnable()
     {
-        // Looked up on every enable. The popup is hidden in Start, so its Awake has run and it
-        // hears SELECT from the first pick on.
+        // Looked up on every enable, and the popup is hidden so the screen always opens in the
+        // main state.
         _confirmationPopup = transform.Find("MiddleCenterAnchor/PurchaseConfirmation").gameObject;
         _descriptionBox = transform.Find("BottomCenterAnchor/DescriptionBox").gameObject;
+        _confirmationPopup.SetActive(false);
 
         Messenger<TalismanIconBehaviour>.AddListener("SELECT", this.handleSelectedTalisman);
         Messenger<CreaturePackIconBehaviour>.AddListener("SELECT_CREATURE_PACK", this.handleSelectedPack);
         Messenger<STATE>.AddListener("GET_MORE", SetState);
         Messenger<TalismanTabButtonBehaviour.TYPE>.AddListener("TAB_SELECT", ChangeSelection);
 
-        // The containers are left as they are on this first call; see the note in
-        // SetBackgrounds.
-        this.SetBackgrounds(true, false, true);
+        // The containers are left as they are until Start has picked from the lists; see the note
+        // in SetBackgrounds.
+        this.SetBackgrounds(true, false, this.selectedTalisman == null);
     }
 
     void OnDisable()
     {
+        // A popup left open is closed through the state, as its Cancel does, so the screen and
+        // the lists come back in the main state.
+        Messenger<STATE>.Broadcast("GET_MORE", STATE.MAIN, MessengerMode.DONT_REQUIRE_LISTENER);
+
         // Every listener added in OnEnable is removed here, so a disabled screen never reacts to
         // SELECT or TAB_SELECT.
         Messenger<TalismanIconBehaviour>.RemoveListener("SELECT", this.handleSelectedTalisman);
@@ -207,8 +213,8 @@ public class TalismanChooseScreenBehaviour : MonoBehaviour {
     }
 
     /// <summary>
-    /// Pass firstRun only from OnEnable; on later calls the talisman and creature containers follow
-    /// the same flags as their backgrounds.
+    /// Pass firstRun only from OnEnable before Start; on other calls the talisman and creature
+    /// containers follow the same flags as their backgrounds.
     /// </summary>
     private void SetBackgrounds(bool talisman, bool creature, bool firstRun = false)
     {

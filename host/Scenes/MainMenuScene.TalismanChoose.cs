@@ -147,7 +147,9 @@ namespace Host
 		}
 
 		// The popup for buying more of the picked talisman: quantity up and down, total price, buy
-		// or cancel. Its backdrop's collider keeps taps from reaching the screen behind it.
+		// or cancel. Its backdrop's collider keeps taps from reaching the screen behind it. It wakes
+		// with the scene, before the screen's OnEnable hides it, so that it hears SELECT from the
+		// screen's first pick on.
 		static void BuildPurchaseConfirmation(GameObject middle)
 		{
 			GameObject popup = Make.Sprite("PurchaseConfirmation", middle, "PopupBackdrop", 0, 0, -100).gameObject;
@@ -161,6 +163,7 @@ namespace Host
 			Make.Button("btnBuy", popup, "btnBuy", 300, 120, popup, "yesPurchase", -250, -300, -1);
 			Make.Button("btnCancel", popup, "btnCancel", 300, 120, popup, "noPurchase", 250, -300, -1);
 			popup.AddComponent<TalismanConfirmScreenBehaviour>();
+			EngineHost.LoadFirst(popup);
 		}
 
 		// The brushes the screen paints with: the talisman card, the creature pack tile and the two

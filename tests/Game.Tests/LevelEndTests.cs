@@ -68,8 +68,8 @@ public class LevelEndTests
 		string output = session.Run(script + "wait 2\nshow " + Hud + "MoveCounter\nboard\nshow " + Lose + "\n"
 			+ "tap " + Lose + "/btnRetry\nwait 7\nshow " + Hud + "MoveCounter\n", "--age", "under");
 
-		// The brief gives the limit as a number of moves, not as a time.
-		Assert.Contains(info + " text=\"SCARE 3 FLOORS IN 8 MOVES\"", output);
+		// The brief's goal names no count of moves, which it would show as a time (values under 1000).
+		Assert.Contains(info + " text=\"SCARE 3 FLOORS BEFORE YOUR MOVES RUN OUT\"", output);
 		Assert.Contains("MoveCounter/txtMoves text=\"0\"", Levels.After(output, "show " + Hud + "MoveCounter"));
 		Assert.Contains("board: moves 8, free rooms 1, floors cleared 0,", Levels.After(output, "board"));
 		string window = Levels.After(output, "show " + Lose);
@@ -84,10 +84,14 @@ public class LevelEndTests
 	public void RunningOutOfTimeLosesPays100AndRetryStartsTheClockAgain()
 	{
 		HostSession session = Levels.PlayerOn(3);
-		string output = session.Run(Levels.Play + "show " + Hud + "Timer\nroom 0 5\nwait 1\nconsole ClearFloor\nshow " + Hud + "Timer\n"
+		const string info = "MiddleCenterAnchor/LevelBriefingScreen/txtObjectiveInfo";
+		string play = Levels.Play.Replace("tap MiddleCenterAnchor/LevelBriefingScreen/btnPlay", "show " + info + "\ntap MiddleCenterAnchor/LevelBriefingScreen/btnPlay");
+		string output = session.Run(play + "show " + Hud + "Timer\nroom 0 5\nwait 1\nconsole ClearFloor\nshow " + Hud + "Timer\n"
 			+ "wait 185\nshow " + Lose + "\nkey Escape\nwait 1\nshow " + Lose + "/txtMessage\n"
 			+ "tap " + Lose + "/btnRetry\nwait 7\nshow " + Hud + "Timer\nboard\n", "--age", "under");
 
+		// The brief gives the time limit (under 1000) as minutes and seconds.
+		Assert.Contains(info + " text=\"SCARE 4 FLOORS IN 3:00\"", output);
 		Assert.Contains("Timer/txtTime text=\"2:58\"", Levels.After(output, "show " + Hud + "Timer"));
 		Assert.Contains("Timer/txtTime text=\"3:00\"", Levels.After(output, "show " + Hud + "Timer", output.IndexOf("console ClearFloor")));
 		string window = Levels.After(output, "show " + Lose);

@@ -79,7 +79,9 @@ public class TalismanChooseTests
 			+ "tapat 1550 800\n"
 			+ "show " + Screen + "/CreatureTileContainer\n"
 			+ "tap " + Screen + "/btnBack\n"
-			+ "show\n");
+			+ "show\n"
+			+ "tap MiddleCenterAnchor/MainMenuScreen/btnPlay\nwait 1\n"
+			+ "show " + Screen + "\n");
 
 		// Short of Boo Bucks, a locked card stays locked and nothing is spent.
 		string locked = After(output, "show " + Cards + "/GIANT MONSTER_Talisman");
@@ -105,6 +107,36 @@ public class TalismanChooseTests
 		string back = After(output, "show");
 		Assert.DoesNotContain("TalismanChooseScreen", back);
 		Assert.Contains("UpperCenterAnchor/GameLogo", back);
+
+		// Opened again, the screen is back on its talismans.
+		string again = After(output, "show " + Screen);
+		Assert.Contains(Screen + "/TalismanBg ", again);
+		Assert.Contains(Cards + "/POSSESSION_Talisman", again);
+		Assert.DoesNotContain("CreatureBg", again);
+		Assert.DoesNotContain("CreatureTileContainer", again);
 		Assert.DoesNotContain("NullReferenceException", output);
+	}
+
+	// Get more before any card is tapped offers the card marked at the start. Left by Back with
+	// the popup open, the screen opens again without it, and Get more opens it again.
+	[Fact]
+	public void GetMoreOnAFreshScreenOffersTheMarkedCardAndBackClosesThePopup()
+	{
+		string output = new HostSession().Run(Start
+			+ "tap " + Screen + "/btnGetMore\n"
+			+ "show " + Popup + "\n"
+			+ "tap " + Screen + "/btnBack\n"
+			+ "tap MiddleCenterAnchor/MainMenuScreen/btnPlay\nwait 1\n"
+			+ "show " + Screen + "\n"
+			+ "tap " + Screen + "/btnGetMore\n"
+			+ "show " + Popup + "/txtName\n");
+
+		string popup = After(output, "show " + Popup);
+		Assert.Contains(Popup + "/txtName text=\"POSSESSION\"", popup);
+		Assert.Contains("TalismanQtyIcon/txtQty text=\"1\"", popup);
+		Assert.Contains(Popup + "/txtPrice text=\"2500\"", popup);
+		Assert.DoesNotContain("PurchaseConfirmation", After(output, "show " + Screen));
+		Assert.Contains(Popup + "/txtName text=\"POSSESSION\"", After(output, "show " + Popup + "/txtName"));
+		Assert.DoesNotContain("Exception", output);
 	}
 }
