@@ -106,10 +106,6 @@ public class TalismanChooseScreenBehaviour : MonoBehaviour {
 
     void OnDisable()
     {
-        // A popup left open is closed through the state, as its Cancel does, so the screen and
-        // the lists come back in the main state.
-        Messenger<STATE>.Broadcast("GET_MORE", STATE.MAIN, MessengerMode.DONT_REQUIRE_LISTENER);
-
         // Every listener added in OnEnable is removed here, so a disabled screen never reacts to
         // SELECT or TAB_SELECT.
         Messenger<TalismanIconBehaviour>.RemoveListener("SELECT", this.handleSelectedTalisman);

@@ -147,13 +147,18 @@ namespace Host
 		}
 
 		// The popup for buying more of the picked talisman: quantity up and down, total price, buy
-		// or cancel. Its backdrop's collider keeps taps from reaching the screen behind it. It wakes
-		// with the scene, before the screen's OnEnable hides it, so that it hears SELECT from the
-		// screen's first pick on.
+		// or cancel, or the back key (as Cancel). While it is open a dimmed backdrop over the screen
+		// keeps taps from the screen behind it (whose lists stop scrolling meanwhile). It wakes with
+		// the scene, before the screen's OnEnable hides it, so that it hears SELECT from the screen's
+		// first pick on.
 		static void BuildPurchaseConfirmation(GameObject middle)
 		{
 			GameObject popup = Make.Sprite("PurchaseConfirmation", middle, "PopupBackdrop", 0, 0, -100).gameObject;
 			Make.Box(popup, 1400, 900);
+			Make.Box(Make.Sprite("Blocker", popup, "BlackOverlay", 0, 0, 1).gameObject, Shared.ResolutionWidth, Shared.ResolutionHeight);
+			BackBtnCloseBehaviour back = popup.AddComponent<BackBtnCloseBehaviour>();
+			back.TargetObject = popup;
+			back.MessageName = "noPurchase";
 			Make.Text("txtName", popup, "", 0, 250, -1);
 			GameObject qty = Make.Sprite("TalismanQtyIcon", popup, "TalismanQtyIcon", 0, 60, -1).gameObject;
 			Make.Text("txtQty", qty, "", 0, 0, -1);

@@ -117,17 +117,19 @@ public class TalismanChooseTests
 		Assert.DoesNotContain("NullReferenceException", output);
 	}
 
-	// Get more before any card is tapped offers the card marked at the start. Left by Back with
-	// the popup open, the screen opens again without it, and Get more opens it again.
+	// Get more before any card is tapped offers the card marked at the start. While the popup is
+	// open the screen's Back takes no tap; the back key closes the popup, then the screen, which
+	// opens again without the popup, and Get more opens it again.
 	[Fact]
-	public void GetMoreOnAFreshScreenOffersTheMarkedCardAndBackClosesThePopup()
+	public void GetMoreOnAFreshScreenOffersTheMarkedCardAndTheBackKeyClosesThePopupFirst()
 	{
 		string output = new HostSession().Run(Start
 			+ "tap " + Screen + "/btnGetMore\n"
 			+ "show " + Popup + "\n"
-			+ "tap " + Screen + "/btnBack\n"
+			+ "tap " + Screen + "/btnBack\nkey Escape\nwait 0.5\nshow " + Screen + "\n"
+			+ "key Escape\nwait 0.5\n"
 			+ "tap MiddleCenterAnchor/MainMenuScreen/btnPlay\nwait 1\n"
-			+ "show " + Screen + "\n"
+			+ "show TalismanChooseScreen\n"
 			+ "tap " + Screen + "/btnGetMore\n"
 			+ "show " + Popup + "/txtName\n");
 
@@ -135,7 +137,10 @@ public class TalismanChooseTests
 		Assert.Contains(Popup + "/txtName text=\"POSSESSION\"", popup);
 		Assert.Contains("TalismanQtyIcon/txtQty text=\"1\"", popup);
 		Assert.Contains(Popup + "/txtPrice text=\"2500\"", popup);
-		Assert.DoesNotContain("PurchaseConfirmation", After(output, "show " + Screen));
+		string closed = After(output, "show " + Screen);
+		Assert.Contains(Screen + "/btnBack", closed);
+		Assert.DoesNotContain("PurchaseConfirmation", closed);
+		Assert.DoesNotContain("PurchaseConfirmation", After(output, "show TalismanChooseScreen"));
 		Assert.Contains(Popup + "/txtName text=\"POSSESSION\"", After(output, "show " + Popup + "/txtName"));
 		Assert.DoesNotContain("Exception", output);
 	}
