@@ -71,15 +71,7 @@ namespace Host
 		static void AddBrush(string name, GameObject prefab)
 		{
 			BrushRecords.brushKeys.Add(name);
-			BrushRecords.brushValues.Add(NewBrush(name, prefab));
-		}
-
-		static Brush NewBrush(string name, GameObject prefab)
-		{
-			Brush brush = new Brush();
-			brush.name = name;
-			brush.prefab = prefab;
-			return brush;
+			BrushRecords.brushValues.Add(Make.TileBrush(name, prefab));
 		}
 
 		// Each skin: a sprite collection (SwapHotelArt re-points the rooms' sprites at it by name),
@@ -139,19 +131,27 @@ namespace Host
 		static GameObject GuestPrefab(string name, string prefix)
 		{
 			GameObject guest = EngineHost.CreatePrefab(name);
-			guest.AddComponent<PlaceableTileBehaviour>();
-			GameObject sprite = Make.Obj("AnimatedSprite", guest, 0, 0, -1);
-			tk2dSpriteAnimation clips = Make.SpriteAnimation(prefix + "Animation",
-				Make.SpriteClip(prefix + "_Normal", 12, Frames(prefix + "_Normal", 2), true),
-				Make.SpriteClip(prefix + "_Walk", 12, Frames(prefix + "_Walk", 4), true),
-				Make.SpriteClip(prefix + "_Fear1", 12, Frames(prefix + "_Fear1", 4), true),
-				Make.SpriteClip(prefix + "_Fear2", 12, Frames(prefix + "_Fear2", 4), true),
-				Make.SpriteClip(prefix + "_Shock", 12, Frames(prefix + "_Shock", 8), false),
-				Make.SpriteClip(prefix + "_Run", 12, Frames(prefix + "_Run", 4), true));
-			Make.AnimatedSprite(sprite, clips, prefix + "_Normal").SetSprite(prefix + "_Normal_0001");
-			Make.Anim(sprite, WalkAbout(prefix + "GuestWalkAnimation", "StartWalk", "EndWalk", null));
-			sprite.AddComponent<GuestBehaviour>().assetNamePrefix = prefix;
+			Walker(guest, prefix, WalkAbout(prefix + "GuestWalkAnimation", "StartWalk", "EndWalk", null),
+				"Normal", 2, "Walk", 4, "Fear1", 4, "Fear2", 4, "Shock", 8, "Run", 4).AddComponent<GuestBehaviour>().assetNamePrefix = prefix;
 			return guest;
+		}
+
+		// A visitor that walks about its room: the tile (PlaceableTileBehaviour) and its
+		// AnimatedSprite, returned, with the clips <prefix>_<name> (pairs of name and frame count;
+		// all loop but _Shock) and the legacy clip `walk`.
+		static GameObject Walker(GameObject tile, string prefix, AnimationClip walk, params object[] clips)
+		{
+			tile.AddComponent<PlaceableTileBehaviour>();
+			GameObject sprite = Make.Obj("AnimatedSprite", tile, 0, 0, -1);
+			tk2dSpriteAnimationClip[] spriteClips = new tk2dSpriteAnimationClip[clips.Length / 2];
+			for(int i = 0; i < spriteClips.Length; i++)
+			{
+				string clip = prefix + "_" + clips[2 * i];
+				spriteClips[i] = Make.SpriteClip(clip, 12, Frames(clip, (int)clips[2 * i + 1]), (string)clips[2 * i] != "Shock");
+			}
+			Make.AnimatedSprite(sprite, Make.SpriteAnimation(prefix + "Animation", spriteClips), prefix + "_Normal").SetSprite(prefix + "_Normal_0001");
+			Make.Anim(sprite, walk);
+			return sprite;
 		}
 
 		// A ghost or monster: the tile, a floating GhostContainer (GhostFloatBehaviour) holding its
@@ -199,15 +199,8 @@ namespace Host
 		static GameObject InvestigatorPrefab(string name, string prefix)
 		{
 			GameObject investigator = EngineHost.CreatePrefab(name);
-			investigator.AddComponent<PlaceableTileBehaviour>();
-			GameObject sprite = Make.Obj("AnimatedSprite", investigator, 0, 0, -1);
-			tk2dSpriteAnimation clips = Make.SpriteAnimation(prefix + "Animation",
-				Make.SpriteClip(prefix + "_Normal", 12, Frames(prefix + "_Normal", 2), true),
-				Make.SpriteClip(prefix + "_Walk", 12, Frames(prefix + "_Walk", 4), true),
-				Make.SpriteClip(prefix + "_Investigate", 12, Frames(prefix + "_Investigate", 4), true));
-			Make.AnimatedSprite(sprite, clips, prefix + "_Normal").SetSprite(prefix + "_Normal_0001");
-			Make.Anim(sprite, WalkAbout(prefix + "InvestigatorWalkAnimation", "WalkMove", "WalkStop", "WalkComplete"));
-			sprite.AddComponent<InvestigatorBehaviour>().assetNamePrefix = prefix;
+			Walker(investigator, prefix, WalkAbout(prefix + "InvestigatorWalkAnimation", "WalkMove", "WalkStop", "WalkComplete"),
+				"Normal", 2, "Walk", 4, "Investigate", 4).AddComponent<InvestigatorBehaviour>().assetNamePrefix = prefix;
 			return investigator;
 		}
 
@@ -278,7 +271,7 @@ namespace Host
 			GameObject dots = EngineHost.CreatePrefab("RowScoreCounterDots");
 			Make.Sprite(dots, "RowScoreCounterDots");
 			dots.AddComponent<RowScoreCounterDotsBehaviour>();
-			EngineHost.RegisterAsset("TileBrushes/RowScoreCounterDots", NewBrush("RowScoreCounterDots", dots));
+			EngineHost.RegisterAsset("TileBrushes/RowScoreCounterDots", Make.TileBrush("RowScoreCounterDots", dots));
 		}
 
 		// A meter figure that pulses (AnimatableText) when its floor is nearly full.

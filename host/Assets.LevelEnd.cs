@@ -103,14 +103,8 @@ namespace Host
 
 		static void EndWindowMotion(GameObject window, GameObject backTarget, string backMessage)
 		{
-			TweenInOutBehaviour tween = window.AddComponent<TweenInOutBehaviour>();
-			tween.StartPosition = new Vector3(0, Shared.ResolutionHeight, 0);
-			tween.TweenTimeIn = 0.5f;
-			tween.TweenTimeOut = 0.5f;
-			tween.TweenEaseType = iTween.EaseType.easeOutBack;
-			BackBtnCloseBehaviour back = window.AddComponent<BackBtnCloseBehaviour>();
-			back.TargetObject = backTarget;
-			back.MessageName = backMessage;
+			Make.Tween(window, new Vector3(0, Shared.ResolutionHeight, 0), 0.5f, iTween.EaseType.easeOutBack);
+			Make.BackKey(window, backTarget, backMessage);
 		}
 	}
 }

@@ -22,10 +22,10 @@ namespace Host
 			StoreItem("StoreItems/Talismans", "StoreTalismans", true);
 			StoreItem("StoreItems/Bundle", "StoreBundle", true);
 
-			StoreLeft = StoreBrush("StoreTileLeft");
-			StoreMiddle = StoreBrush("StoreTileMiddle");
+			StoreLeft = Make.SpriteBrush("StoreTileLeft");
+			StoreMiddle = Make.SpriteBrush("StoreTileMiddle");
 			StorePurchaseButtonOn(StoreMiddle.prefab);
-			StoreRight = StoreBrush("StoreTileRight");
+			StoreRight = Make.SpriteBrush("StoreTileRight");
 
 			StoreProducts();
 		}
@@ -41,16 +41,6 @@ namespace Host
 				return;
 			}
 			Make.TalismanIcon(prefab, 0, 90, -90);
-		}
-
-		static Brush StoreBrush(string spriteName)
-		{
-			GameObject prefab = EngineHost.CreatePrefab(spriteName);
-			Make.Sprite(prefab, spriteName);
-			Brush brush = new Brush();
-			brush.name = spriteName;
-			brush.prefab = prefab;
-			return brush;
 		}
 
 		// The buy button of a strip tile: price (a currency symbol or the Boo Bucks coin), what the

@@ -1,3 +1,4 @@
+using Rotorz.Tile;
 using UnityEngine;
 
 namespace Host
@@ -101,6 +102,44 @@ namespace Host
 		public static tk2dButton Button(string name, GameObject parent, string spriteName, float w, float h, GameObject target, string message, float x = 0, float y = 0, float z = 0)
 		{
 			return Button(Obj(name, parent, x, y, z), spriteName, w, h, target, message);
+		}
+
+		// A slide in and out (TweenInOutBehaviour): from `start`, above the screen, in `time` seconds
+		// each way.
+		public static TweenInOutBehaviour Tween(GameObject go, Vector3 start, float time, iTween.EaseType ease)
+		{
+			TweenInOutBehaviour tween = go.AddComponent<TweenInOutBehaviour>();
+			tween.StartPosition = start;
+			tween.TweenTimeIn = time;
+			tween.TweenTimeOut = time;
+			tween.TweenEaseType = ease;
+			return tween;
+		}
+
+		// The back key's registration (BackBtnCloseBehaviour): while `go` shows, the back key sends
+		// `message` to `target`.
+		public static void BackKey(GameObject go, GameObject target, string message)
+		{
+			BackBtnCloseBehaviour back = go.AddComponent<BackBtnCloseBehaviour>();
+			back.TargetObject = target;
+			back.MessageName = message;
+		}
+
+		// A tile brush that paints copies of `prefab`.
+		public static Brush TileBrush(string name, GameObject prefab)
+		{
+			Brush brush = new Brush();
+			brush.name = name;
+			brush.prefab = prefab;
+			return brush;
+		}
+
+		// A tile brush whose tile is a plain sprite of that name.
+		public static Brush SpriteBrush(string spriteName)
+		{
+			GameObject prefab = EngineHost.CreatePrefab(spriteName);
+			Sprite(prefab, spriteName);
+			return TileBrush(spriteName, prefab);
 		}
 
 		// An animation clip of `length` seconds with events: pairs of (time, function name).

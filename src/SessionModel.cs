@@ -76,9 +76,9 @@ public class SessionModel {
 	/// With developmentMode on, the chunk manager hands out developmentChunk every time and the
 	/// chunk editor button stays visible.
 	/// </summary>
-	public bool developmentMode { get { return _developmentMode; } set { _developmentMode = value; } }
+	public bool developmentMode { get { return _developmentMode; } }
 
-	public ChunkVO developmentChunk { get { return _developmentChunk; } set { _developmentChunk = value; } }
+	public ChunkVO developmentChunk { get { return _developmentChunk; } }
 
 	public bool gpgsLoginDisabled { get { return _gpgsLoginDisabled; } set { _gpgsLoginDisabled = value; } }
 

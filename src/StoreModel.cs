@@ -32,6 +32,5 @@ public class StoreModel
 	public StoreItemsVO storeItemsVO
 	{
 		get { return _storeItemsVO; }
-		set { _storeItemsVO = value; }
 	}
 }

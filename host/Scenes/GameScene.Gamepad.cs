@@ -1,4 +1,3 @@
-using JsonFx.Json;
 using Rotorz.Tile;
 using UnityEngine;
 
@@ -12,14 +11,12 @@ namespace Host
 	// the rooms, and A casts a ray from the chosen cell along +z onto its room.
 	public static partial class GameScene
 	{
-		const string TileSystemConfigAsset = "JSONAssets/TileSystemConfig";
-
 		// How far in front of the camera the cells sit (the rooms are some 1650 units away).
 		const float GridDistance = 100;
 
 		static partial void BuildGamepad()
 		{
-			TileSystemConfigVO config = (TileSystemConfigVO)new JsonReader(((TextAsset)Resources.Load(TileSystemConfigAsset)).text).Deserialize(typeof(TileSystemConfigVO));
+			TileSystemConfigVO config = Assets.TileConfig;
 			float w = config.tileWidth;
 			float h = config.tileHeight;
 
@@ -34,8 +31,7 @@ namespace Host
 
 			GameObject cell = EngineHost.CreatePrefab("GridCell");
 			Make.Sprite(cell, "GridNormal");
-			Brush brush = new Brush();
-			brush.prefab = cell;
+			Brush brush = Make.TileBrush("GridCell", cell);
 			for(int row = 0; row < grid.rows; row++)
 			{
 				for(int column = 0; column < grid.columns; column++)

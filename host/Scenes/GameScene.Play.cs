@@ -5,7 +5,7 @@ namespace Host
 	// Playing the level: the input that places the queue's front visitor in a tapped room
 	// (GameInputBehaviour: a released pointer, or the gamepad's INPUT_CELL_SELECTED, cast as a ray
 	// onto the rooms' colliders); the HUD (the score bar with its stars and score, the floor
-	// counter, the token counter the cleared floors' tokens fly to, the Boo Bucks a token adds); the
+	// counter, the token counter the cleared floors' tokens fly to, the player's Boo Bucks); the
 	// multiplier effect over the bottom floor, which counts a cleared floor's rooms one by one and
 	// then its floor score; and the scenery's parts that answer the camera's climb and the giant
 	// monster's stomp.

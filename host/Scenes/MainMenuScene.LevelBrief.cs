@@ -25,14 +25,8 @@ namespace Host
 			Make.Sprite(brief, "LevelBriefBackdrop");
 			LevelBriefBehaviour behaviour = brief.AddComponent<LevelBriefBehaviour>();
 
-			TweenInOutBehaviour tween = brief.AddComponent<TweenInOutBehaviour>();
-			tween.StartPosition = BriefOffScreen;
-			tween.TweenTimeIn = BriefTweenTime;
-			tween.TweenTimeOut = BriefTweenTime;
-			tween.TweenEaseType = iTween.EaseType.easeOutQuint;
-			BackBtnCloseBehaviour back = brief.AddComponent<BackBtnCloseBehaviour>();
-			back.TargetObject = brief;
-			back.MessageName = "Close";
+			Make.Tween(brief, BriefOffScreen, BriefTweenTime, iTween.EaseType.easeOutQuint);
+			Make.BackKey(brief, brief, "Close");
 
 			// Texts in LevelBriefBehaviour's TEXT order; the goal (OBJECTIVE_DESC) is in the
 			// objective panel, the count owned (QTY_LABEL) on the talisman.
@@ -119,16 +113,10 @@ namespace Host
 			Make.Button("btnOk", warning, "btnOk", 200, 120, picker, "CloseWarning", 180, -100, -1);
 			talismanPicker.outOfBoobucks = warning;
 
-			TweenInOutBehaviour tween = picker.AddComponent<TweenInOutBehaviour>();
+			TweenInOutBehaviour tween = Make.Tween(picker, BriefOffScreen, BriefTweenTime, iTween.EaseType.easeOutQuint);
 			tween.isTalismanSelect = true;
 			tween.overlay = behaviour.blackOverlay.GetComponent<tk2dSprite>();
-			tween.StartPosition = BriefOffScreen;
-			tween.TweenTimeIn = BriefTweenTime;
-			tween.TweenTimeOut = BriefTweenTime;
-			tween.TweenEaseType = iTween.EaseType.easeOutQuint;
-			BackBtnCloseBehaviour back = picker.AddComponent<BackBtnCloseBehaviour>();
-			back.TargetObject = brief;
-			back.MessageName = "CloseTalisman";
+			Make.BackKey(picker, brief, "CloseTalisman");
 			return picker;
 		}
 

@@ -57,9 +57,7 @@ namespace Host
 			Make.Text("Thanks", parent, "Thanks for playing!", 0, -200, -1);
 			Make.Button("btnBack", parent, "btnBack", 160, 120, parent, "Back", -900, 680, -1);
 			parent.AddComponent<CreditsScreenBehaviour>();
-			BackBtnCloseBehaviour back = parent.AddComponent<BackBtnCloseBehaviour>();
-			back.TargetObject = parent;
-			back.MessageName = "Back";
+			Make.BackKey(parent, parent, "Back");
 		}
 
 		// The leaderboard's close button and the back key, both through the menu screen's
@@ -67,9 +65,7 @@ namespace Host
 		static void BuildLeaderboardClose()
 		{
 			Make.Button("btnClose", Leaderboard, "btnClose", 100, 100, MainMenuScreen, "CloseButtonHideLeaderBoards", 900, 680, -30);
-			BackBtnCloseBehaviour back = Leaderboard.AddComponent<BackBtnCloseBehaviour>();
-			back.TargetObject = MainMenuScreen;
-			back.MessageName = "CloseButtonHideLeaderBoards";
+			Make.BackKey(Leaderboard, MainMenuScreen, "CloseButtonHideLeaderBoards");
 		}
 
 		// The exit prompt: slides down from the top; yes (btnOkay) and no (btnCancel) answer
@@ -84,11 +80,7 @@ namespace Host
 			Make.Text("Label", ConfirmExitScreen.transform.Find("btnCancel").gameObject, "NO", 0, 0, -1);
 			ConfirmExitScreen.AddComponent<ConfirmExitBehaviour>();
 
-			TweenInOutBehaviour tween = ConfirmExitScreen.AddComponent<TweenInOutBehaviour>();
-			tween.StartPosition = new Vector3(0, Shared.ResolutionHeight, 0);
-			tween.TweenTimeIn = 0.3f;
-			tween.TweenTimeOut = 0.3f;
-			tween.TweenEaseType = iTween.EaseType.easeOutBack;
+			Make.Tween(ConfirmExitScreen, new Vector3(0, Shared.ResolutionHeight, 0), 0.3f, iTween.EaseType.easeOutBack);
 		}
 	}
 }

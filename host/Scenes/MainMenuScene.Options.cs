@@ -63,15 +63,9 @@ namespace Host
 			chunkEdit.AddComponent<OptionsChunkEditButtonBehaviour>();
 			Make.Button(chunkEdit, "btnChunkEdit", 200, 100, chunkEdit, "ButtonClick");
 
-			TweenInOutBehaviour tween = window.AddComponent<TweenInOutBehaviour>();
+			TweenInOutBehaviour tween = Make.Tween(window, new Vector3(0, Shared.ResolutionHeight, 0), 0.5f, iTween.EaseType.easeOutBack);
 			tween.isOptions = true;
-			tween.StartPosition = new Vector3(0, Shared.ResolutionHeight, 0);
-			tween.TweenTimeIn = 0.5f;
-			tween.TweenTimeOut = 0.5f;
-			tween.TweenEaseType = iTween.EaseType.easeOutBack;
-			BackBtnCloseBehaviour back = window.AddComponent<BackBtnCloseBehaviour>();
-			back.TargetObject = ok;
-			back.MessageName = "ButtonClick";
+			Make.BackKey(window, ok, "ButtonClick");
 
 			OptionsMenuBehaviour options = window.AddComponent<OptionsMenuBehaviour>();
 			options.musicEnabledButton = music;
@@ -109,9 +103,7 @@ namespace Host
 			OptionsLabel("Title", credits, "OPTIONS_CREDITS", 0, 580);
 			Make.Text("Text", credits, "Thanks for playing!", 0, 200, -1);
 			Make.Button("btnClose", credits, "btnClose", 100, 100, window, "HideCredits", 620, 580, -1);
-			BackBtnCloseBehaviour back = credits.AddComponent<BackBtnCloseBehaviour>();
-			back.TargetObject = window;
-			back.MessageName = "HideCredits";
+			Make.BackKey(credits, window, "HideCredits");
 			return credits;
 		}
 
@@ -132,9 +124,7 @@ namespace Host
 			AboutMenuBehaviour behaviour = about.AddComponent<AboutMenuBehaviour>();
 			behaviour.versionNumber = version;
 			behaviour.number = (TextAsset)Resources.Load("TextAssets/VersionNumber", typeof(TextAsset));
-			BackBtnCloseBehaviour back = about.AddComponent<BackBtnCloseBehaviour>();
-			back.TargetObject = about;
-			back.MessageName = "CloseWindow";
+			Make.BackKey(about, about, "CloseWindow");
 			return about;
 		}
 

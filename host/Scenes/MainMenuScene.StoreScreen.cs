@@ -29,9 +29,9 @@ namespace Host
 			GameObject middle = Shared.Anchor("MiddleCenterAnchor", ScaledTk2dCameraAnchor.Anchor.MiddleCenter, Camera, Store);
 			Make.Sprite("Backdrop", middle, "StoreScreenBackdrop", 0, 0, 40);
 			StoreTileBehaviour frame = Make.Obj("Frame", middle, -3 * 550, 825 / 2f, 30).AddComponent<StoreTileBehaviour>();
-			frame.left = StoreFrameBrush("StoreFrameLeft");
-			frame.middle = StoreFrameBrush("StoreFrameMiddle");
-			frame.right = StoreFrameBrush("StoreFrameRight");
+			frame.left = Make.SpriteBrush("StoreFrameLeft");
+			frame.middle = Make.SpriteBrush("StoreFrameMiddle");
+			frame.right = Make.SpriteBrush("StoreFrameRight");
 
 			// The popup wakes with the scene, before the screen's OnEnable hides it, so that it
 			// hears SELECT_ITEM from the first tap on an item.
@@ -61,9 +61,7 @@ namespace Host
 
 			Make.Button("btnBack", middle, "btnBack", 200, 120, Store, "Back", -850, -600, -10);
 			Store.AddComponent<StoreScreenBehaviour>();
-			BackBtnCloseBehaviour back = Store.AddComponent<BackBtnCloseBehaviour>();
-			back.TargetObject = Store;
-			back.MessageName = "Back";
+			Make.BackKey(Store, Store, "Back");
 		}
 
 		// A page: its list of items, built when the page first shows (the list's Start, then the
@@ -106,14 +104,6 @@ namespace Host
 			Make.Text("ItemName", go, "", 0, 200, 1);
 			Make.Text("ItemPrice", go, "", 0, -200, 1);
 			go.AddComponent<StoreItemBehaviour>();
-		}
-
-		static Brush StoreFrameBrush(string spriteName)
-		{
-			Brush brush = new Brush();
-			brush.name = spriteName;
-			brush.prefab = PatternTile(spriteName);
-			return brush;
 		}
 	}
 }

@@ -99,9 +99,7 @@ namespace Host
 			screen.creatureBgR = creatureBgR;
 			screen.talismanBgFlat = talismanBgFlat;
 			screen.creatureBgFlat = creatureBgFlat;
-			BackBtnCloseBehaviour back = root.AddComponent<BackBtnCloseBehaviour>();
-			back.TargetObject = root;
-			back.MessageName = "Back";
+			Make.BackKey(root, root, "Back");
 		}
 
 		// A list's container: the collider MenuTileSystemBehaviour sizes to the grid, 270 above the
@@ -156,9 +154,7 @@ namespace Host
 			GameObject popup = Make.Sprite("PurchaseConfirmation", middle, "PopupBackdrop", 0, 0, -100).gameObject;
 			Make.Box(popup, 1400, 900);
 			Make.Box(Make.Sprite("Blocker", popup, "BlackOverlay", 0, 0, 1).gameObject, Shared.ResolutionWidth, Shared.ResolutionHeight);
-			BackBtnCloseBehaviour back = popup.AddComponent<BackBtnCloseBehaviour>();
-			back.TargetObject = popup;
-			back.MessageName = "noPurchase";
+			Make.BackKey(popup, popup, "noPurchase");
 			Make.Text("txtName", popup, "", 0, 250, -1);
 			GameObject qty = Make.Sprite("TalismanQtyIcon", popup, "TalismanQtyIcon", 0, 60, -1).gameObject;
 			Make.Text("txtQty", qty, "", 0, 0, -1);
@@ -177,23 +173,13 @@ namespace Host
 		{
 			RegisterBrush("TileBrushes/TalismanSelectButton", TalismanCard());
 			RegisterBrush("TileBrushes/CreaturePackSelectButton", CreaturePackTile());
-			RegisterBrush("TileBrushes/TCScreenPatternOne", PatternTile("TCScreenPatternOne"));
-			RegisterBrush("TileBrushes/TCScreenPatternTwo", PatternTile("TCScreenPatternTwo"));
+			EngineHost.RegisterAsset("TileBrushes/TCScreenPatternOne", Make.SpriteBrush("TCScreenPatternOne"));
+			EngineHost.RegisterAsset("TileBrushes/TCScreenPatternTwo", Make.SpriteBrush("TCScreenPatternTwo"));
 		}
 
 		static void RegisterBrush(string path, GameObject prefab)
 		{
-			Brush brush = new Brush();
-			brush.name = prefab.name;
-			brush.prefab = prefab;
-			EngineHost.RegisterAsset(path, brush);
-		}
-
-		static GameObject PatternTile(string name)
-		{
-			GameObject prefab = EngineHost.CreatePrefab(name);
-			Make.Sprite(prefab, name);
-			return prefab;
+			EngineHost.RegisterAsset(path, Make.TileBrush(prefab.name, prefab));
 		}
 
 		// A talisman card (TalismanIconBehaviour): tapped, it picks its talisman or unlocks it; its

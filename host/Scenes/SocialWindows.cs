@@ -28,9 +28,7 @@ namespace Host
 			behaviour.btnConnect = connect;
 			behaviour.txtMessage = message;
 			behaviour.wannaText = wanna;
-			BackBtnCloseBehaviour back = popup.AddComponent<BackBtnCloseBehaviour>();
-			back.TargetObject = popup;
-			back.MessageName = "Close";
+			Make.BackKey(popup, popup, "Close");
 			return popup;
 		}
 
@@ -70,11 +68,7 @@ namespace Host
 		{
 			GameObject dialog = Make.Off(name, parent);
 			Make.Sprite(dialog, "PopupBackdrop");
-			TweenInOutBehaviour tween = dialog.AddComponent<TweenInOutBehaviour>();
-			tween.StartPosition = OffScreen;
-			tween.TweenTimeIn = 0.3f;
-			tween.TweenTimeOut = 0.3f;
-			tween.TweenEaseType = iTween.EaseType.easeOutBack;
+			Make.Tween(dialog, OffScreen, 0.3f, iTween.EaseType.easeOutBack);
 			return dialog;
 		}
 

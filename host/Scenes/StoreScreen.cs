@@ -17,12 +17,8 @@ namespace Host
 
 			GameObject container = Make.Obj("Container", store);
 			Make.Sprite(container, "StoreLoading");
-			TweenInOutBehaviour tween = container.AddComponent<TweenInOutBehaviour>();
+			TweenInOutBehaviour tween = Make.Tween(container, new Vector3(0, 1600, 0), 0.5f, iTween.EaseType.easeOutCubic);
 			tween.isStore = true;
-			tween.StartPosition = new Vector3(0, 1600, 0);
-			tween.TweenTimeIn = 0.5f;
-			tween.TweenTimeOut = 0.5f;
-			tween.TweenEaseType = iTween.EaseType.easeOutCubic;
 
 			GameObject border = Make.Sprite("StoreBorder", container, "StoreBorder", 0, 0, 10).gameObject;
 
