@@ -6,7 +6,8 @@ using UnityEngine;
 
 public static class FuseAPI
 {
-	// Setting (the host fills it from its options): whether the ad network has an ad to show.
+	// Setting: whether the ad network has an ad to show. Reset (run by the static constructor) makes
+	// it true; the host neither sets it nor calls Reset, so it stays true.
 	public static bool AdAvailable;
 
 	public static event Action SessionStartReceived;

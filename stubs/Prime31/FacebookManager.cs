@@ -32,14 +32,4 @@ public static class FacebookManager
 			loginFailedEvent(error);
 		}
 	}
-
-	/// <summary>
-	/// Drops every subscriber, for a fresh run whose game objects subscribe anew.
-	/// </summary>
-	public static void Reset()
-	{
-		sessionOpenedEvent = null;
-		reauthorizationSucceededEvent = null;
-		loginFailedEvent = null;
-	}
 }

@@ -156,15 +156,4 @@ public static class GoogleIABManager
 			queryInventoryFailedEvent(error);
 		}
 	}
-
-	/// <summary>
-	/// Drops every subscriber, for a fresh run whose game objects subscribe anew.
-	/// </summary>
-	public static void Reset()
-	{
-		purchaseSucceededEvent = null;
-		purchaseFailedEvent = null;
-		queryInventorySucceededEvent = null;
-		queryInventoryFailedEvent = null;
-	}
 }

@@ -167,16 +167,4 @@ public static class GPGManager
 			unlockAchievementFailedEvent(achievementId, error);
 		}
 	}
-
-	/// <summary>
-	/// Drops every subscriber, for a fresh run whose game objects subscribe anew.
-	/// </summary>
-	public static void Reset()
-	{
-		authenticationSucceededEvent = null;
-		authenticationFailedEvent = null;
-		submitScoreFailedEvent = null;
-		unlockAchievementSucceededEvent = null;
-		unlockAchievementFailedEvent = null;
-	}
 }

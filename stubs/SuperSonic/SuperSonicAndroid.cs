@@ -7,8 +7,9 @@ using UnityEngine;
 
 public static class SuperSonicAndroid
 {
-	// Settings (the host fills them from its options): the ads on offer at initialisation and the
-	// credits an ad watched to the end gives.
+	// Settings: the ads on offer at initialisation and the credits an ad watched to the end gives.
+	// Reset (run by the static constructor) sets them to 3 and 50; the host neither sets them nor
+	// calls Reset, so those defaults hold.
 	public static int AdsOffered;
 	public static int CreditsPerAd;
 
@@ -103,15 +104,5 @@ public static class SuperSonicAndroidManager
 		{
 			onInitFailEvent(info);
 		}
-	}
-
-	/// <summary>
-	/// Drops every subscriber, for a fresh run whose game objects subscribe anew.
-	/// </summary>
-	public static void Reset()
-	{
-		onAdFinishedEvent = null;
-		onInitSuccessEvent = null;
-		onInitFailEvent = null;
 	}
 }

@@ -25,8 +25,6 @@ namespace UnityEngine
 		public float frameRate = 60f;
 		public WrapMode wrapMode = WrapMode.Default;
 
-		public AnimationClip() { }
-
 		public AnimationClip(string name, float length)
 		{
 			this.name = name;
@@ -43,7 +41,6 @@ namespace UnityEngine
 				foreach (AnimationEvent e in m_Events) l = Math.Max(l, e.time);
 				return l;
 			}
-			set { m_Length = value; }
 		}
 
 		public void AddEvent(AnimationEvent evt)
@@ -74,12 +71,6 @@ namespace UnityEngine
 		internal float RawTime { get { return m_Time; } set { m_Time = value; } }
 
 		public float length { get { return clip == null ? 0f : clip.length; } }
-
-		public float normalizedTime
-		{
-			get { float l = length; return l > 0f ? m_Time / l : 0f; }
-			set { time = value * length; }
-		}
 
 		internal WrapMode EffectiveWrap
 		{
@@ -165,12 +156,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool IsPlaying(string name)
-		{
-			AnimationState s = this[name];
-			return s != null && s.playing;
-		}
-
 		public bool Play()
 		{
 			if (m_Clip == null) return false;
@@ -189,7 +174,6 @@ namespace UnityEngine
 			return Start(s);
 		}
 
-		public void CrossFade(string animation) { Play(animation); }
 		public void CrossFade(string animation, float fadeLength) { Play(animation); }
 
 		AnimationState StateForClip(AnimationClip c)
@@ -222,12 +206,6 @@ namespace UnityEngine
 		public void Stop()
 		{
 			foreach (AnimationState s in States) { s.playing = false; s.RawTime = 0f; }
-		}
-
-		public void Stop(string name)
-		{
-			AnimationState s = this[name];
-			if (s != null) { s.playing = false; s.RawTime = 0f; }
 		}
 
 		internal override void EngineEnable()
@@ -362,10 +340,9 @@ namespace UnityEngine
 
 	public struct Keyframe
 	{
-		public float time, value, inTangent, outTangent;
+		public float time, value;
 
-		public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = 0f; outTangent = 0f; }
-		public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
+		public Keyframe(float time, float value) { this.time = time; this.value = value; }
 	}
 
 	[Serializable]

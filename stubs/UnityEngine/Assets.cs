@@ -12,21 +12,15 @@ namespace UnityEngine
 	{
 		readonly string m_Text;
 
-		public TextAsset() : this("") { }
-
 		public TextAsset(string text) { m_Text = text ?? ""; }
 
 		public string text { get { return m_Text; } }
-		public byte[] bytes { get { return Encoding.UTF8.GetBytes(m_Text); } }
 		public override string ToString() { return m_Text; }
 	}
 
 	// Declared by a script's field only; no download is ever made.
 	public sealed class WWW
 	{
-		public WWW(string url) { this.url = url; }
-
-		public string url { get; private set; }
 	}
 
 	public static class Resources
@@ -58,8 +52,6 @@ namespace UnityEngine
 			Debug.LogWarning("Resources.Load: missing " + path);
 			return null;
 		}
-
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
 
 		// Everything registered under the folder path, then the text files in it (sub-folders included).
 		public static Object[] LoadAll(string path, Type systemTypeInstance)
@@ -164,18 +156,13 @@ namespace UnityEngine
 		static void Set(string key, object value) { Values[key] = value; Save(); }
 
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 
-		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { object v; return Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { object v; return Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { object v; return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
 		public static void DeleteAll() { Values.Clear(); Save(); }
 	}
 
@@ -187,11 +174,8 @@ namespace UnityEngine
 		}
 
 		public static void Log(object message) { Write(message == null ? "Null" : message.ToString()); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Write("Warning: " + (message == null ? "Null" : message.ToString())); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Write("Error: " + (message == null ? "Null" : message.ToString())); }
-		public static void LogError(object message, Object context) { LogError(message); }
 
 		// "Exception: Type: message" and where it was thrown.
 		public static void LogException(Exception exception)
@@ -205,25 +189,14 @@ namespace UnityEngine
 			}
 			Write("Exception: " + exception.GetType().Name + ": " + exception.Message + where);
 		}
-
-		public static void LogException(Exception exception, Object context) { LogException(exception); }
-
-		public static void Break() { Write("Debug.Break"); }
 	}
 
 	public static class Application
 	{
 		public static string loadedLevelName { get { return Runtime.loadedScene; } }
-		public static int loadedLevel { get { return Runtime.loadedIndex; } }
 
 		// The swap happens at the end of the frame.
 		public static void LoadLevel(string name) { Runtime.RequestLoad(name, null); }
-
-		public static void LoadLevel(int index)
-		{
-			if (index < 0 || index >= Runtime.sceneOrder.Count) { Debug.LogError("Level " + index + " couldn't be loaded because it has not been added to the build settings."); return; }
-			LoadLevel(Runtime.sceneOrder[index]);
-		}
 
 		public static AsyncOperation LoadLevelAsync(string name)
 		{
@@ -246,12 +219,12 @@ namespace UnityEngine
 		public const int SystemSetting = -2;
 	}
 
-	// Settable by the host: width, height, dpi.
+	// Settable by the host: width, height.
 	public static class Screen
 	{
 		public static int width { get; set; } = 960;
 		public static int height { get; set; } = 640;
-		public static float dpi { get; set; } = 160f;
+		public static float dpi { get; } = 160f;
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 	}
 
@@ -283,7 +256,6 @@ namespace UnityEngine
 		static GameObject mouseTarget;
 
 		public static bool multiTouchEnabled { get; set; } = true;
-		public static int touchCount { get { return 0; } }
 		public static Vector3 mousePosition { get { return m_MousePosition; } }
 
 		public static bool GetMouseButton(int button) { return button == 0 && m_Held; }
@@ -291,7 +263,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button) { return button == 0 && m_Up; }
 
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-		public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
 
 		internal static void ResetState()
 		{
@@ -353,8 +324,6 @@ namespace UnityEngine
 		public static float time { get { return (float)Runtime.time; } }
 		public static float deltaTime { get { return Runtime.deltaTime; } }
 		public static float unscaledDeltaTime { get { return Runtime.unscaledDeltaTime; } }
-		public static float realtimeSinceStartup { get { return (float)Runtime.unscaledTime; } }
-		public static int frameCount { get { return Runtime.frameCount; } }
 
 		// 0 stops scaled time: Invoke and WaitForSeconds wait.
 		public static float timeScale

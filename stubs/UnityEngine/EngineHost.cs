@@ -13,7 +13,7 @@ namespace UnityEngine
 		// JSON file backing PlayerPrefs (saved on every change).
 		public static string PlayerPrefsPath;
 
-		// Where Debug.Log/LogWarning/LogError/print write.
+		// Where Debug.Log/LogWarning/LogError write.
 		public static TextWriter Out = Console.Out;
 
 		// Fresh engine: no objects, scenes, assets; time 0; input cleared (PlayerPrefs re-read on next use).
@@ -22,7 +22,6 @@ namespace UnityEngine
 		// build() creates the scene's objects; Awake/OnEnable run after it returns.
 		public static void RegisterScene(string name, Action build)
 		{
-			if (!Runtime.scenes.ContainsKey(name)) Runtime.sceneOrder.Add(name);
 			Runtime.scenes[name] = build;
 		}
 
@@ -50,13 +49,6 @@ namespace UnityEngine
 
 		// One frame: Time.deltaTime = 1/30 s * Time.timeScale.
 		public static void Frame() { Runtime.Frame(); }
-
-		// seconds * 30 frames (stops early when a quit went through).
-		public static void Run(float seconds)
-		{
-			int frames = (int)Math.Round(seconds * 30.0);
-			for (int i = 0; i < frames && !Runtime.quitRequested; i++) Runtime.Frame();
-		}
 
 		// Application.Quit was called and not cancelled.
 		public static bool QuitRequested { get { return Runtime.quitRequested; } }

@@ -16,8 +16,6 @@ namespace UnityEngine
 			set { m_Name = value; }
 		}
 
-		public int GetInstanceID() { return m_Id; }
-
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		static bool Alive(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
@@ -47,11 +45,6 @@ namespace UnityEngine
 			return Runtime.Instantiate(original, false, Vector3.zero, Quaternion.identity);
 		}
 
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			return Runtime.Instantiate(original, true, position, rotation);
-		}
-
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 
 		public static void Destroy(Object obj, float t)
@@ -61,16 +54,6 @@ namespace UnityEngine
 		}
 
 		public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
-
-		public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
-
-		public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-		{
-			if (!Alive(obj)) return;
-			Runtime.DestroyNow(obj);
-		}
 
 		// The first component of that type on an active object of the scene, or null.
 		public static Object FindObjectOfType(Type type)
@@ -104,10 +87,8 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1, m_Type2;
+		public Type m_Type0;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
 	}
 
 }

@@ -74,23 +74,17 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		internal Collider m_Collider;
-		internal Vector3 m_Point, m_Normal;
 		internal float m_Distance;
 
 		public Collider collider { get { return m_Collider; } }
 		public Transform transform { get { return m_Collider == null ? null : m_Collider.transform; } }
-		public Vector3 point { get { return m_Point; } set { m_Point = value; } }
-		public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
-		public float distance { get { return m_Distance; } set { m_Distance = value; } }
+		public float distance { get { return m_Distance; } }
 	}
 
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 4;
 		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
 
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers); }
 
 		// The nearest enabled collider of an active object whose world box the ray enters within distance.
@@ -115,7 +109,7 @@ namespace UnityEngine
 				Bounds b = c.bounds;
 				float d;
 				if (!b.IntersectRay(ray, out d) || d > distance) continue;
-				RaycastHit h = new RaycastHit { m_Collider = c, m_Point = ray.GetPoint(d), m_Normal = -ray.direction, m_Distance = d };
+				RaycastHit h = new RaycastHit { m_Collider = c, m_Distance = d };
 				float area = b.size.x * b.size.y;
 				int i = 0;
 				while (i < hits.Count && (hits[i].distance < d - 1e-5f || (Math.Abs(hits[i].distance - d) <= 1e-5f && areas[i] <= area))) i++;
@@ -129,7 +123,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		[SerializeField] bool m_Enabled = true;
-		public bool isTrigger;
 
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 
@@ -170,7 +163,6 @@ namespace UnityEngine
 		public Material sharedMaterial
 		{
 			get { return m_SharedMaterial; }
-			set { m_SharedMaterial = value; m_Instance = null; }
 		}
 
 		// The renderer's own copy of its material, made on first use, as the engine does.
@@ -185,7 +177,6 @@ namespace UnityEngine
 				}
 				return m_Instance;
 			}
-			set { m_SharedMaterial = value; m_Instance = value; }
 		}
 	}
 
@@ -209,9 +200,6 @@ namespace UnityEngine
 	public class Texture : Object
 	{
 		[SerializeField] protected int m_Width, m_Height;
-
-		public virtual int width { get { return m_Width; } set { m_Width = value; } }
-		public virtual int height { get { return m_Height; } set { m_Height = value; } }
 	}
 
 	// A blank texture: only its size is kept.
@@ -247,31 +235,15 @@ namespace UnityEngine
 		static int ReadInt(byte[] b, int at) { return (b[at] << 24) | (b[at + 1] << 16) | (b[at + 2] << 8) | b[at + 3]; }
 	}
 
-	public enum ScaleMode { StretchToFill = 0, ScaleAndCrop = 1, ScaleToFit = 2 }
+	public enum ScaleMode { ScaleToFit = 2 }
 
-	// Nothing is drawn; each frame's DrawTexture calls are recorded in GUI.drawn.
+	// Nothing is drawn.
 	public static class GUI
 	{
-		public struct DrawnTexture
-		{
-			public Rect position;
-			public Texture image;
-			public ScaleMode scaleMode;
-		}
-
-		public static readonly List<DrawnTexture> drawn = new List<DrawnTexture>();
-
-		public static void DrawTexture(Rect position, Texture image) { DrawTexture(position, image, ScaleMode.StretchToFill, true, 0f); }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { DrawTexture(position, image, scaleMode, true, 0f); }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) { DrawTexture(position, image, scaleMode, alphaBlend, 0f); }
-
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect)
-		{
-			drawn.Add(new DrawnTexture { position = position, image = image, scaleMode = scaleMode });
-		}
+		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
 	}
 
-	// Legacy (Shuriken, Unity 4) particle system: settings and play state only; no particles are simulated.
+	// Legacy (Shuriken, Unity 4) particle system: settings only; no particles are simulated.
 	public sealed class ParticleSystem : Component
 	{
 		public float emissionRate = 10f;
@@ -279,11 +251,7 @@ namespace UnityEngine
 		public float startSpeed = 5f;
 		public float startLifetime = 5f;
 		public bool enableEmission = true;
-		bool m_Playing;
 
-		public bool isPlaying { get { return m_Playing; } }
-
-		public void Play() { m_Playing = true; }
-		public void Stop() { m_Playing = false; }
+		public void Play() { }
 	}
 }

@@ -18,15 +18,13 @@ namespace UnityEngine
 
 		// Time
 		internal static int frameCount;
-		internal static double time, unscaledTime;
+		internal static double time;
 		internal static float deltaTime, unscaledDeltaTime, timeScale = 1f;
 
 		// Scenes and assets
 		internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		internal static readonly List<string> sceneOrder = new List<string>();
 		internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
 		internal static string loadedScene = "";
-		internal static int loadedIndex = -1;
 		static string pendingLoad;
 		static readonly List<AsyncOperation> pendingOps = new List<AsyncOperation>();
 		internal static readonly List<GameObject> loadFirst = new List<GameObject>();
@@ -55,14 +53,12 @@ namespace UnityEngine
 			suspended = 0;
 			inFrame = false;
 			frameCount = 0;
-			time = unscaledTime = 0;
+			time = 0;
 			deltaTime = unscaledDeltaTime = 0f;
 			timeScale = 1f;
 			scenes.Clear();
-			sceneOrder.Clear();
 			assets.Clear();
 			loadedScene = "";
-			loadedIndex = -1;
 			pendingLoad = null;
 			pendingOps.Clear();
 			pendingQuit = cancelQuit = quitRequested = false;
@@ -70,7 +66,6 @@ namespace UnityEngine
 			coroutines.Clear();
 			destroyQueue.Clear();
 			Input.ResetState();
-			GUI.drawn.Clear();
 			Resources.ClearCache();
 			PlayerPrefs.Unload();
 		}
@@ -78,8 +73,6 @@ namespace UnityEngine
 		// ---------- Objects ----------
 
 		internal static void Register(GameObject go) { objects.Add(go); }
-
-		internal static bool Live(GameObject go) { return !go.destroyed && !go.isPrefab; }
 
 		internal static void ComponentAdded(Component c)
 		{
@@ -103,16 +96,6 @@ namespace UnityEngine
 			T[] r = new T[cs.Length];
 			for (int i = 0; i < cs.Length; i++) r[i] = (T)(object)cs[i];
 			return r;
-		}
-
-		internal static Type FindType(string name)
-		{
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type t = a.GetType(name, false);
-				if (t != null) return t;
-			}
-			return null;
 		}
 
 		internal static GameObject Find(string name)
@@ -318,7 +301,6 @@ namespace UnityEngine
 			{
 				frameCount++;
 				unscaledDeltaTime = (float)FrameSeconds;
-				unscaledTime += FrameSeconds;
 				double dt = FrameSeconds * timeScale;
 				deltaTime = (float)dt;
 				time += dt;
@@ -347,7 +329,6 @@ namespace UnityEngine
 					if (mb == null || !mb.enabledState || mb.destroyed || !mb.started) continue;
 					Call(mb, "LateUpdate");
 				}
-				GUI.drawn.Clear();
 				foreach (Behaviour b in behaviours.ToArray())
 				{
 					MonoBehaviour mb = b as MonoBehaviour;
@@ -395,15 +376,6 @@ namespace UnityEngine
 			{
 				if (ReferenceEquals(e.owner, owner) && (name == null || e.name == name)) e.cancelled = true;
 			}
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string name)
-		{
-			foreach (InvokeEntry e in invokes)
-			{
-				if (!e.cancelled && ReferenceEquals(e.owner, owner) && (name == null || e.name == name)) return true;
-			}
-			return false;
 		}
 
 		static void RunInvokes()
@@ -804,7 +776,6 @@ namespace UnityEngine
 				if (!root.keepOnLoad) DestroyTree(root);
 			}
 			loadedScene = name;
-			loadedIndex = sceneOrder.IndexOf(name);
 			suspended++;
 			try
 			{

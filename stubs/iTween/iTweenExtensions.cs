@@ -40,12 +40,6 @@ public static class iTweenExtensions
 		Move(go, position, time, easeType, isLocal, false, oncomplete, null);
 	}
 
-	// Sends onupdate every frame of the move and oncomplete at its end.
-	public static void MoveTo(this GameObject go, Vector3 position, float time, iTween.EaseType easeType, string oncomplete, string onupdate, bool isLocal)
-	{
-		Move(go, position, time, easeType, isLocal, false, oncomplete, onupdate);
-	}
-
 	// Turns to the Euler angles rotation (world), after delay.
 	public static void RotateTo(this GameObject go, Vector3 rotation, float time, float delay, iTween.EaseType easeType)
 	{
