@@ -8,6 +8,7 @@ public class AdsTests
 	const string Video = Menu + "/btnFreeBooBucks";
 	const string Money = "UpperCenterAnchor/BooBucksButton/txtBooBucks";
 	const string Blocker = "MiddleCenterAnchor/OffersClickBlocker";
+	const string Store = "MiddleCenterAnchor/StoreOverlay/Container";
 
 	[Fact]
 	public void RewardedVideosAddTheirCreditsAndTheButtonGoesWhenNoneAreLeft()
@@ -58,6 +59,8 @@ public class AdsTests
 		Assert.Contains("\"PREF_LEVEL_FAILS\": 1,", File.ReadAllText(session.PrefsFile));
 	}
 
+	// The offers wall takes the taps and the back key until closed. Ads removed in the store (paid
+	// by the test), the offers button opens nothing and the way back from a level shows no Fuse ad.
 	[Fact]
 	public void TheOffersWallBlocksTapsAndTheBackKeyUntilClosedAndRemovedAdsShowNoOffers()
 	{
@@ -66,25 +69,20 @@ public class AdsTests
 			+ "tap " + Menu + "/btnStore\nkey Escape\nwait 1\nshow MiddleCenterAnchor\n"
 			+ "offers close\nkey Escape\nwait 1\nshow MiddleCenterAnchor/ConfirmExitScreen\n", "--age", "under");
 		Assert.Contains(Blocker + " rect=(0,0,2048,1536)\noffers button: shown TOP_LEFT\noffers wall: open", output);
-		string blocked = Between(output, "> show MiddleCenterAnchor\n", "> offers close");
+		string blocked = Levels.After(output, "show MiddleCenterAnchor");
 		Assert.DoesNotContain("ConfirmExitScreen", blocked);
 		Assert.DoesNotContain("Store/Container", blocked);
-		Assert.Contains("ConfirmExitScreen/btnOkay", Between(output, "> show MiddleCenterAnchor/ConfirmExitScreen", null));
+		Assert.Contains("ConfirmExitScreen/btnOkay", Levels.After(output, "show MiddleCenterAnchor/ConfirmExitScreen"));
 
-		string none = Levels.PlayerOn(1, new System.Collections.Generic.Dictionary<string, object> { { "PREF_ADS_DISABLED", "True" } }).Run(
-			"wait 8\ntap " + Menu + "/btnOffers\nshow " + Menu + "\noffers\n" + Levels.Play.Substring("wait 8\n".Length)
+		HostSession paid = Levels.PlayerOn(1);
+		paid.Type("Stubs", "GoogleIAB").GetMethod("MarkPaidForTest").Invoke(null, new object[] { "disable_ads" });
+		string none = paid.Run("wait 8\ntap UpperCenterAnchor/BooBucksButton\nwait 1\ntap " + Store + "/DisableAds\nwait 0.5\ntap " + Store + "/btnClose\nwait 1\n"
+			+ "tap " + Menu + "/btnOffers\nshow " + Menu + "\noffers\n" + Levels.Play.Substring("wait 8\n".Length)
 			+ "tap Main Camera/UI/UpperLeftAnchor/btnBack\nwait 5\nshow " + Menu + "/MenuBar/txtLevel\n", "--age", "under");
+		Assert.Contains("ADS ARE NOW DISBABLED", none);
 		Assert.DoesNotContain("offers button: shown", none);
 		Assert.Contains("error: offers: no offers button on screen", none);
 		Assert.Contains("scene: MainMenu", Levels.After(none, "show " + Menu + "/MenuBar/txtLevel"));
 		Assert.DoesNotContain("Fuse: ad shown", none);
-	}
-
-	static string Between(string output, string from, string to)
-	{
-		int start = output.IndexOf(from, StringComparison.Ordinal);
-		Assert.True(start >= 0, "missing " + from);
-		int end = to == null ? -1 : output.IndexOf(to, start + from.Length, StringComparison.Ordinal);
-		return end < 0 ? output.Substring(start) : output.Substring(start, end - start);
 	}
 }

@@ -2,16 +2,13 @@ using Xunit;
 
 public class HostStartTests
 {
+	// A first start: the splash, the age check, then the main menu (a restart's profile: ProfileTests).
 	[Fact]
-	public void StartGoesThroughSplashAndAgeCheckToMainMenuAndKeepsProfile()
+	public void StartGoesThroughSplashAndAgeCheckToMainMenu()
 	{
-		HostSession first = new HostSession();
-		string output = first.Run("wait 8\nconsole BigSpender\nshow\nquit\n");
+		string output = new HostSession().Run("wait 8\nshow\n");
 		Assert.Contains("Terms: age check answered, criteria met", output);
 		Assert.Contains("scene: MainMenu", output);
 		Assert.Contains("MiddleCenterAnchor/MainMenuScreen", output);
-
-		string again = new HostSession(first.PrefsFile).Run("wait 8\nconsole GetPlayerProfileData\n");
-		Assert.Contains("Money: 1000000", again);
 	}
 }

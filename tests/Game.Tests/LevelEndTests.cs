@@ -11,18 +11,13 @@ public class LevelEndTests
 	const string Bar = "MiddleCenterAnchor/MainMenuScreen/MenuBar";
 	const string Options = "Main Camera/UI/MiddleCenterAnchor";
 
-	// Level 4 (turn limit, 8 moves, two scare points a floor) has a fixed queue: ghost, adult,
-	// adult, chef ghost, adult, adult, ghost, adult, adult. A ghost in the middle room of a floor
-	// and an adult either side clear it (7,500 points over three floors: one star).
-	const string WinLevel4 = "room 0 4\nwait 1\nroom 0 5\nwait 1\nroom 0 3\nwait 5\n"
-		+ "room 1 4\nwait 1\nroom 1 5\nwait 1\nroom 1 3\nwait 5\n"
-		+ "room 2 4\nwait 1\nroom 2 5\nwait 1\nroom 2 3\nwait 8\n";
-
+	// Level 4 won through its fixed queue (Levels.WinLevel4): the star is counted, paid and saved,
+	// level 5 unlocks, and a new run finds the star and the best score.
 	[Fact]
 	public void WinningCountsTheStarsPaysForThemSavesThemAndUnlocksTheNextLevel()
 	{
 		HostSession session = Levels.PlayerOn(4);
-		string output = session.Run(Levels.Play + "show " + Hud + "MoveCounter\n" + WinLevel4
+		string output = session.Run(Levels.Play + "show " + Hud + "MoveCounter\n" + Levels.WinLevel4
 			+ "show " + Hud + "MoveCounter\nshow " + Win + "\n"
 			+ "tap " + Win + "/btnNext\nwait 8\nshow " + Bar + "\nshow UpperCenterAnchor/BooBucksButton/txtBooBucks\n", "--age", "under");
 
@@ -117,7 +112,7 @@ public class LevelEndTests
 		{
 			{ "selectedLevel", 4 }, { "Level4", "{\"score\": 9000,\"stars\": 1,\"time\": 0,\"turns\": 0}" },
 		});
-		string output = session.Run(Levels.Play + WinLevel4 + "show " + Win + "\ntap " + Win + "/btnNext\nwait 8\nshow " + Bar + "\n", "--age", "under");
+		string output = session.Run(Levels.Play + Levels.WinLevel4 + "show " + Win + "\ntap " + Win + "/btnNext\nwait 8\nshow " + Bar + "\n", "--age", "under");
 
 		string window = Levels.After(output, "show " + Win);
 		Assert.Contains(Win + "/Star1 sprite=hhLvlStar_0002", window);
@@ -178,22 +173,24 @@ public class LevelEndTests
 		Assert.Contains("scene: MainMenu\n" + Bar + "/txtLevel text=\"LEVEL 1\"", Levels.After(output, "show " + Bar + "/txtLevel"));
 	}
 
-	// Level 10, the last of the data, won as the highest level (each floor with a visitor cleared
-	// by the debug console's ClearFloor): back on the menu the strip still browses both ways, and no
-	// level's record is reset.
+	// Level 10, the last of the data, climbed and won as the highest level (each floor with a
+	// visitor cleared by the debug console's ClearFloor). Its 17 floors come from three chunks:
+	// chunk 5 twice (floors 0 to 13) and chunk 6 (floors 14 to 16, four rooms, columns 5 to 2),
+	// painted as the camera climbs; nothing above. Back on the menu the strip still browses both
+	// ways, and no level's record is reset.
 	[Fact]
-	public void WinningTheLastLevelLeavesTheMenuAndTheRecordsAsTheyWere()
+	public void ClimbingTheLastLevelPaintsItsLastChunkAndWinningItLeavesTheMenuAndTheRecordsAsTheyWere()
 	{
 		Dictionary<string, object> records = new Dictionary<string, object>();
 		for(int level = 1; level <= 10; level++)
 		{
 			records["Level" + level] = "{\"score\": 100,\"stars\": 1,\"time\": 0,\"turns\": 0}";
 		}
-		string script = Levels.Play;
+		string script = Levels.Play + "show Main Camera/UI/UpperLeftAnchor/Floors\n";
 		for(int floor = 0; floor < 17; floor++)
 		{
 			// Floors 0 and 7 start with an imp, 2 and 9 with a guest; the rest get the queue's front.
-			script += (floor < 14 && (floor % 7 == 0 || floor % 7 == 2) ? "" : "room " + floor + " 3\nwait 1\n") + "console ClearFloor\nwait 4\n";
+			script += (floor < 14 && (floor % 7 == 0 || floor % 7 == 2) ? "" : "room " + floor + " 3\nwait 1\n") + "console ClearFloor\nwait 4\nboard\n";
 		}
 		for(int pull = 0; pull < 6; pull++)
 		{
@@ -202,6 +199,12 @@ public class LevelEndTests
 		HostSession session = Levels.PlayerOn(10, records);
 		string output = session.Run(script + "wait 3\ntap " + Win + "/btnNext\nwait 10\nshow " + Bar + "/txtLevel\n"
 			+ "drag -300 0 1024 900\nwait 3\ndrag 300 0 1024 900\nwait 3\nshow " + Bar + "/txtLevel\n", "--age", "under");
+		Assert.Contains("Floors/txtTotalFloors text=\"17\"", output);
+		Assert.Matches(@"row 6 y=\d+ score \d+/2: 5=\S+ 4=\S+ 3=\S+\n", output);
+		Assert.DoesNotContain("row 14 ", output.Substring(0, output.IndexOf("floors cleared 10,")));
+		Assert.Matches(@"floors cleared 10,.*\nrow 14 y=1304 score \d+/2: 5=\S+ 4=\S+ 3=\S+ 2=\S+\n", output);
+		Assert.Matches(@"floors cleared 12,.*\nrow 16 y=1304 ", output);
+		Assert.DoesNotMatch(@"row 1[7-9] ", output);
 		Assert.Contains("Flurry: level_completed level=10", output);
 		Assert.Contains(Bar + "/txtLevel text=\"LEVEL 10\"", Levels.After(output, "show " + Bar + "/txtLevel"));
 		Assert.DoesNotContain(Bar + "/txtLevel text=\"LEVEL 10\"", Levels.After(output, "show " + Bar + "/txtLevel", output.IndexOf("drag 300")));

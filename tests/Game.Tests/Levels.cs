@@ -9,6 +9,13 @@ public static class Levels
 	// From the start of the run to the level in play, its intro over (about 20 s of game time).
 	public const string Play = "wait 8\ntap MiddleCenterAnchor/MainMenuScreen/MenuBar/btnStart\nwait 3\ntap MiddleCenterAnchor/LevelBriefingScreen/btnPlay\nwait 6\n";
 
+	// Level 4 (turn limit, 8 moves, two scare points a floor) has a fixed queue: ghost, adult,
+	// adult, chef ghost, adult, adult, ghost, adult, adult. A ghost in the middle room of a floor
+	// and an adult either side clear it (7,500 points over three floors: one star): a win.
+	public const string WinLevel4 = "room 0 4\nwait 1\nroom 0 5\nwait 1\nroom 0 3\nwait 5\n"
+		+ "room 1 4\nwait 1\nroom 1 5\nwait 1\nroom 1 3\nwait 5\n"
+		+ "room 2 4\nwait 1\nroom 2 5\nwait 1\nroom 2 3\nwait 8\n";
+
 	// A session whose player has reached `level` and has it picked, tutorials off; run it with
 	// `--age under` (no Facebook popup over the menu).
 	public static HostSession PlayerOn(int level, Dictionary<string, object> more = null)

@@ -1,4 +1,3 @@
-using System;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -12,7 +11,8 @@ public class OptionsTests
 	{
 		HostSession first = new HostSession();
 		string output = first.Run(Open + "tap " + Window + "/SoundButton\ntap " + Window + "/btnOK\nwait 1\nshow MiddleCenterAnchor\n");
-		string closing = After(output, "> tap " + Window + "/btnOK");
+		string ok = "> tap " + Window + "/btnOK\n";
+		string closing = output.Substring(output.IndexOf(ok) + ok.Length);
 		Assert.DoesNotContain("Sound: ", closing);
 		Assert.DoesNotContain(Window, closing);
 
@@ -53,9 +53,9 @@ public class OptionsTests
 		HostSession paused = Levels.PlayerOn(1);
 		string output = paused.Run(Levels.Play + "room 0 4\nwait 1\nroom 0 3\nwait 6\nboard\nshow " + button + "\n"
 			+ "tap " + button + "\nwait 1\nshow " + window + "/btnOK\nwhere " + loading + "\n", "--age", "under");
-		Assert.Contains("floors cleared 1,", After(output, "> board"));
-		Assert.True(OnScreen(After(output, "> show " + button)), output);
-		Assert.True(OnScreen(After(output, "> show " + window + "/btnOK")), output);
+		Assert.Contains("floors cleared 1,", Levels.After(output, "board"));
+		Assert.True(OnScreen(Levels.After(output, "show " + button)), output);
+		Assert.True(OnScreen(Levels.After(output, "show " + window + "/btnOK")), output);
 		Assert.Contains(loading + " at (1024,768)", output);
 		Assert.Equal(0f, TimeScale(paused));
 		// Under age the window hides its service buttons, whose labels it still sets on opening.
@@ -63,7 +63,7 @@ public class OptionsTests
 
 		HostSession resumed = new HostSession();
 		output = resumed.Run("wait 1\ntap " + button + "\nwait 1\ntap " + window + "/btnOK\nwait 1\nshow\n", "--scene", "Game");
-		Assert.DoesNotContain(window, After(output, "> show"));
+		Assert.DoesNotContain(window, Levels.After(output, "show"));
 		Assert.Equal(1f, TimeScale(resumed));
 	}
 
@@ -83,12 +83,5 @@ public class OptionsTests
 	static float TimeScale(HostSession session)
 	{
 		return (float)session.Type("Stubs", "UnityEngine.Time").GetProperty("timeScale").GetValue(null);
-	}
-
-	static string After(string output, string line)
-	{
-		int at = output.LastIndexOf(line, StringComparison.Ordinal);
-		Assert.True(at >= 0, "no line " + line);
-		return output.Substring(at + line.Length);
 	}
 }

@@ -26,13 +26,13 @@ public class SocialTests
 			+ "tap " + Menu + "/btnLeaderboards\nwait 1\nshow " + Board + "\n"
 			+ "tap " + Board + "/NoConnection/btnLogin\nwait 2\ntap " + Board + "/btnClose\nwait 1\n"
 			+ "tap " + Menu + "/btnLeaderboards\nwait 1\nshow " + Board + "\n");
-		string brief = Between(output, "> show MiddleCenterAnchor/LevelBriefingScreen/FriendsPanel", "> console");
+		string brief = Levels.After(output, "show MiddleCenterAnchor/LevelBriefingScreen/FriendsPanel");
 		Assert.Contains("FriendsPanel/txtStatus text=\"FRIENDS ON THIS LEVEL\"", brief);
 		Assert.Contains("FriendsPanel/Users/Friend1/Picture texture=\"picture of Ann\"", brief);
 		Assert.Contains("FriendsPanel/Users/Friend1/txtName text=\"Ann\n1\"", brief);
 		Assert.DoesNotContain("Friend2", brief);
 		Assert.Contains("Facebook: Local Player gained the achievement http://www.game-site.example/achievements/ACHIEVEMENT_ROLLING_IN_THE_DOUGH.html", output);
-		string board = Between(output, "> show " + Board, "> tap " + Board);
+		string board = Levels.After(output, "show " + Board);
 		Assert.Contains("Leaderboard/NoConnection/btnLogin", board);
 		Assert.DoesNotContain("Friend1", board);
 		// Logged in again, the reopened leaderboard shows the friend and no connection notice.
@@ -55,10 +55,10 @@ public class SocialTests
 			+ "tap " + Dialogs + "/LeaderAchievementsDialog/btnAchievements\n"
 			+ "tap " + Menu + "/btnOptions\nwait 1\ntap " + Options + "/btnGPGS\n"
 			+ "tap " + Options + "/btnOK\nwait 1\nshow " + Menu + "/MenuBar\n");
-		Assert.Contains("Play Games: achievement unlocked: GPGS_ACHIEVEMENT_ROLLING_IN_THE_DOUGH", Between(output, "> tap " + Dialogs + "/PlayServicesDialog/btnConnect", "> wait"));
+		Assert.Contains("Play Games: achievement unlocked: GPGS_ACHIEVEMENT_ROLLING_IN_THE_DOUGH", Levels.After(output, "tap " + Dialogs + "/PlayServicesDialog/btnConnect"));
 		Assert.Contains("Play Games: leaderboard YOUR_LEADERBOARD_ID (AllTime): Local Player 1", output);
 		Assert.Contains("Play Games: achievements of Local Player: GPGS_ACHIEVEMENT_ROLLING_IN_THE_DOUGH", output);
-		string bar = Between(output, "> show " + Menu + "/MenuBar", null);
+		string bar = Levels.After(output, "show " + Menu + "/MenuBar");
 		Assert.Contains("MenuBar/btnSignIn", bar);
 		Assert.DoesNotContain("MenuBar/btnLeaderBoard", bar);
 	}
@@ -74,10 +74,6 @@ public class SocialTests
 		Assert.Contains(Dialogs + "/PlayServicesFailed/txtFailure text=\"Could not connect to PLAY GAME SERVICES\"", output);
 	}
 
-	// Level 4's queue cleared floor by floor (LevelEndTests): a win.
-	const string WinLevel4 = "room 0 4\nwait 1\nroom 0 5\nwait 1\nroom 0 3\nwait 5\n"
-		+ "room 1 4\nwait 1\nroom 1 5\nwait 1\nroom 1 3\nwait 5\n"
-		+ "room 2 4\nwait 1\nroom 2 5\nwait 1\nroom 2 3\nwait 8\n";
 	const string Win = "Main Camera/UI/MiddleCenterAnchor/RetryWindowContainer(Clone)";
 	const string GamePopup = "Main Camera/UI/SocialAnchor/FacebookLoginPopup";
 	const string Share = "tap " + Win + "/btnShare\nwait 1\nshow " + Win + "/btnShare\ntap " + GamePopup + "/btnConnect\nwait 2\n";
@@ -85,7 +81,7 @@ public class SocialTests
 	[Fact]
 	public void AWonLevelIsSharedAfterLoggingInWithDotsWhileWaitingAndAFailedLoginSaysSo()
 	{
-		string output = Levels.PlayerOn(4).Run(Levels.Play + WinLevel4 + Share
+		string output = Levels.PlayerOn(4).Run(Levels.Play + Levels.WinLevel4 + Share
 			+ "show " + Win + "/btnShare\ntap " + Win + "/btnShare\nwait 1\nshow " + Win + "\n");
 		string waiting = Levels.After(output, "show " + Win + "/btnShare");
 		Assert.Contains(Win + "/btnShare/txtLoading text=\"...\"", waiting);
@@ -98,7 +94,7 @@ public class SocialTests
 		// Once sent the button is off: a tap shares no more.
 		Assert.DoesNotContain("txtLoading", Levels.After(output, "show " + Win));
 
-		string failed = Levels.PlayerOn(4).Run(Levels.Play + WinLevel4 + Share + "show " + GamePopup + "\nshow " + Win + "/btnShare\n", "--facebook", "none");
+		string failed = Levels.PlayerOn(4).Run(Levels.Play + Levels.WinLevel4 + Share + "show " + GamePopup + "\nshow " + Win + "/btnShare\n", "--facebook", "none");
 		Assert.DoesNotContain("posted to the feed", failed);
 		Assert.Contains(GamePopup + "/txtMessage text=\"Sharing failed. Connect to Facebook and try again\"", failed);
 		string notShared = Levels.After(failed, "show " + Win + "/btnShare", failed.IndexOf("show " + GamePopup + "\n"));
@@ -113,7 +109,7 @@ public class SocialTests
 			+ "tap " + Menu + "/MenuBar/btnStart\nwait 2\nshow MiddleCenterAnchor/LevelBriefingScreen\n"
 			+ "tap MiddleCenterAnchor/LevelBriefingScreen/btnClose\nwait 1\n"
 			+ "tap " + Menu + "/btnOptions\nwait 1\nshow " + Options + "\ntap " + Options + "/btnOK\nwait 1\n"
-			+ Levels.Play.Substring("wait 8\n".Length) + WinLevel4 + "show\n", "--age", "under");
+			+ Levels.Play.Substring("wait 8\n".Length) + Levels.WinLevel4 + "show\n", "--age", "under");
 		Assert.Contains("/MenuBar/btnStart", output);
 		Assert.Contains(Options + "/btnOK", output);
 		Assert.Contains(Win + "/btnNext", output);
@@ -121,13 +117,5 @@ public class SocialTests
 		{
 			Assert.DoesNotContain("/" + button, output);
 		}
-	}
-
-	static string Between(string output, string from, string to)
-	{
-		int start = output.IndexOf(from, StringComparison.Ordinal);
-		Assert.True(start >= 0, "missing " + from);
-		int end = to == null ? -1 : output.IndexOf(to, start + from.Length, StringComparison.Ordinal);
-		return end < 0 ? output.Substring(start) : output.Substring(start, end - start);
 	}
 }

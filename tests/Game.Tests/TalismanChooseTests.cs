@@ -8,16 +8,6 @@ public class TalismanChooseTests
 	const string Popup = Screen + "/PurchaseConfirmation";
 	const string Start = "wait 8\ntap MiddleCenterAnchor/MainMenuScreen/btnPlay\nwait 1\n";
 
-	// What the host printed for the command echoed as "> command", up to the next command.
-	static string After(string output, string command)
-	{
-		int from = output.IndexOf("> " + command + "\n", StringComparison.Ordinal);
-		Assert.True(from >= 0, "no command " + command);
-		from += command.Length + 3;
-		int to = output.IndexOf("\n> ", from, StringComparison.Ordinal);
-		return to < 0 ? output.Substring(from) : output.Substring(from, to + 1 - from);
-	}
-
 	[Fact]
 	public void PlayOpensTheScreenAndAPickedTalismanIsBoughtThenSpentIntoTheLevel()
 	{
@@ -37,24 +27,24 @@ public class TalismanChooseTests
 			+ "tap " + Screen + "/btnPlay\n"
 			+ "show\n");
 
-		Assert.Contains("DescriptionBox/txtDesc text=\"A GHOST TAKES THE PLACE OF THE NEXT VISITOR IN LINE\"", After(output, "show TalismanChooseScreen/BottomCenterAnchor"));
-		string unlocked = After(output, "show " + Cards + "/LIGHTNING_Talisman");
+		Assert.Contains("DescriptionBox/txtDesc text=\"A GHOST TAKES THE PLACE OF THE NEXT VISITOR IN LINE\"", Levels.After(output, "show TalismanChooseScreen/BottomCenterAnchor"));
+		string unlocked = Levels.After(output, "show " + Cards + "/LIGHTNING_Talisman");
 		Assert.DoesNotContain("LockedText", unlocked);
 		Assert.Contains("LIGHTNING_Talisman/btnStore", unlocked);
-		string picked = After(output, "show TalismanChooseScreen");
+		string picked = Levels.After(output, "show TalismanChooseScreen");
 		Assert.Contains("DescriptionBox/txtDesc text=\"A STORM CHARGES THE GHOSTS WAITING IN LINE\"", picked);
 		Assert.Contains("LIGHTNING_Talisman/SelectedDisplay", picked);
 		Assert.DoesNotContain("POSSESSION_Talisman/SelectedDisplay", picked);
 		Assert.Contains("BooBucks/txtBooBucks text=\"975,000\"", picked);
-		string popup = After(output, "show " + Popup);
+		string popup = Levels.After(output, "show " + Popup);
 		Assert.Contains("PurchaseConfirmation/txtName text=\"LIGHTNING\"", popup);
 		Assert.Contains("TalismanQtyIcon/txtQty text=\"2\"", popup);
 		Assert.Contains("PurchaseConfirmation/txtPrice text=\"5000\"", popup);
-		string bought = After(output, "show " + Screen);
+		string bought = Levels.After(output, "show " + Screen);
 		Assert.DoesNotContain("PurchaseConfirmation", bought);
 		Assert.Contains("LIGHTNING_Talisman/txtQty text=\"2\"", bought);
 		Assert.Contains("BooBucks/txtBooBucks text=\"970,000\"", bought);
-		Assert.Contains("scene: Game", After(output, "show"));
+		Assert.Contains("scene: Game", Levels.After(output, "show"));
 		Assert.DoesNotContain("no listener for SHOW_LOADING", output);
 		Assert.DoesNotContain("NullReferenceException", output);
 
@@ -84,19 +74,19 @@ public class TalismanChooseTests
 			+ "show " + Screen + "\n");
 
 		// Short of Boo Bucks, a locked card stays locked and nothing is spent.
-		string locked = After(output, "show " + Cards + "/GIANT MONSTER_Talisman");
+		string locked = Levels.After(output, "show " + Cards + "/GIANT MONSTER_Talisman");
 		Assert.Contains("GIANT MONSTER_Talisman/LockedText", locked);
 		Assert.DoesNotContain("scaremeter_buy-out_cash_register", output);
 
 		// Dragged left past the right bound, the cards stop there and that edge glows, then fades.
-		string dragged = After(output, "drag -150 0 1250 450") + After(output, "show TalismanChooseScreen");
+		string dragged = Levels.After(output, "drag -150 0 1250 450") + Levels.After(output, "show TalismanChooseScreen");
 		Assert.Contains("TalismanTileContainer rect=(-350,368,1200,800)", dragged);
 		Assert.Contains("ScrollLimitGlowBarRight sprite=ScrollLimitGlowBar\n", dragged);
 		Assert.Contains("ScrollLimitGlowBarLeft sprite=ScrollLimitGlowBar alpha=", dragged);
-		Assert.Contains("ScrollLimitGlowBarRight sprite=ScrollLimitGlowBar alpha=", After(output, "show TalismanChooseScreen/ScrollLimitGlowBarRight"));
+		Assert.Contains("ScrollLimitGlowBarRight sprite=ScrollLimitGlowBar alpha=", Levels.After(output, "show TalismanChooseScreen/ScrollLimitGlowBarRight"));
 
 		// The creatures tab shows the packs with their names; the picked one is marked.
-		string[] packs = After(output, "show " + Screen + "/CreatureTileContainer").Split('\n');
+		string[] packs = Levels.After(output, "show " + Screen + "/CreatureTileContainer").Split('\n');
 		int ghosts = Array.FindIndex(packs, l => l.Contains("sprite=GhostPack"));
 		int monsters = Array.FindIndex(packs, l => l.Contains("sprite=MonsterPack"));
 		int marked = Array.FindIndex(packs, l => l.Contains("/PackSelected"));
@@ -104,12 +94,12 @@ public class TalismanChooseTests
 		Assert.Equal(marked, Array.FindLastIndex(packs, l => l.Contains("/PackSelected")));
 		Assert.Contains("txtName text=\"MONSTERS\"", packs[monsters + 3]);
 
-		string back = After(output, "show");
+		string back = Levels.After(output, "show");
 		Assert.DoesNotContain("TalismanChooseScreen", back);
 		Assert.Contains("UpperCenterAnchor/GameLogo", back);
 
 		// Opened again, the screen is back on its talismans.
-		string again = After(output, "show " + Screen);
+		string again = Levels.After(output, "show " + Screen);
 		Assert.Contains(Screen + "/TalismanBg ", again);
 		Assert.Contains(Cards + "/POSSESSION_Talisman", again);
 		Assert.DoesNotContain("CreatureBg", again);
@@ -133,15 +123,15 @@ public class TalismanChooseTests
 			+ "tap " + Screen + "/btnGetMore\n"
 			+ "show " + Popup + "/txtName\n");
 
-		string popup = After(output, "show " + Popup);
+		string popup = Levels.After(output, "show " + Popup);
 		Assert.Contains(Popup + "/txtName text=\"POSSESSION\"", popup);
 		Assert.Contains("TalismanQtyIcon/txtQty text=\"1\"", popup);
 		Assert.Contains(Popup + "/txtPrice text=\"2500\"", popup);
-		string closed = After(output, "show " + Screen);
+		string closed = Levels.After(output, "show " + Screen);
 		Assert.Contains(Screen + "/btnBack", closed);
 		Assert.DoesNotContain("PurchaseConfirmation", closed);
-		Assert.DoesNotContain("PurchaseConfirmation", After(output, "show TalismanChooseScreen"));
-		Assert.Contains(Popup + "/txtName text=\"POSSESSION\"", After(output, "show " + Popup + "/txtName"));
+		Assert.DoesNotContain("PurchaseConfirmation", Levels.After(output, "show TalismanChooseScreen"));
+		Assert.Contains(Popup + "/txtName text=\"POSSESSION\"", Levels.After(output, "show " + Popup + "/txtName"));
 		Assert.DoesNotContain("Exception", output);
 	}
 }

@@ -29,7 +29,7 @@ public class TalismanTests
 			"tap " + Meter + "/TalismanRank2\nwait 0.5\nshow " + Effects + "\nshow Main Camera/UI/TransparentCollider\n" +
 			"wait 2\nshow " + Meter + "\nshow " + Queue + "\nshow " + Effects + "\n", "--age", "under");
 
-		string full = After(output, "show " + Meter, 1);
+		string full = Levels.After(output, "show " + Meter);
 		Assert.Contains(Meter + "/TalismanIcon/Icon sprite=POSESSION", full);
 		Assert.Contains(Meter + "/TalismanIcon/txtQty text=\"5\"", full);
 		Assert.Contains(Meter + "/Tier2Bar sprite=TerrometerBar2\n", full);
@@ -38,11 +38,12 @@ public class TalismanTests
 		Assert.Contains(Meter + "/TalismanRank2/GreenGlow", full);
 		Assert.Contains(Meter + "/TalismanRank3/MoneyLabel/txtValue text=\"17,500\"", full);
 
-		Assert.Contains("Sound: 33_soul_swap_2", After(output, "tap " + Meter + "/TalismanRank2", 1));
-		Assert.Contains(Effects + "/PossessionEffects(Clone)/SoulSwirl", After(output, "show " + Effects, 1));
-		Assert.Contains("TransparentCollider rect=(0,0,2048,1536)", After(output, "show Main Camera/UI/TransparentCollider", 1));
+		Assert.Contains("Sound: 33_soul_swap_2", Levels.After(output, "tap " + Meter + "/TalismanRank2"));
+		Assert.Contains(Effects + "/PossessionEffects(Clone)/SoulSwirl", Levels.After(output, "show " + Effects));
+		Assert.Contains("TransparentCollider rect=(0,0,2048,1536)", Levels.After(output, "show Main Camera/UI/TransparentCollider"));
 
-		string used = After(output, "show " + Meter, 2);
+		int spent = output.IndexOf("> wait 2\n");
+		string used = Levels.After(output, "show " + Meter, spent);
 		Assert.Contains(Meter + "/TalismanIcon/txtQty text=\"4\"", used);
 		Assert.Contains(Meter + "/Tier2Bar sprite=TerrometerBar2 hidden", used);
 		Assert.Contains(Meter + "/TalismanRank1/MoneyLabel/txtValue text=\"10,000\"", used);
@@ -51,11 +52,11 @@ public class TalismanTests
 
 		// The front visitor became the level's visitor 12 (the Red Imp of its monster pack),
 		// boosted; the others stay in line.
-		string[] before = Cards(After(output, "show " + Queue, 1));
-		string after = After(output, "show " + Queue, 2);
+		string[] before = Cards(Levels.After(output, "show " + Queue));
+		string after = Levels.After(output, "show " + Queue, spent);
 		Assert.Equal(new[] { "Monster_RedImp", before[1], before[2] }, Cards(after));
 		Assert.Matches(@"TalismanEffectOverlay sprite=TalismanEffectOverlay\n[^\n]*Monster_RedImp_Queue", after);
-		Assert.Equal(Effects + "\n", After(output, "show " + Effects, 2).Replace("scene: Game\n", ""));
+		Assert.Equal(Effects + "\n", Levels.After(output, "show " + Effects, spent).Replace("scene: Game\n", ""));
 		Assert.DoesNotContain("Exception", output.Substring(output.IndexOf("btnPlay")));
 		Assert.Equal(4, Owned(session, 0));
 	}
@@ -76,14 +77,15 @@ public class TalismanTests
 			"console AddScare -1\nwait 1\nshow " + Meter + "\n" +
 			"listen STORE_OPEN string bool string\ntap " + Meter + "/TalismanRank3\nwait 0.5\nshow Main Camera/UI/MiddleCenterAnchor/StoreOverlay/Container/BooBucks\n", "--age", "under");
 
+		string[] meters = output.Split("> show " + Meter + "\n");
 		Assert.DoesNotContain("scaremeter_buy-out_cash_register", output);
-		Assert.Equal(new[] { false, false, false }, Lit(After(output, "show " + Meter, 1)));
-		Assert.Equal(new[] { true, false, false }, Lit(After(output, "show " + Meter, 2)));
-		Assert.Equal(new[] { true, false, false }, Lit(After(output, "show " + Meter, 3)));
-		Assert.Equal(new[] { true, true, false }, Lit(After(output, "show " + Meter, 4)));
-		Assert.Equal(new[] { true, true, true }, Lit(After(output, "show " + Meter, 5)));
+		Assert.Equal(new[] { false, false, false }, Lit(meters[1]));
+		Assert.Equal(new[] { true, false, false }, Lit(meters[2]));
+		Assert.Equal(new[] { true, false, false }, Lit(meters[3]));
+		Assert.Equal(new[] { true, true, false }, Lit(meters[4]));
+		Assert.Equal(new[] { true, true, true }, Lit(meters[5]));
 		Assert.Contains(Meter + "/Tier3Bar at (1888,968)", output);
-		Assert.Equal(new[] { true, true, false }, Lit(After(output, "show " + Meter, 6)));
+		Assert.Equal(new[] { true, true, false }, Lit(meters[6]));
 
 		Assert.Contains("heard STORE_OPEN BOOBUCKS True \n", output);
 		Assert.Contains("BooBucks/txtBooBucks text=\"17,499\"", output);
@@ -103,26 +105,28 @@ public class TalismanTests
 			"tap " + Meter + "/TalismanRank3\nwait 1.5\nshow " + Meter + "\n" +
 			"tap " + Meter + "/TalismanRank3\nwait 2\nshow " + Meter + "\n", "--age", "under");
 
-		Assert.Equal(new[] { true, false, false }, Lit(After(output, "show " + Meter, 1)));
-		Assert.Equal(new[] { true, true, false }, Lit(After(output, "show " + Meter, 2)));
-		Assert.Equal(new[] { true, true, true }, Lit(After(output, "show " + Meter, 3)));
+		string[] meters = output.Split("> show " + Meter + "\n");
+		Assert.Equal(new[] { true, false, false }, Lit(meters[1]));
+		Assert.Equal(new[] { true, true, false }, Lit(meters[2]));
+		Assert.Equal(new[] { true, true, true }, Lit(meters[3]));
 		Assert.Equal(3, Regex.Matches(output, "Sound: scaremeter_buy-out_cash_register").Count);
 
-		Assert.Contains("Sound: 30_rainloop3", After(output, "tap " + Meter + "/TalismanRank3", 2));
-		Assert.Equal(new[] { false, false, false }, Lit(After(output, "show " + Meter, 4)));
+		Assert.Contains("Sound: 30_rainloop3", Levels.After(output, "tap " + Meter + "/TalismanRank3", output.IndexOf("> wait 1.5\n")));
+		Assert.Equal(new[] { false, false, false }, Lit(meters[4]));
 		Assert.Equal(4, Owned(session, 1));
 		Assert.Contains("\"money\": 0", File.ReadAllText(session.PrefsFile));
 	}
 
 	// The giant monster's tile effects mark the five floors in play top floor first: its first
-	// tier adds 1 to each room of the bottom floor only, its second to the bottom three.
+	// tier adds 1 to each room of the bottom floor only; once the monster has passed (about 8 s),
+	// its second adds 1 more to the bottom three.
 	[Fact]
 	public void TheGiantMonstersTiersRaiseTheRoomsOfTheBottomFloors()
 	{
-		string tier1 = Floors(PlayerOnLevel7(2, 0).Run(PlayLevel + "wait 5\nconsole AddScare 12000\nwait 1\ntap " + Meter + "/TalismanRank1\nboard\n", "--age", "under"));
-		Assert.Contains("row 2 score 0/2: 5=free 4=free 3=free 2=free\nrow 1 score 0/2: 5=free 4=free 3=free\nrow 0 score 0/2: 5=free+1 4=free+1 3=free+1 2=free+1\n", tier1);
-		string tier2 = Floors(PlayerOnLevel7(2, 0).Run(PlayLevel + "wait 5\nconsole AddScare 30000\nwait 1\ntap " + Meter + "/TalismanRank2\nboard\n", "--age", "under"));
-		Assert.Contains("row 3 score 0/2: 5=free 4=free 3=free 2=free\nrow 2 score 0/2: 5=free+1 4=free+1 3=free+1 2=free+1\nrow 1 score 0/2: 5=free+1 4=free+1 3=free+1\nrow 0 score 0/2: 5=free+1", tier2);
+		string output = Floors(PlayerOnLevel7(2, 0).Run(PlayLevel + "wait 5\nconsole AddScare 12000\nwait 1\ntap " + Meter + "/TalismanRank1\nboard\n"
+			+ "wait 8\nconsole AddScare 30000\nwait 1\ntap " + Meter + "/TalismanRank2\nboard\n", "--age", "under"));
+		Assert.Contains("row 2 score 0/2: 5=free 4=free 3=free 2=free\nrow 1 score 0/2: 5=free 4=free 3=free\nrow 0 score 0/2: 5=free+1 4=free+1 3=free+1 2=free+1\n", Levels.After(output, "board"));
+		Assert.Contains("row 3 score 0/2: 5=free 4=free 3=free 2=free\nrow 2 score 0/2: 5=free+1 4=free+1 3=free+1 2=free+1\nrow 1 score 0/2: 5=free+1 4=free+1 3=free+1\nrow 0 score 0/2: 5=free+2 4=free+2 3=free+2 2=free+2\n", Levels.After(output, "board", output.IndexOf("> console AddScare 30000")));
 	}
 
 	// The board's floors without their heights on screen.
@@ -149,18 +153,5 @@ public class TalismanTests
 		JsonDocument prefs = JsonDocument.Parse(File.ReadAllText(session.PrefsFile));
 		JsonDocument inventory = JsonDocument.Parse(prefs.RootElement.GetProperty("talismanInventory").GetString());
 		return inventory.RootElement.GetProperty(id.ToString()).GetProperty("amountOwned").GetInt32();
-	}
-
-	// What the n-th run of a command printed: from its echo to the next command's.
-	static string After(string output, string command, int n)
-	{
-		int start = -1;
-		for(int i = 0; i < n; i++)
-		{
-			start = output.IndexOf("> " + command + "\n", start + 1);
-		}
-		start += command.Length + 3;
-		int end = output.IndexOf("\n> ", start);
-		return end < 0 ? output.Substring(start) : output.Substring(start, end - start + 1);
 	}
 }

@@ -30,7 +30,7 @@ public class TutorialTests
 		Assert.Contains(Tutorial1 + "/PlaceGuests/Spot2 sprite=TutorialSpot rect=(964,854,100,100)", shown[4]);
 		Assert.DoesNotContain("Spot1", shown[5]);
 		Assert.Contains("Spot2", shown[5]);
-		Assert.Contains("row 0 y=904 score 1/1 cleared: 5=free(dark) 4=Ghost_Basic(dark) 3=Guest_Adult(dark)", Between(output, "> board", "> show"));
+		Assert.Contains("row 0 y=904 score 1/1 cleared: 5=free(dark) 4=Ghost_Basic(dark) 3=Guest_Adult(dark)", Levels.After(output, "board"));
 		Assert.Contains(Tutorial1 + "/GoodLuck/txtInfo", shown[6]);
 		Assert.DoesNotContain("PlaceGuests", shown[6]);
 		Assert.DoesNotContain("Tutorial1", shown[7]);
@@ -46,13 +46,13 @@ public class TutorialTests
 		string play = "show " + Container + "\nroom 0 4\nwait 2\nboard\n";
 		string skipped = new HostSession().Run(ToIntro + "wait 4\ntap " + Tutorial1 + "/Welcome\ntap " + Tutorial1 + "/btnSkip\nwait 1\n" + play, "--age", "under");
 		Assert.Contains("Flurry: tutorial_skipped_level_1_new screen=1", skipped);
-		Assert.DoesNotContain("Tutorial1", Between(skipped, "> show", "> room"));
+		Assert.DoesNotContain("Tutorial1", Levels.After(skipped, "show " + Container));
 		Assert.Contains("board: moves 1,", skipped);
 
 		const string Window = "MiddleCenterAnchor/OptionsMenuScreen";
 		string off = new HostSession().Run("wait 8\ntap MiddleCenterAnchor/MainMenuScreen/btnOptions\nwait 1\ntap " + Window + "/TutorialButton\ntap " + Window + "/btnOK\nwait 1\n"
 			+ ToIntro.Substring("wait 8\n".Length) + "wait 4\n" + play, "--age", "under");
-		Assert.DoesNotContain("Tutorial1", Between(off, "> show", "> room"));
+		Assert.DoesNotContain("Tutorial1", Levels.After(off, "show " + Container));
 		Assert.Contains("board: moves 1,", off);
 	}
 
@@ -79,11 +79,5 @@ public class TutorialTests
 		Assert.Contains(Skull + "/PurpleGlow", shown[6]);
 		Assert.Contains("txtQty text=\"5\"", shown[7]);
 		Assert.Contains("\"0\":{\"id\":0,\"amountOwned\":5}", System.IO.File.ReadAllText(session.PrefsFile).Replace(" ", "").Replace("\\", ""));
-	}
-
-	static string Between(string output, string from, string to)
-	{
-		int start = output.IndexOf(from);
-		return output.Substring(start, output.IndexOf(to, start + from.Length) - start);
 	}
 }
