@@ -71,7 +71,7 @@ public class AdsTests
 		Assert.Contains(Blocker + " rect=(0,0,2048,1536)\noffers button: shown TOP_LEFT\noffers wall: open", output);
 		string blocked = Levels.After(output, "show MiddleCenterAnchor");
 		Assert.DoesNotContain("ConfirmExitScreen", blocked);
-		Assert.DoesNotContain("Store/Container", blocked);
+		Assert.Contains(Menu + "/btnStore", blocked);
 		Assert.Contains("ConfirmExitScreen/btnOkay", Levels.After(output, "show MiddleCenterAnchor/ConfirmExitScreen"));
 
 		HostSession paid = Levels.PlayerOn(1);
