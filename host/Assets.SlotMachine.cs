@@ -32,8 +32,7 @@ namespace Host
 			machine.localZ = -200;
 			// A dimmed backdrop over the whole screen behind the machine takes the taps meant for
 			// the rooms and the HUD's buttons while it is up.
-			GameObject blocker = Make.Sprite("Blocker", SlotMachineWindow, "BlackOverlay", 150, 0, 5).gameObject;
-			Make.Box(blocker, Shared.ResolutionWidth, Shared.ResolutionHeight);
+			Make.Blocker(SlotMachineWindow, 150, 5);
 
 			machine.reels = new SlotMachineReelBehaviour[Reels];
 			for(int i = 0; i < Reels; i++)

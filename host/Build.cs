@@ -125,6 +125,13 @@ namespace Host
 			back.MessageName = message;
 		}
 
+		// A dimmed backdrop the size of the screen at (x, 0, z) under `parent`, whose collider takes
+		// the taps meant for what lies behind it.
+		public static void Blocker(GameObject parent, float x, float z)
+		{
+			Box(Sprite("Blocker", parent, "BlackOverlay", x, 0, z).gameObject, Shared.ResolutionWidth, Shared.ResolutionHeight);
+		}
+
 		// A tile brush that paints copies of `prefab`.
 		public static Brush TileBrush(string name, GameObject prefab)
 		{

@@ -21,10 +21,8 @@ namespace Host
 		{
 			RegisterBrush("TileBrushes/StoreItemSelectButton", StoreItemTile());
 
-			GameObject leftBound = Make.Obj("LeftBound", Store, 0, Shared.ResolutionHeight / 2f, 0);
-			GameObject rightBound = Make.Obj("RightBound", Store, Shared.ResolutionWidth, Shared.ResolutionHeight / 2f, 0);
-			Make.Sprite("ScrollLimitGlowBarLeft", Store, "ScrollLimitGlowBar", 40, Shared.ResolutionHeight / 2f, -5).color = new Color(1, 1, 1, 0);
-			Make.Sprite("ScrollLimitGlowBarRight", Store, "ScrollLimitGlowBar", Shared.ResolutionWidth - 40, Shared.ResolutionHeight / 2f, -5).color = new Color(1, 1, 1, 0);
+			GameObject leftBound, rightBound;
+			ScrollEdges(Store, Shared.ResolutionWidth, out leftBound, out rightBound);
 
 			GameObject middle = Shared.Anchor("MiddleCenterAnchor", ScaledTk2dCameraAnchor.Anchor.MiddleCenter, Camera, Store);
 			Make.Sprite("Backdrop", middle, "StoreScreenBackdrop", 0, 0, 40);

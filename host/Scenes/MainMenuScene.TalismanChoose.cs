@@ -6,9 +6,9 @@ namespace Host
 	// The talisman choose screen (TalismanChooseScreenBehaviour), opened by the menu's Play: two
 	// scrolling tile lists (talisman cards and creature packs) switched by two tabs, the selected
 	// talisman's description, the Boo Bucks, the confirm popup for buying more of a talisman, and
-	// the Back (the button and the back key), Store, Get more and Play buttons. The screen has anchors of its own; its root sits at
-	// the world origin, so the scroll bounds' local x is a world x as the scroll and the tile
-	// lists read it.
+	// the Back (the button and the back key), Store, Get more and Play buttons. The screen has
+	// anchors of its own; its root sits at the world origin, so the scroll bounds' local x is a
+	// world x as the scroll and the tile lists read it.
 	public static partial class MainMenuScene
 	{
 		public static GameObject TalismanChooseScreen;
@@ -29,10 +29,8 @@ namespace Host
 			Make.Obj("Background", root, 0, Shared.ResolutionHeight, 200).AddComponent<TChooseScreenBgBehaviour>();
 
 			// Where the lists stop scrolling, and the glow shown at the edge a list hits.
-			GameObject leftBound = Make.Obj("LeftBound", root, 0, Shared.ResolutionHeight / 2f, 0);
-			GameObject rightBound = Make.Obj("RightBound", root, 1200, Shared.ResolutionHeight / 2f, 0);
-			Make.Sprite("ScrollLimitGlowBarLeft", root, "ScrollLimitGlowBar", 40, Shared.ResolutionHeight / 2f, -5).color = new Color(1, 1, 1, 0);
-			Make.Sprite("ScrollLimitGlowBarRight", root, "ScrollLimitGlowBar", Shared.ResolutionWidth - 40, Shared.ResolutionHeight / 2f, -5).color = new Color(1, 1, 1, 0);
+			GameObject leftBound, rightBound;
+			ScrollEdges(root, 1200, out leftBound, out rightBound);
 
 			GameObject middle = Shared.Anchor("MiddleCenterAnchor", ScaledTk2dCameraAnchor.Anchor.MiddleCenter, Camera, root);
 			GameObject bottom = Shared.Anchor("BottomCenterAnchor", ScaledTk2dCameraAnchor.Anchor.LowerCenter, Camera, root);
@@ -112,6 +110,16 @@ namespace Host
 			return go;
 		}
 
+		// The bounds a screen's lists scroll between (at x 0 and rightX of the root) and the glow bars
+		// at the screen's edges, found by name (ScrollLimitGlowBarLeft/Right) by the lists' scroll.
+		static void ScrollEdges(GameObject root, float rightX, out GameObject leftBound, out GameObject rightBound)
+		{
+			leftBound = Make.Obj("LeftBound", root, 0, Shared.ResolutionHeight / 2f, 0);
+			rightBound = Make.Obj("RightBound", root, rightX, Shared.ResolutionHeight / 2f, 0);
+			Make.Sprite("ScrollLimitGlowBarLeft", root, "ScrollLimitGlowBar", 40, Shared.ResolutionHeight / 2f, -5).color = new Color(1, 1, 1, 0);
+			Make.Sprite("ScrollLimitGlowBarRight", root, "ScrollLimitGlowBar", Shared.ResolutionWidth - 40, Shared.ResolutionHeight / 2f, -5).color = new Color(1, 1, 1, 0);
+		}
+
 		// Its drag scroll, between the bounds, with the store's paddings for a store item list (as
 		// MenuTileSystemBehaviour.SetPosition places one).
 		static void Scroll(GameObject container, GameObject leftBound, GameObject rightBound, bool isStore)
@@ -153,7 +161,7 @@ namespace Host
 		{
 			GameObject popup = Make.Sprite("PurchaseConfirmation", middle, "PopupBackdrop", 0, 0, -100).gameObject;
 			Make.Box(popup, 1400, 900);
-			Make.Box(Make.Sprite("Blocker", popup, "BlackOverlay", 0, 0, 1).gameObject, Shared.ResolutionWidth, Shared.ResolutionHeight);
+			Make.Blocker(popup, 0, 1);
 			Make.BackKey(popup, popup, "noPurchase");
 			Make.Text("txtName", popup, "", 0, 250, -1);
 			GameObject qty = Make.Sprite("TalismanQtyIcon", popup, "TalismanQtyIcon", 0, 60, -1).gameObject;
