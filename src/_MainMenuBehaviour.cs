@@ -154,6 +154,8 @@ public class _MainMenuBehaviour : MonoBehaviour
 	
 	void Start()
 	{
+		// hide the leader board before the Facebook prompt can open, so that its back-key entry is not popped by the leader board
+		_leaderboardScreen.SetActive(false);
 		StartCoroutine(StartMainMenu());
 		
 		// Log into gamecenter/facebook	

@@ -5,15 +5,15 @@ public class MainMenuTests
 {
 	const string Menu = "MiddleCenterAnchor/MainMenuScreen";
 
-	// Opens the credits, store and friends leaderboard from the menu and comes back each time (a
-	// button, or the back key on the window on top), then asks to leave with the back key: the
-	// device's back-out is cancelled, "no" closes the prompt, a second back key closes it too,
-	// and "yes" quits the game.
+	// The back key closes the start's Facebook prompt. Opens the credits, store and friends
+	// leaderboard from the menu and comes back each time (a button, or the back key on the window
+	// on top), then asks to leave with the back key: the device's back-out is cancelled, "no"
+	// closes the prompt, a second back key closes it too, and "yes" quits the game.
 	[Fact]
 	public void MenuScreensComeBackAndTheBackKeyAsksBeforeQuitting()
 	{
 		List<string> steps = Steps(new HostSession().Run(
-			"wait 8\n" +
+			"wait 8\nkey Escape\n" +
 			"tap " + Menu + "/btnCredits\nshow\n" +
 			"tap MiddleCenterAnchor/Credits/btnBack\nshow\n" +
 			"tap " + Menu + "/btnStore\nshow\n" +
@@ -36,6 +36,8 @@ public class MainMenuTests
 		Assert.Contains("MiddleCenterAnchor/Credits/Title text=\"CREDITS\"", shows[0]);
 		Assert.DoesNotContain(Menu + "/btnStore", shows[0]);
 		Assert.DoesNotContain("UpperCenterAnchor/GameLogo", shows[0]);
+		Assert.DoesNotContain("FacebookLoginPopup", shows[0]);
+		Assert.DoesNotContain("ConfirmExitScreen", shows[0]);
 		AssertMenu(shows[1]);
 		Assert.DoesNotContain("MiddleCenterAnchor/Credits", shows[1]);
 
