@@ -154,7 +154,8 @@ public class _MainMenuBehaviour : MonoBehaviour
 	
 	void Start()
 	{
-		// hide the leader board before the Facebook prompt can open, so that its back-key entry is not popped by the leader board
+		// hide the leader board before the Facebook prompt can open: hiding it pops the top back-key
+		// entry, which later would be the prompt's
 		_leaderboardScreen.SetActive(false);
 		StartCoroutine(StartMainMenu());
 		
