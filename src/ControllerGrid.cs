@@ -47,6 +47,7 @@ public class ControllerGrid : MonoBehaviour {
 	
     private void OnDisable()
     {
+        OnGameOver();
     }
 
 	// Update is called once per frame

@@ -60,6 +60,7 @@ public class GameInputBehaviour : MonoBehaviour
     private void OnDisable()
     {
         Messenger.RemoveListener("VISITOR_ADDED", onVisitorAdded);
+        Messenger<Vector3, bool>.RemoveListener("INPUT_CELL_SELECTED", OnClick);
     }
 
     private void OnClick()

@@ -27,6 +27,18 @@ public class ScenesTests
 		Assert.Contains("row 0 y=904 score 0/1: 5=free+1 4=Ghost_Basic 3=free+1", output);
 	}
 
+	// A level left by its back button before its end leaves no cursor behind: in the level started
+	// next, the stick moves only the new cursor and one A sends one cell.
+	[Fact]
+	public void PadReachesOnlyTheLevelInPlayAfterOneWasLeft()
+	{
+		string output = Levels.PlayerOn(4).Run(Levels.Play + "tap Main Camera/UI/UpperLeftAnchor/btnBack\nwait 4\n" + Levels.Play.Substring("wait 8\n".Length)
+			+ "listen INPUT_CELL_SELECTED Vector3 bool\npad left\npad a\n", "--age", "under");
+		string pad = output.Substring(output.IndexOf("> pad left"));
+		Assert.DoesNotContain("Exception", pad);
+		Assert.Single(Regex.Matches(pad, "heard INPUT_CELL_SELECTED"));
+	}
+
 	// Started on their own: Main goes on to Game after its wait; in ChunkCreator a palette button
 	// takes the overlay, and a section tap reports the palette choice with the section.
 	[Fact]
