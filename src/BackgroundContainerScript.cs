@@ -5,7 +5,7 @@ public class BackgroundContainerScript : MonoBehaviour
 	private Vector3 _stompStartPosition;
 	private bool isStomping = false;
 
-	void Awake()
+	void OnEnable()
 	{
 		Messenger.AddListener ( MessengerEvents.EFFECT_STOMP, OnStomp );
 	}

@@ -29,10 +29,12 @@ public class GiantMonsterEffectBehaviour : MonoBehaviour
 		// instance sets them for all readers.
 		STOMP_SPEED = stompSpeed;
 		STOMP_DISTANCE = stompDistance;
+		Messenger.AddListener("GAME_OVER", OnGameOver);
 	}
 	
 	private void OnDisable()
 	{
+		Messenger.RemoveListener("GAME_OVER", OnGameOver);
 	}
 	
 	void Update()

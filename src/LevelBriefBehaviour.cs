@@ -270,9 +270,9 @@ public class LevelBriefBehaviour : MonoBehaviour {
 	    talismanSelect.GetComponent<TalismanSelectBehaviour>().Init();
 		talSelectedDisplay.GetComponent<TalismanSelectBehaviour>().Init();
 		
-		// Only when nothing is chosen yet, the profile's saved choice is used and pushed to both
-		// session and game models.
-		if(selectedTalisman == null)
+		// When nothing is chosen yet, or the saved choice was changed elsewhere (the talisman choose
+		// screen), the profile's saved choice is used and pushed to both session and game models.
+		if(selectedTalisman == null || selectedTalisman.id != PlayerProfileModel.Instance.selectedTalisman)
 		{
 			int talisman = PlayerProfileModel.Instance.selectedTalisman;
 			

@@ -31,8 +31,7 @@ public class SlotMachineHandleBehaviour : MonoBehaviour
 		bool rayResult = Physics.Raycast(theRay, out hit, 3000.0f);
 		if(rayResult) {
 			if(hit.transform.gameObject.GetComponent<SlotMachineHandleBehaviour>() != null) {
-				// Subscribes on every pull and never unsubscribes, so the listener is added once
-				// per pull.
+				// Subscribes on every pull; OnSlotMachineReady unsubscribes.
 				Messenger.AddListener("SLOT_MACHINE_READY",OnSlotMachineReady);
 				playedAnimation = true;
 				SoundEffectManager.Instance.playSoundByName("slothandlepull");
@@ -52,6 +51,7 @@ public class SlotMachineHandleBehaviour : MonoBehaviour
 	}
 	
 	void OnSlotMachineReady() {
+		Messenger.RemoveListener("SLOT_MACHINE_READY",OnSlotMachineReady);
 		playedAnimation = false;
 	}
 }

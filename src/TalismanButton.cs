@@ -13,7 +13,7 @@ public class TalismanButton : MonoBehaviour
 		Messenger.AddListener("FLOOR_CLEAR_END", OnFloorClearEnd);
 	}
 
-	void OnDisable()
+	void OnDestroy()
 	{
 		Messenger.RemoveListener("FLOOR_CLEAR_START", OnFloorClearStart);
 		Messenger.RemoveListener("FLOOR_CLEAR_END", OnFloorClearEnd);

@@ -93,6 +93,7 @@ public class TalismanChooseScreenBehaviour : MonoBehaviour {
         _confirmationPopup = transform.Find("MiddleCenterAnchor/PurchaseConfirmation").gameObject;
         _descriptionBox = transform.Find("BottomCenterAnchor/DescriptionBox").gameObject;
         _confirmationPopup.SetActive(false);
+        this._currentState = STATE.MAIN;
 
         Messenger<TalismanIconBehaviour>.AddListener("SELECT", this.handleSelectedTalisman);
         Messenger<CreaturePackIconBehaviour>.AddListener("SELECT_CREATURE_PACK", this.handleSelectedPack);

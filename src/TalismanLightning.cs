@@ -18,11 +18,7 @@ public class TalismanLightning : BaseTalismanBehaviour
 		effectContainer.transform.parent = this.transform;
 	}
 
-	/// <summary>
-	/// The listener is added in Awake but removed in OnDisable, so a re-enabled object no longer
-	/// hears "COMPLETE".
-	/// </summary>
-	private void OnDisable()
+	private void OnDestroy()
 	{
 		Messenger.RemoveListener("COMPLETE", Deactivate);
 	}

@@ -20,7 +20,7 @@ public class TalismanPossession : BaseTalismanBehaviour
 		effectContainer.SetActive(false);
 	}
 
-	private void OnDisable()
+	private void OnDestroy()
 	{
 		Messenger.RemoveListener("COMPLETE", Deactivate);
 	}

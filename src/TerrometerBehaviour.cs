@@ -208,13 +208,13 @@ public class TerrometerBehaviour : MonoBehaviour {
 			case TalismanVO.TIER.TIER_3:
 				if(remainingScare > 0)
 				{
-					// Rounded so a bar sitting a fraction below its full position after float
+					// Rounded down so a bar sitting a fraction below its full position after float
 					// drift still counts as full.
-					if(tier1Bar.transform.localPosition.y < Mathf.Round(_tier1BarStartPosition.y + _tier1BarHeight))
+					if(tier1Bar.transform.localPosition.y < Mathf.Floor(_tier1BarStartPosition.y + _tier1BarHeight))
 					{
 						SetTierBarPosition(TalismanVO.TIER.TIER_1, remainingScare);
 					}
-					else if(tier2Bar.transform.localPosition.y < Mathf.Round(_tier2BarStartPosition.y + _tier2BarHeight))
+					else if(tier2Bar.transform.localPosition.y < Mathf.Floor(_tier2BarStartPosition.y + _tier2BarHeight))
 					{
 						SetTierBarPosition(TalismanVO.TIER.TIER_2, remainingScare);
 					}
@@ -234,7 +234,7 @@ public class TerrometerBehaviour : MonoBehaviour {
 				
 				if(remainingScare > 0)
 				{
-					if(tier1Bar.transform.localPosition.y < Mathf.Round(_tier1BarStartPosition.y + _tier1BarHeight))
+					if(tier1Bar.transform.localPosition.y < Mathf.Floor(_tier1BarStartPosition.y + _tier1BarHeight))
 					{
 						SetTierBarPosition(TalismanVO.TIER.TIER_1, remainingScare);
 					}

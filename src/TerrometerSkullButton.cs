@@ -72,10 +72,11 @@ public class TerrometerSkullButton : MonoBehaviour
 		SetState(STATE.OFF);
 	}
 
-	void OnDisable()
+	void OnDestroy()
 	{
 			Messenger.RemoveListener("TERROMETER_SKULL_BURST_COMPLETE", OnSkullBurstComplete);
-		
+			Messenger.RemoveListener("CONFIRM_USE_TALISMAN", OnConfirmTalisman);
+			Messenger.RemoveListener("CANCEL_USE_TALISMAN", OnCancelTalisman);
 	}
 	
 	// Update is called once per frame

@@ -13,13 +13,15 @@ public class TutorialTalismanEnableScreenBehaviour : TutorialScreen {
 
 	// Use this for initialization
 	void Start () {
-		Messenger<int, int, int>.AddListener(TutorialEvent.TOUCH_PLACEMENT_SPOT, OnTouchPlacement);
-
 		// Depends on the hierarchy: three parents up must hold SpookMeter/TalismanRank1.
 		tierButton = transform.parent.parent.parent.FindChild("SpookMeter").FindChild("TalismanRank1").gameObject.GetComponent<TerrometerSkullButton>();
 	}
 
-	void OnDestroy() {
+	void OnEnable() {
+		Messenger<int, int, int>.AddListener(TutorialEvent.TOUCH_PLACEMENT_SPOT, OnTouchPlacement);
+	}
+
+	void OnDisable() {
 		Messenger<int, int, int>.RemoveListener(TutorialEvent.TOUCH_PLACEMENT_SPOT, OnTouchPlacement);
 	}
 

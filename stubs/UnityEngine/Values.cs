@@ -264,8 +264,7 @@ namespace UnityEngine
 		public static int Abs(int v) { return Math.Abs(v); }
 		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static int Max(params int[] values) { int m = values.Length > 0 ? values[0] : 0; foreach (int v in values) if (v > m) m = v; return m; }
-		// Round half to even, as the engine (System.Math.Round) does.
-		public static float Round(float f) { return (float)Math.Round(f); }
+		public static float Floor(float f) { return (float)Math.Floor(f); }
 	}
 
 	public static class Random

@@ -51,6 +51,24 @@ public class LevelBriefTests
 		Assert.Contains("\"selectedTalisman\": 1", File.ReadAllText(session.PrefsFile));
 	}
 
+	// A talisman picked on the talisman choose screen between two openings of the brief is the one
+	// the brief then shows, counts and plays with.
+	[Fact]
+	public void ATalismanPickedOnTheChooseScreenIsTheOneTheBriefPlays()
+	{
+		const string Cards = "TalismanChooseScreen/MiddleCenterAnchor/TalismanTileContainer/chunk_0_0";
+		string output = PlayerOnLevel7(new Dictionary<int, int> { { 1, 2 } }, 0, 0).Run(OpenBrief +
+			"tap " + Brief + "/btnClose\nwait 1\ntap MiddleCenterAnchor/MainMenuScreen/btnPlay\nwait 1\n" +
+			"tap " + Cards + "/LIGHTNING_Talisman\ntap TalismanChooseScreen/MiddleCenterAnchor/btnBack\nwait 1\n" +
+			"tap MiddleCenterAnchor/MainMenuScreen/MenuBar/btnStart\nwait 3\nshow " + Brief + "/btnTalisman\n" +
+			"tap " + Brief + "/btnPlay\nwait 2.5\nshow\n", "--age", "under");
+
+		string brief = Levels.After(output, "show " + Brief + "/btnTalisman");
+		Assert.Contains(Brief + "/btnTalisman/Icon sprite=LIGHTNING", brief);
+		Assert.Contains(Brief + "/btnTalisman/txtQty text=\"2\"", brief);
+		Assert.Contains("TalismanEffectContainer/LightningEffects(Clone)", Levels.After(output, "show"));
+	}
+
 	[Fact]
 	public void PlayWithoutThePickedTalismanOffersTheTalismanOrBundleStoreInstead()
 	{
