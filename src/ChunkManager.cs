@@ -16,12 +16,13 @@ public class ChunkManager {
 
 		if( SessionModel.Instance.developmentMode == false ) {
 
-			// With one chunk per difficulty the counter runs 0,1, then resets and raises
-			// difficulty, so calls go 1,1,2,2,3,...; after that it stays at 5.
+			// The counter holds the chunks served at the current difficulty, so each difficulty
+			// is served _numChunksPerDifficulty times: with two, calls go 1,1,2,2,3,...; at 5
+			// it stays.
 			if (_numChunksAtCurrentDifficulty < _numChunksPerDifficulty)
 				_numChunksAtCurrentDifficulty++;
 			else {
-				_numChunksAtCurrentDifficulty = 0;
+				_numChunksAtCurrentDifficulty = 1;
 				
 				if (_currentChunkDifficulty < 5)
 					_currentChunkDifficulty++;

@@ -5,7 +5,7 @@ public class FloorsClearedLabelBehaviour : MonoBehaviour
 	private const string SCORE_PREFIX = "Score: ";
 	public bool isCurrentFloor;
 	
-	void Awake()
+	void OnEnable()
 	{
 		Messenger.AddListener("UPDATE_FLOORS_CLEARED", OnUpdateScore);
     }

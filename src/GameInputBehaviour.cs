@@ -20,6 +20,10 @@ public class GameInputBehaviour : MonoBehaviour
     private void Awake()
     {
         Messenger.AddListener("TILE_SYSTEMS_CREATED", OnTileSystemComplete);
+    }
+
+    private void OnEnable()
+    {
         Messenger.AddListener("VISITOR_ADDED", onVisitorAdded);
         Messenger<Vector3, bool>.AddListener("INPUT_CELL_SELECTED", OnClick);
         Messenger<Visitor>.AddListener("CHECK_CHAR_PLACED_ACHIEVEMENT", charPlacementAchievement);
@@ -61,6 +65,8 @@ public class GameInputBehaviour : MonoBehaviour
     {
         Messenger.RemoveListener("VISITOR_ADDED", onVisitorAdded);
         Messenger<Vector3, bool>.RemoveListener("INPUT_CELL_SELECTED", OnClick);
+        Messenger<Visitor>.RemoveListener("CHECK_CHAR_PLACED_ACHIEVEMENT", charPlacementAchievement);
+        Messenger<string>.RemoveListener("ACHIEVEMENT_RECIEVED", OutputAchievement);
     }
 
     private void OnClick()

@@ -281,6 +281,7 @@ public class GhostBehaviour : MonoBehaviour
         // Example: ghost in column 3, columns 1 and 2 plain rooms, column 0 another tile, column 4
         // empty, column 5 plain, column 6 another tile gives 1 + 2 + 2 = 5.
         numberOfRooms = 1;
+        numberOfRoomsRight = 0;
         int j = myI - 1;
         while(j >= 0 && (tileSystem.GetTile(0, j) == null || tileSystem.GetTile(0, j).Name == "HotelRoom(Clone)"))
         {
@@ -397,10 +398,9 @@ public class GhostBehaviour : MonoBehaviour
 
     private void RunToMinX()
     {
-		// Two steps per call: after one pass the counter reads 3, so the following RunToMaxX
-		// reaches 4 and the loop stops.
+		// After one pass the counter reads 2, the limit, so the following RunToMaxX reaches 3
+		// and the loop stops.
 		timesRunHalls++;
-        timesRunHalls++;
         transform.localRotation = Quaternion.Euler(new Vector3(0, minXRotation, 0));
         Vector3 pos = transform.position;
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 using UnityEngine;
 
@@ -43,21 +44,23 @@ public class LevelDataReader
         jsonReader = new JsonReader(textAsset.text);
         LevelTileSystemManager.Instance.tileSystemConfig = (TileSystemConfigVO)jsonReader.Deserialize(typeof(TileSystemConfigVO));
 
-        // Every text asset in this folder is deserialized as a ChunkVO. The array keeps the order
-        // the loader returns.
+        // Every text asset in this folder but the roomPrefabs map read above is deserialized as a
+        // ChunkVO. The list keeps the order the loader returns.
         object[] chunkFiles = AssetLoaderUtil.LoadTextAssetFolder(ASSETS_DIRECTORY + "/" + PREFAB_MAPS_DIRECTORY + "/"
             + CHUNKS_DIRECTORY + "/hotel" + GameModel.Instance.HotelID);
-        ChunkVO[] chunkVOs = new ChunkVO[chunkFiles.Length];
+        List<ChunkVO> chunkVOs = new List<ChunkVO>();
 
         for (int i = 0; i < chunkFiles.Length; i++)
         {
             textAsset = (TextAsset)chunkFiles[i];
+            if (textAsset.name == "roomPrefabs")
+                continue;
             jsonReader = new JsonReader(textAsset.text);
             ChunkVO chunk = (ChunkVO)jsonReader.Deserialize(typeof(ChunkVO));
-            chunkVOs[i] = chunk;
+            chunkVOs.Add(chunk);
         }
 
-        MappingModel.Instance.Chunks = chunkVOs;
+        MappingModel.Instance.Chunks = chunkVOs.ToArray();
 
         // Example: hotel 2, level 5 reads "JSONAssets/levels/hotel2/level5".
         textAsset = AssetLoaderUtil.LoadTextAsset(ASSETS_DIRECTORY + "/" + "levels" + "/hotel" 

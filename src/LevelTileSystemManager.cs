@@ -402,7 +402,7 @@ public class LevelTileSystemManager
 			
 			// Update the UI if the row has valid tiles
 			if (totalOccupiedTiles > 0) {
-				AddRowScoringData(roomTileSystem.transform.position.y);
+				AddRowScoringData(roomTileSystem.transform.position.y, i);
 			}
 		}
 
@@ -451,17 +451,17 @@ public class LevelTileSystemManager
 		}
 	}
 
-    private void AddRowScoringData(float yPosition, RowScoreMeter rowScoreMeter)
+    private void AddRowScoringData(float yPosition, int boardRow, RowScoreMeter rowScoreMeter)
     {
 
         GameModel.Instance.rows.Add(new RowVO());
         int rowIndex = GameModel.Instance.rows.Count - 1;
-        // The meter index is the new RowVO's position. CreateRowValueMeterDots uses that same
-        // index as a row of _gameRows.
-        rowScoreMeter.SetLevelIndex(rowIndex);
-        GameModel.Instance.rows[rowIndex].index = rowIndex;
+        // The meter, the RowVO and the dots take the board row the floor was painted on, which is
+        // also the new RowVO's position unless a row without rooms came before it.
+        rowScoreMeter.SetLevelIndex(boardRow);
+        GameModel.Instance.rows[rowIndex].index = boardRow;
 
-        CreateRowValueMeterDots(yPosition, rowIndex);
+        CreateRowValueMeterDots(yPosition, boardRow);
 
         GameModel.Instance.rows[rowIndex].targetScore = PlayerProfileModel.Instance.currentLevel.baseFloorValue;
         GameModel.Instance.rows[rowIndex].rowScoreMeter = rowScoreMeter;
@@ -469,9 +469,9 @@ public class LevelTileSystemManager
         ScoreManager.CheckScore(GameModel.Instance.rows[rowIndex]);
     }
 
-    private void AddRowScoringData(float yPosition)
+    private void AddRowScoringData(float yPosition, int boardRow)
     {
-        AddRowScoringData(yPosition, CreateRowValueUI(yPosition).GetComponent<RowScoreMeter>());
+        AddRowScoringData(yPosition, boardRow, CreateRowValueUI(yPosition).GetComponent<RowScoreMeter>());
     }
 
     /// Creates a UI element that shows the current row target value and meter for score.
@@ -750,6 +750,13 @@ public class LevelTileSystemManager
     public void swapTileVisitor(TileVO tileVO, int newVisitorId) 
     {
         Visitor newVisitor = MappingModel.Instance.visitorsVO.GetNewVisitorById(newVisitorId);
+        // An empty room takes the new visitor at once.
+        if (tileVO.occupied == -1)
+        {
+            addVisitor(tileVO, newVisitor);
+            recountTiles();
+            return;
+        }
         removeVisitor(tileVO);
 
         // The new visitor is not painted yet. FinishRemove paints it once the removal animation

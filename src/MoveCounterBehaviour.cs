@@ -71,7 +71,7 @@ public class MoveCounterBehaviour : MonoBehaviour
 	
 	void OnOffsetMoveCounter(int offsetAmount)
 	{
-		GameModel.Instance.turnsRemaining += 1;
+		GameModel.Instance.turnsRemaining += offsetAmount;
 		label.text = GameModel.Instance.turnsRemaining.ToString();
 		label.Commit();
 	}

@@ -16,6 +16,11 @@ public class PatternContainerBehaviour : MonoBehaviour {
 		Messenger<int>.AddListener(PatternEditorEvent.PALLETTE_BUTTON_CLICK, OnPalletteClick);
 		Messenger<int>.AddListener(PatternEditorEvent.PATTERN_SECTION_CLICK, OnPatternSectionClick);
 	}
+
+	void OnDestroy () {
+		Messenger<int>.RemoveListener(PatternEditorEvent.PALLETTE_BUTTON_CLICK, OnPalletteClick);
+		Messenger<int>.RemoveListener(PatternEditorEvent.PATTERN_SECTION_CLICK, OnPatternSectionClick);
+	}
 	
 	// Update is called once per frame
 	void Update () {

@@ -153,6 +153,7 @@ public class RoomBehaviour : MonoBehaviour
     public void Darken()
     {
         suggestedRoomDisplay.SetActive(false);
+        _hasSuggestion = false;
         _roomValueLabel.GetComponent<tk2dTextMesh>().renderer.enabled = false;
         _roomTop.GetComponent<tk2dAnimatedSprite>().Play("LightsOut");
         changeColor = true;

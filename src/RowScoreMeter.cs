@@ -86,11 +86,11 @@ public class RowScoreMeter : MonoBehaviour
 		neededScore.GetComponent<tk2dTextMesh>().text = floorNeededScore.ToString();
 		neededScore.GetComponent<tk2dTextMesh>().Commit();
 		
-		// Clamps the stored value to the range 0 to baseFloorValue. This branch dereferences
-		// currentLevel without the null check used above.
+		// Clamps the stored value to the range 0 to baseFloorValue; with no level the top is left
+		// open.
 		if(score < 1) {
 			score = 0;
-		} else if(score > PlayerProfileModel.Instance.currentLevel.baseFloorValue) {
+		} else if(PlayerProfileModel.Instance.currentLevel != null && score > PlayerProfileModel.Instance.currentLevel.baseFloorValue) {
 			score = PlayerProfileModel.Instance.currentLevel.baseFloorValue;
 		}
 		
@@ -105,7 +105,7 @@ public class RowScoreMeter : MonoBehaviour
 		}
 		// Plays the grow animation from the previous size, then switches to that size's loop after
 		// one second.
-		if(size != lastSize && size > 0 && bg.animation.name != "RowScoreCounter" + size + "Loop") {
+		if(size != lastSize && size > 0 && !bg.animation.IsPlaying("RowScoreCounter" + size + "Loop")) {
 			lastSize = size;
 			bg.animation.Play("RowScoreCounter" + (size - 1) + "Increase");
 			Invoke ("StartBubbleLoop",1.0f);

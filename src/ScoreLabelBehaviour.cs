@@ -8,15 +8,11 @@ public class ScoreLabelBehaviour : MonoBehaviour
 	/// </summary>
 	const string SCORE_PREFIX = "Scare: ";
 	
-	void Awake()
+	void OnEnable()
 	{
 		Messenger.AddListener("UPDATE_SCORE", OnUpdateScore);
 	}
 	
-	/// <summary>
-	/// The listener is removed on disable but only added in Awake, so a re-enabled label stops
-	/// updating.
-	/// </summary>
 	void OnDisable()
 	{
 		Messenger.RemoveListener("UPDATE_SCORE", OnUpdateScore);

@@ -266,12 +266,12 @@ public class ScoreManager : MonoBehaviour {
 	/// <summary>
 	/// Later checks override earlier ones. A token-dropping guest scores 1000 over an
 	/// investigator's 500, which beats a "Guest_" name's 250. A guest tile always takes precedence
-	/// over a ghost tile.
+	/// over a ghost tile; one whose visitor is already removed scores nothing.
 	/// </summary>
 	private static int ScoreTile(Rotorz.Tile.TileData guest, Rotorz.Tile.TileData ghost) {
 		int floorScore = 0;
 		if (guest != null) {
-			if(guest.gameObject.GetComponent<PlaceableTileBehaviour>() != null) {
+			if(guest.gameObject.GetComponent<PlaceableTileBehaviour>() != null && guest.gameObject.GetComponent<PlaceableTileBehaviour>().visitor != null) {
 				if((guest.gameObject).name.Contains("Guest_")) {
 					floorScore = SCORE_GUEST_REGULAR;
 				}

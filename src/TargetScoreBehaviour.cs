@@ -11,14 +11,16 @@ public class TargetScoreBehaviour : MonoBehaviour
 	// Use this for initialization
 	void Awake ()
 	{
-        // Subscribed in Awake but removed in OnDisable, so re-enabling after a disable leaves this
-        // label unsubscribed.
-        Messenger.AddListener("UPDATE_SCORE", OnUpdateScore);
-        Messenger<int>.AddListener("DISPLAY_TARGET_SCORE", Init);
 	    label = GetComponent<tk2dTextMesh>();
         label.text = string.Empty;
         label.Commit();
 	}
+
+    void OnEnable()
+    {
+        Messenger.AddListener("UPDATE_SCORE", OnUpdateScore);
+        Messenger<int>.AddListener("DISPLAY_TARGET_SCORE", Init);
+    }
 
     void OnDisable()
     {

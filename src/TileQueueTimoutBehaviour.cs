@@ -90,13 +90,13 @@ public class TileQueueTimoutBehaviour : MonoBehaviour {
     void Start() {
 
         // tutorialPaused can be set by PAUSE_QUEUE_TIMEOUT before Start runs; if so,
-        // OnUnPauseQueueTimeout starts the timer later.
+        // OnUnPauseQueueTimeout starts the timers later.
         if( !tutorialPaused ) {
             if( PlayerProfileModel.Instance.currentLevel.levelNumber >= LEVEL_TO_START_TIMEOUT ) {
                 StartCoroutine("PlaceTimer");
             }
+            StartCoroutine( "SuggestTimer", suggestTimer );
         }
-        StartCoroutine( "SuggestTimer", suggestTimer );
     }
 
 	void Update () {
@@ -316,12 +316,11 @@ public class TileQueueTimoutBehaviour : MonoBehaviour {
 	private void placeVisitor() {
 		_chosenRoom = null;
 
-		// The visitor is popped before a room is looked for, so when no empty room is found it
-		// leaves the queue without being placed.
-		Visitor visitor = _tileQueue.pop();
+		// A room is looked for first; when no empty room is found the visitor stays in the queue.
 		getRndEmptyTile();
 
         if( _chosenRoom != null ) {
+		    Visitor visitor = _tileQueue.pop();
 		    GameModel.Instance.numMoves++;
 		    GameModel.Instance.numFreeTiles--;
             cancelAnimation = true;
@@ -343,7 +342,8 @@ public class TileQueueTimoutBehaviour : MonoBehaviour {
     /// <summary>
     /// Picks a random visible row and takes its first empty active room. When a row fails, the row
     /// is struck from rowsAvailable and the method recurses. checkAgain keeps the list from being
-    /// refilled during that recursion, and _chosenRoom stays null if every row fails.
+    /// refilled during that recursion, and _chosenRoom stays null if every row fails; the next
+    /// search then starts with every row again.
     /// </summary>
     private void getRndEmptyTile() {
         RoomBehaviour emptyTile = null;
@@ -389,6 +389,8 @@ public class TileQueueTimoutBehaviour : MonoBehaviour {
 			rowsAvailable.Remove (rndRow);
 			if(rowsAvailable.Count > 0){
 				getRndEmptyTile();
+			} else {
+				checkAgain = false;
 			}
         } else {
             checkAgain = false;

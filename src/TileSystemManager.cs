@@ -398,6 +398,7 @@ public class TileSystemManager
 	void handleReset(){
 		Messenger.RemoveListener("HANDLE_RESET", handleReset);
 		Messenger<int, int>.RemoveListener("REMOVE_VISITOR", OnRemoveVisitor);
+		Messenger<int, int>.RemoveListener("SHOCK_ANIMATION_COMPLETE", FinishRemove);
 		// The next Instance access builds a new manager, which needs its config set and Init
 		// called again.
 		instance = null;
@@ -467,6 +468,12 @@ public class TileSystemManager
 		
 		Visitor newVisitor = MappingModel.Instance.visitorsVO.GetNewVisitorById(newVisitorId);
 		
+		// An empty room takes the new visitor at once.
+		if(tileVO.occupied == -1){
+			addVisitor(tileVO, newVisitor);
+			recountTiles ();
+			return;
+		}
 		removeVisitor(tileVO);
 		
 		// Removal is animated, so the new visitor is held here and painted by FinishRemove once

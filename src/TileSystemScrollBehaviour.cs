@@ -87,6 +87,7 @@ public class TileSystemScrollBehaviour : MonoBehaviour
 		Gesture.onDraggingE -= OnDrag;
 		Gesture.onDraggingEndE -= OnDragEnd;
 		Gesture.onUpE -= OnUp;
+		Messenger<TalismanChooseScreenBehaviour.STATE>.RemoveListener( "GET_MORE", disableMe);
 	}
 	
 

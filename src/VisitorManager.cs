@@ -95,7 +95,7 @@ public class VisitorManager
 			}
 		}
 		f = UnityEngine.Random.Range(0.0f, 1.0f);
-		if(f < PlayerProfileModel.Instance.currentLevel.investigatorFrequency)
+		if(f < investigatorFrequency)
 		{
 			if(lastVisitorType != VisitorManager.INVESTIGATOR || (lastVisitorType == VisitorManager.INVESTIGATOR && lastTypeCount < lastTypeThreshold))
 			{
@@ -134,10 +134,10 @@ public class VisitorManager
 		}
 		else
 		{
-			// After four guests in a row a ghost is forced and the streak resets.
+			// After four guests in a row a ghost is forced and starts a ghost streak.
 			type = generateVisitorIdByType(VisitorManager.GHOST);
 			lastTypeCount = 0;
-			lastVisitorType = VisitorManager.NONE;
+			lastVisitorType = VisitorManager.GHOST;
 		}
 		return type;
 	}
@@ -171,8 +171,8 @@ public class VisitorManager
 		int vIndex = -1;
 		float floor = 0;
 		// Cumulative walk over baseProbability. Example: with 0.5, 0.3, 0.2 and f = 0.6 it picks
-		// the second. A sum below the draw runs past the array end.
-		while(floor < f){
+		// the second, and with f = 0 the first. A sum below the draw runs past the array end.
+		while(vIndex < 0 || floor < f){
 			vIndex += 1;
 			floor += possibleVisitors[vIndex].baseProbability;
 		}

@@ -156,6 +156,12 @@ namespace UnityEngine
 			}
 		}
 
+		public bool IsPlaying(string name)
+		{
+			AnimationState s = this[name];
+			return s != null && s.playing;
+		}
+
 		public bool Play()
 		{
 			if (m_Clip == null) return false;

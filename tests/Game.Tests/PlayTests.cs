@@ -75,11 +75,12 @@ public class PlayTests
 	}
 
 	// Left idle, the queue lights hints on the rooms where its front visitor would scare or be
-	// scared (6 s), and from level 10 places that visitor itself (10 s).
+	// scared (6 s), and from level 10 places that visitor itself (10 s). Level 10 draws its queue
+	// and sets no investigator frequency, so investigators come as the difficulty curve has them.
 	[Fact]
 	public void AnIdleQueueHintsAndFromLevel10PlacesItself()
 	{
-		string output = Levels.PlayerOn(10).Run(Levels.Play + "board\nwait 5\nboard\nwait 5\nboard\n", "--age", "under");
+		string output = Levels.PlayerOn(10).Run(Levels.Play + "board\nwait 5\nboard\nwait 5\nboard\nwait 50\nboard\n", "--age", "under");
 		output = output.Substring(output.IndexOf("> tap MiddleCenterAnchor/LevelBriefingScreen/btnPlay"));
 
 		string start = Levels.After(output, "board");
@@ -88,7 +89,8 @@ public class PlayTests
 		string idle = Levels.After(output, "board", output.IndexOf("> wait 5"));
 		Assert.Contains("board: moves 0,", idle);
 		Assert.Contains("(hint)", idle);
-		Assert.Contains("board: moves 1,", Levels.After(output, "board", output.LastIndexOf("> wait 5")));
+		Assert.Contains("board: moves 1,", Levels.After(output, "board", output.LastIndexOf("> wait 5\n")));
+		Assert.Contains("Investigator_Agent", Levels.After(output, "board", output.IndexOf("> wait 50")));
 		Assert.DoesNotContain("Exception", output);
 	}
 }
