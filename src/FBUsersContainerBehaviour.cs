@@ -93,6 +93,8 @@ public class FBUsersContainerBehaviour : MonoBehaviour
 		}
 		alreadyActive = false;
 		numOfLoads = 0;
+		// The disable stops a running load, so the next enable starts it again.
+		if(currentState == STATE.LOADING) currentState = STATE.EMPTY;
 	}
 	
 	private void Update () 
@@ -303,8 +305,8 @@ public class FBUsersContainerBehaviour : MonoBehaviour
 		//load the users
 		var idx = 0;
 		var loadedUsers = 0;
-		// Count minus one: with 4 slots, loading ends once 3 ready checks pass, and reveal shows
-		// loadedUsers 0 to 3, i.e. all 4.
+		// Count minus one: with 4 slots, loading ends once all 4 pass their ready check in one pass
+		// over the slots, and reveal shows loadedUsers 0 to 3, i.e. all 4.
 		var usersToLoad = usrs.Count-1;
 		while (!allUserImagesLoaded)
 		{
@@ -321,12 +323,13 @@ public class FBUsersContainerBehaviour : MonoBehaviour
 			if(!enableUsers)
 			{
 				//Load the fbUser images
+				if(idx == 0) loadedUsers = 0;
 				if(usrs[idx].facebookUserInfo != null && usrs[idx].ImgLoaded)
 				{
 					loadedUsers++;
 				}
 				
-				if(loadedUsers >= usersToLoad || timer >= 20)
+				if(loadedUsers > usersToLoad || timer >= 20)
 				{
 					if(timer >= 20)
 					{
@@ -334,7 +337,7 @@ public class FBUsersContainerBehaviour : MonoBehaviour
 						alreadyActive = false;
 						SetState(STATE.NO_FRIENDS);
 					}
-					else if(loadedUsers >= usersToLoad)
+					else if(loadedUsers > usersToLoad)
 					{
 						SetState(STATE.LOADED);
 						enableUsers = true;

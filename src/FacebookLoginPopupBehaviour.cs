@@ -36,9 +36,6 @@ public class FacebookLoginPopupBehaviour : MonoBehaviour
 		hidden = true;
 	}
 	
-	/// <summary>
-	/// HIDE_FACEBOOK is not removed here, unlike the other listeners.
-	/// </summary>
 	void OnDestroy()
 	{
 		Messenger.RemoveListener("CONNECT_TO_FACEBOOK", displayMe);
@@ -46,6 +43,7 @@ public class FacebookLoginPopupBehaviour : MonoBehaviour
 		Messenger.RemoveListener("FB_INIT_FAILED", displayShareFail);
 		Messenger.RemoveListener("GAME_OVER", CheckGameOver);
 		Messenger.RemoveListener("PREVENT_FAIL_PROMPT", doNotAllow);
+		Messenger.RemoveListener("HIDE_FACEBOOK", hideMe);
 	}
 	
 	// Use this for initialization

@@ -134,6 +134,8 @@ public class FacebookUserBehaviour : MonoBehaviour
 		if(error != null)
 		{
 			Debug.LogError("------------------------------CHECK IMAGE ERROR: " + error);
+			img.renderer.material.mainTexture = defaultImage;
+			Invoke("enableImage",1);
 		}
 		else
 		{

@@ -9,7 +9,7 @@ public class GameCenterController
 	public bool achievementsRequested{
 		get{ return _achievementsRequested; }
 		set{
-			_achievementsRequested = true;
+			_achievementsRequested = value;
 		}
 	}
 

@@ -23,9 +23,7 @@ public class HideableChildrenBehaviour : MonoBehaviour {
 
 	public void Show()
 	{
-		// Loops over the live childCount, so it goes out of bounds if children were added after
-		// Awake.
-		for (int i = 0; i < transform.childCount; i++)
+		for (int i = 0; i < childrenToHide.Length; i++)
 		{
 			if (childrenToHide[i].renderer != null)
 				childrenToHide[i].renderer.enabled = true;
@@ -34,7 +32,7 @@ public class HideableChildrenBehaviour : MonoBehaviour {
 
 	public void Hide()
 	{
-		for (int i = 0; i < transform.childCount; i++)
+		for (int i = 0; i < childrenToHide.Length; i++)
 		{
 			if (childrenToHide[i].renderer != null)
 				childrenToHide[i].renderer.enabled = false;

@@ -23,17 +23,15 @@ public class HotelSillouetteGuestBehaviour : MonoBehaviour {
         sprite = gameObject.GetComponent<tk2dSprite>();
 
         sprite.renderer.enabled = false;
-        Messenger<int>.AddListener("HOTEL_CHOSEN", StartAnimations);
 
     }
 
     void OnEnable() {
+        Messenger<int>.AddListener("HOTEL_CHOSEN", StartAnimations);
         Gesture.onDraggingE+= OnSwipe;
     }
 
     void OnDisable() {
-        // The listener is added in Awake but removed here, so after a disable and re-enable it is
-        // not registered again.
         Messenger<int>.RemoveListener("HOTEL_CHOSEN", StartAnimations);
         Gesture.onDraggingE-= OnSwipe;
 

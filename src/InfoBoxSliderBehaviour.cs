@@ -30,7 +30,7 @@ public class InfoBoxSliderBehaviour : MonoBehaviour
 	int hotelId = 0;
 	
 	
-	void Start () 
+	void Awake () 
 	{
 		hotelId = 0;
 		canAnimate = false;
@@ -38,7 +38,7 @@ public class InfoBoxSliderBehaviour : MonoBehaviour
 		animSpeed = 1;
 		currentState = STATE.PULLED_UP;
 		animName = ANIMATION_NAME;
-		// Start needs an animation clip with this name on the object, or the lookup here fails.
+		// Awake needs an animation clip with this name on the object, or the lookup here fails.
 		animTimeLength = animation[animName].length;
 	}
 

@@ -88,6 +88,8 @@ public class LeaderBoardBehaviour : MonoBehaviour
 		Messenger.RemoveListener("FACEBOOK_INITIALIZED", fbInitSuccess);
 		Messenger.RemoveListener("FB_INIT_FAILED", fbInitFailed);
 		Messenger.RemoveListener("FB_SCORES_RETRIEVED", scoresRetrieved);
+		Messenger.RemoveListener("FACEBOOK_INITIALIZED", StartFlurry);
+		Messenger.RemoveListener("FB_INIT_FAILED", StartFlurry);
 	}
 	
 	void Start () 

@@ -111,10 +111,9 @@ public class LevelBriefBehaviour : MonoBehaviour {
         Messenger.AddListener("POPUP_TWEEN_COMPLETE", onTweenInComplete);
 	    Messenger.AddListener("STORE_CLOSED", OnStoreHidden);
 
-        // Subscribes only when _hasTalisman held at enable time; OnDisable checks it again, so
-        // changing it while enabled can leave a stray or missing listener.
-        if(_hasTalisman)
-            Messenger<bool>.AddListener("ENABLE_BACK_BUTTON", onBackBtnEnabled);
+        // Subscribed whatever _hasTalisman holds (Initialize sets it after enable);
+        // onBackBtnEnabled ignores the message on levels without talismans.
+        Messenger<bool>.AddListener("ENABLE_BACK_BUTTON", onBackBtnEnabled);
 	}
 	
 	private void OnDisable()
@@ -125,8 +124,7 @@ public class LevelBriefBehaviour : MonoBehaviour {
         Messenger.RemoveListener("POPUP_TWEEN_COMPLETE", onTweenInComplete);
         Messenger.RemoveListener("STORE_CLOSED", OnStoreHidden);
 	    
-        if (_hasTalisman)
-            Messenger<bool>.RemoveListener("ENABLE_BACK_BUTTON", onBackBtnEnabled);
+        Messenger<bool>.RemoveListener("ENABLE_BACK_BUTTON", onBackBtnEnabled);
 
 	    _levelBriefOpened = false;
 	}
@@ -160,7 +158,7 @@ public class LevelBriefBehaviour : MonoBehaviour {
 
 		// For this objective the goal text is rebuilt and [REPLACE] gets a creature name;
 		// objectiveValue 12 picks the first entry of the list.
-		if( objective == "ONE GHOST")
+		if( PlayerProfileModel.Instance.levels.levelInfo[level].objective == "ONE_GHOST")
 		{
 			objectiveDesc = Strings.Instance.GetString(PlayerProfileModel.Instance.levels.levelInfo[level].objective + "_GOAL").Replace("[FLOORS]", PlayerProfileModel.Instance.levels.levelInfo[level].totalFloors.ToString());
 

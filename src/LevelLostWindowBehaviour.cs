@@ -41,6 +41,8 @@ public class LevelLostWindowBehaviour : MonoBehaviour
 
 	void OnDestroy()
 	{
+		Messenger.RemoveListener("POPUP_TWEEN_COMPLETE", ShowBubbles);
+		Messenger<bool>.RemoveListener("SUPERSONIC_AD_SHOWING", OnSuperSonicAds);
 		Time.timeScale = 1;
 	}
 	

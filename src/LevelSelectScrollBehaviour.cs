@@ -261,6 +261,7 @@ public class LevelSelectScrollBehaviour : MonoBehaviour
 
         // selectedLevel is 1-based, so level 1 maps to index 0; a value of 0 would be out of
         // range.
+        _selectedIndex = PlayerProfileModel.Instance.selectedLevel - 1;
         setSelectedLevel(_tileSystemItems[PlayerProfileModel.Instance.selectedLevel - 1]);
 
         // If the anchor is known the strip jumps at once; otherwise InvokeLock runs on the next

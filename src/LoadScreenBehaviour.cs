@@ -81,6 +81,7 @@ public class LoadScreenBehaviour : MonoBehaviour
 				}
 			} else {
 				loadScreen.SetActive(false);
+				StopCoroutine("AnimateText");
 				isLoadScreenVisible = false;
 			}
 		}
@@ -118,6 +119,7 @@ public class LoadScreenBehaviour : MonoBehaviour
 
 		private void FadeOutComplete(){
 			loadScreen.SetActive(false);
+			StopCoroutine("AnimateText");
 
 			Hashtable args = new Hashtable();
 			args.Add("from", 1.0f);

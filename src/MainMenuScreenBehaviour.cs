@@ -183,7 +183,8 @@ public class MainMenuScreenBehaviour : MonoBehaviour {
     /// </summary>
     void PlayWindObjects(){
         // CurrentLevel is 1-based and is a static value set by the level picker; before any level
-        // is selected it is 0 and the index is -1. Skin ids outside 0 to 2 play no wind.
+        // is selected it is 0 and no wind plays. Skin ids outside 0 to 2 play no wind.
+        if(LevelSelectScrollBehaviour.CurrentLevel < 1) return;
         switch(PlayerProfileModel.Instance.levels.levelInfo[LevelSelectScrollBehaviour.CurrentLevel - 1].skinId) {
             case 1:
             windObjects[0].animation.Play();

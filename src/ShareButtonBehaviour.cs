@@ -33,6 +33,9 @@ public class ShareButtonBehaviour : MonoBehaviour
 		sprite = GetComponent<tk2dSprite>();
 		button.enabled = true;
 		sprite.color = Color.white;
+		shareSuccess = false;
+		successText.gameObject.SetActive(false);
+		ToggleText(false);
 
 		Messenger.Broadcast(Messages.HIGHSOCRE, MessengerMode.DONT_REQUIRE_LISTENER);
 		

@@ -46,6 +46,10 @@ public class StarRankBehaviour : MonoBehaviour {
 		sprStar.scale = newScale;
 	}
 
+	private void scaleOutline(Vector3 newScale) {
+		sprBurstOL.scale = newScale;
+	}
+
 	private void colorMe(Color newColor) {
 		sprBurstOL.color = newColor;
 	}
@@ -78,6 +82,7 @@ public class StarRankBehaviour : MonoBehaviour {
 		
 		// Move the outline along with us
 		scaleArgs.Add("onupdatetarget", gameObject);
+		scaleArgs["onupdate"] = "scaleOutline";
 		scaleArgs.Remove("oncomplete");
 		iTween.ValueTo(sprBurstOL.gameObject, scaleArgs); // onupdate sprBurstOL
 		

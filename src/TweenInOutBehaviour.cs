@@ -101,8 +101,9 @@ public class TweenInOutBehaviour : MonoBehaviour
 	void OnDisable () 
 	{
 		// Removing leftover iTween components stops a half-finished tween from resuming on the
-		// next enable.
+		// next enable, which waits for the load screen again if it still shows.
 		Destroy(GetComponent<iTween>());
+		Messenger<bool, string, bool>.RemoveListener("SHOW_LOADING", ShowLoading);
 
 		if(overlay != null)
 		{

@@ -60,6 +60,7 @@ public class _InitScene : MonoBehaviour {
 			return;
 		}
 		
+		CancelInvoke("delayedSplashScreen");
 		if(!splashScreenDisplayed) {
 			Messenger.Broadcast("SHOW_GAME_SPLASH", MessengerMode.DONT_REQUIRE_LISTENER);
 		}
@@ -97,6 +98,7 @@ public class _InitScene : MonoBehaviour {
 	}
 	
 	private void delayedSplashScreen() {
+		splashScreenDisplayed = true;
 		Messenger.Broadcast("SHOW_GAME_SPLASH", MessengerMode.DONT_REQUIRE_LISTENER);
 		
 	}
@@ -129,8 +131,8 @@ public class _InitScene : MonoBehaviour {
 		// The splash is shown two seconds after the terms UI opens.
 		Invoke("delayedSplashScreen", 2);
 		
-		// If the splash already showed, splashScreenDisplayed is never set, so ChangeScene
-		// broadcasts it again.
+		// Once the delayed splash showed, ChangeScene does not broadcast it again; a scene change
+		// before then cancels it.
 		termsOpen = true;
 		
 	}

@@ -196,7 +196,7 @@ public class _MainMenuBehaviour : MonoBehaviour
 		yield return new WaitForSeconds(0.5f);
         
         // Enable offers
-    	if (!PlayerProfileModel.Instance.adsDisabled)
+    	if (!PlayerProfileModel.Instance.adsDisabled && _currentState == STATE.MAIN_MENU)
     		Offers.activateOffersUI();
 		
 		if (PlayerProfileModel.Instance.unlockLevel)

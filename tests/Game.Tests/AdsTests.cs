@@ -48,7 +48,8 @@ public class AdsTests
 		string output = session.Run("listen STORE_OPEN string bool string\n" + LoseLevel3
 			+ "show Main Camera/UI/MiddleCenterAnchor/StoreOverlay/Container/BundleStore/txtTitle\nshow Main Camera/UI/AdsAnchor\n"
 			+ "listen PURCHASE_PROGRESS string\ntap Main Camera/UI/MiddleCenterAnchor/StoreOverlay/Container/BundleStore/btnBuy\nwait 0.5\n"
-			+ "tap Main Camera/UI/MiddleCenterAnchor/StoreOverlay/Container/btnClose\nwait 1\ntap " + Lose + "/btnLevelSelect\nwait 5\nshow " + Menu + "/MenuBar/txtLevel\n", "--age", "under");
+			+ "tap Main Camera/UI/MiddleCenterAnchor/StoreOverlay/Container/btnClose\nwait 1\ntap " + Lose + "/btnLevelSelect\nwait 5\nshow " + Menu + "/MenuBar/txtLevel\n"
+			+ "tap " + Video + "\nwait 1\n", "--age", "under");
 		Assert.Contains("Flurry: level_started level=3", output);
 		Assert.Contains("Flurry: level_failed level=3", output);
 		Assert.Contains("heard STORE_OPEN BOOSTER_BUNDLE_1 True POSESSION", output);
@@ -57,6 +58,10 @@ public class AdsTests
 		Assert.Contains("AdsAnchor/btnFreeBooBucks", Levels.After(output, "show Main Camera/UI/AdsAnchor"));
 		Assert.Contains("Fuse: ad shown", Levels.After(output, "wait 5"));
 		Assert.Contains("\"PREF_LEVEL_FAILS\": 1,", File.ReadAllText(session.PrefsFile));
+		// A video watched on the menu no longer reaches the lose window left behind.
+		string video = Levels.After(output, "tap " + Video);
+		Assert.Contains("SuperSonic: ad played", video);
+		Assert.DoesNotContain("Exception", video);
 	}
 
 	// The offers wall takes the taps and the back key until closed. Ads removed in the store (paid

@@ -15,8 +15,10 @@ public class SocialTests
 		HostSession ann = new HostSession();
 		ann.Run("wait 8\ntap " + Popup + "/btnConnect\nwait 2\n", "--facebook", "2000:Ann");
 
+		// The brief is closed while its friends still load; opened again, it loads them afresh.
 		string output = new HostSession(ann.PrefsFile).Run("wait 8\n"
 			+ "tap " + Popup + "/btnConnect\nwait 2\n"
+			+ "tap " + Menu + "/MenuBar/btnStart\nwait 0.2\ntap MiddleCenterAnchor/LevelBriefingScreen/btnClose\nwait 1\n"
 			+ "tap " + Menu + "/MenuBar/btnStart\nwait 3\n"
 			+ "show MiddleCenterAnchor/LevelBriefingScreen/FriendsPanel\n"
 			+ "console BigSpender\n"
