@@ -126,8 +126,8 @@ public class PlaceableTileBehaviour : MonoBehaviour {
 		TileSystem roomLayer = LevelTileSystemManager.Instance.GetTileSystem( row, "RoomLayer");
 		
 		// for readability purpose
-		AreaOfEffect right 		= visitor.areaOfEffects[3];
-		AreaOfEffect left 		= visitor.areaOfEffects[5];
+		AreaOfEffect left 		= visitor.areaOfEffects[3];
+		AreaOfEffect right 		= visitor.areaOfEffects[5];
 		AreaOfEffect up 		= visitor.areaOfEffects[1];
 		AreaOfEffect down 		= visitor.areaOfEffects[7];
 		AreaOfEffect leftUp 	= visitor.areaOfEffects[0];
@@ -135,7 +135,7 @@ public class PlaceableTileBehaviour : MonoBehaviour {
 		AreaOfEffect leftDown 	= visitor.areaOfEffects[6];
 		AreaOfEffect rightDown 	= visitor.areaOfEffects[8];
 		
-		checkEffectLeftRight(roomLayer, row, column, right, left);
+		checkEffectLeftRight(roomLayer, row, column, left, right);
 		checkEffectUpDown(roomLayer, row, column, up, down);
 		checkEffectDiagonal(roomLayer, row, column, leftUp, rightUp, leftDown, rightDown);
 		
