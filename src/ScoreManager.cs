@@ -86,15 +86,15 @@ public class ScoreManager : MonoBehaviour {
 		    	int numGuests = 0;
 		    	int numGhosts = 0;
 		    
-		    	int roomsOccipied = 0;
+		    	int numRooms = 0;
 		    	int roomsNOTOccupied = 0;
 		   		for (int j = 0; j < roomTileSystem.columns; j++)
 		    	{	
 		    		if(LevelTileSystemManager.RoomBehaviourExists(roomTileSystem, j)) {
 		    			// Both counters go up for every room, and occupied rooms are taken off
 		    			// roomsNOTOccupied below. roomsNOTOccupied ends as the number of empty
-		    			// rooms, and roomsOccipied as the number of rooms.
-		    			roomsOccipied++;
+		    			// rooms, and numRooms as the number of rooms.
+		    			numRooms++;
 		    			roomsNOTOccupied++;
 			    		TileVO roomTileVO = roomTileSystem.GetTile(0,j).gameObject.GetComponent<RoomBehaviour>().tileVO;
 		    			if(roomTileVO.occupied != -1 
@@ -181,7 +181,7 @@ public class ScoreManager : MonoBehaviour {
     	rowVO.completed = true;
 		// Afterwards holds one entry per column for this floor only, zeros included.
 		scoreAnimations.Clear ();
-    	int floorScore;
+    	int tileScore;
     	int guestScore = 0;
     	FloorScore = 0;
     	GameModel.Instance.numRowsCleared++;
@@ -192,12 +192,12 @@ public class ScoreManager : MonoBehaviour {
     	GameModel.Instance.moveToNextRow = true;
     	int numTokensDropped = 0;
     	for (int j = 0; j < roomTileSystem.columns; j++) {
-    		floorScore = ScoreTile(guestTileSystem.GetTile(0,j), ghostTileSystem.GetTile(0,j));
+    		tileScore = ScoreTile(guestTileSystem.GetTile(0,j), ghostTileSystem.GetTile(0,j));
     		// Capped at 10. A rich guest at multiplier 3 scores 1000 × 3 = 3000.
-    		floorScore = floorScore * Mathf.Min(10, GameModel.Instance.scoreMultiplier);
-    		guestScore += floorScore;
+    		tileScore = tileScore * Mathf.Min(10, GameModel.Instance.scoreMultiplier);
+    		guestScore += tileScore;
 	    	
-	    	scoreAnimations.Add(floorScore);
+	    	scoreAnimations.Add(tileScore);
 	    	
 	    	if (LevelTileSystemManager.RoomBehaviourExists(roomTileSystem, j)) {
 	    		roomTileSystem.GetTile(0,j).gameObject.GetComponent<RoomBehaviour>().CancelInvoke();
@@ -269,23 +269,23 @@ public class ScoreManager : MonoBehaviour {
 	/// over a ghost tile; one whose visitor is already removed scores nothing.
 	/// </summary>
 	private static int ScoreTile(Rotorz.Tile.TileData guest, Rotorz.Tile.TileData ghost) {
-		int floorScore = 0;
+		int tileScore = 0;
 		if (guest != null) {
 			if(guest.gameObject.GetComponent<PlaceableTileBehaviour>() != null && guest.gameObject.GetComponent<PlaceableTileBehaviour>().visitor != null) {
 				if((guest.gameObject).name.Contains("Guest_")) {
-					floorScore = SCORE_GUEST_REGULAR;
+					tileScore = SCORE_GUEST_REGULAR;
 				}
 				if(guest.gameObject.GetComponent<PlaceableTileBehaviour>().visitor.type == "INVESTIGATOR") {
-					floorScore = SCORE_INVESTIGATOR;
+					tileScore = SCORE_INVESTIGATOR;
 				}
 				if(guest.gameObject.GetComponent<PlaceableTileBehaviour>().visitor.dropsToken) {
-					floorScore = SCORE_GUEST_RICH;
+					tileScore = SCORE_GUEST_RICH;
 				}
 			}
 		} else if (ghost != null) {
-			floorScore = SCORE_GHOST;
+			tileScore = SCORE_GHOST;
 		}		
-		return floorScore;
+		return tileScore;
 	}
 	
 	/// <summary>
