@@ -110,7 +110,7 @@ public class LevelContainerBehaviour : MonoBehaviour {
 
     void ConstructDisplay() {
         GameObject hotelContainer = (GameObject)Instantiate(Resources.Load(_levelInfo.hotel));
-        GameObject hotel = (GameObject)Instantiate(Resources.Load(_levelInfo.ground));
+        GameObject ground = (GameObject)Instantiate(Resources.Load(_levelInfo.ground));
         LevelSelectBehaviour hotelBehaviour = hotelContainer.GetComponentInChildren<LevelSelectBehaviour>();
         hotelBehaviour.levelInfo = _levelInfo;
         hotelContainer.transform.parent = gameObject.transform;
@@ -119,13 +119,13 @@ public class LevelContainerBehaviour : MonoBehaviour {
         // get the z from this, not the other one.
         float z = gameObject.transform.localPosition.z;
         hotelContainer.transform.localPosition = new Vector3(0, y - 10, z);
-        // bubble the hotel down below it ...
-        hotel.transform.parent = gameObject.transform;
+        // bubble the ground down below it ...
+        ground.transform.parent = gameObject.transform;
         // The ground is at a fixed -400 and 4 units further forward in z so it draws over the
         // hotel's base.
         y = -400;
         z = gameObject.transform.localPosition.z;
-        hotel.transform.localPosition = new Vector3(0, y, z - 4);
+        ground.transform.localPosition = new Vector3(0, y, z - 4);
         
         // load up the player's stats for this level and see how many stars have been allocated...
         int num_stars = 0;
