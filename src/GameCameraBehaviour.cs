@@ -129,11 +129,11 @@ public class GameCameraBehaviour : MonoBehaviour
 		_targetPosition = new  Vector3(_startPosition.x, yPosition - 50, _startPosition.z);
 		
 		// The distance the camera moves, which the panning scenery follows.
-		var camYPos = _targetPosition.y - _startPosition.y;
+		var camYDistance = _targetPosition.y - _startPosition.y;
 		
 		gameObject.MoveTo(_targetPosition, speed, CAMERA_EASETYPE, "OnCameraPositionChanged");
 
-		Messenger<float, float>.Broadcast("CAMERA_MOVING", camYPos, speed, MessengerMode.DONT_REQUIRE_LISTENER);
+		Messenger<float, float>.Broadcast("CAMERA_MOVING", camYDistance, speed, MessengerMode.DONT_REQUIRE_LISTENER);
 	}
 	
 	//callback for when the move is complet

@@ -383,10 +383,10 @@ public class GhostBehaviour : MonoBehaviour
                 }
 
                 //Adjust ghost chasing based on part of chunk or not.
-				float runDistance = runSpeedPerRoom * ((ranRight) ? numberOfRooms : numberOfRoomsRight);
+				float runTime = runSpeedPerRoom * ((ranRight) ? numberOfRooms : numberOfRoomsRight);
                 // The first leg is timed by the rooms on the maxX side and later legs by the whole
                 // run, e.g. 3 rooms take 3 × runSpeedPerRoom. RunToMinX is named as the next leg.
-                iTweenExtensions.MoveTo(this.gameObject, pos, runDistance , iTween.EaseType.linear, "RunToMinX");
+                iTweenExtensions.MoveTo(this.gameObject, pos, runTime , iTween.EaseType.linear, "RunToMinX");
                 ranRight = true;
             }
             else
