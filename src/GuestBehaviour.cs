@@ -345,10 +345,10 @@ public class GuestBehaviour : MonoBehaviour {
         }
 
         TileSystem tileSystem = LevelTileSystemManager.Instance.GetTileSystem(this.row, "RoomLayer");
-        TileSystem tileSystem2 = LevelTileSystemManager.Instance.GetTileSystem(this.row, "GuestLayer");
+        TileSystem guestTileSystem = LevelTileSystemManager.Instance.GetTileSystem(this.row, "GuestLayer");
 
         tileSystem.GetTile(0, this.column).gameObject.GetComponent<RoomBehaviour>().Visit();
-        tileSystem2.GetTile(0, this.column).gameObject.GetComponent<PlaceableTileBehaviour>().ApplyEffect(this.row, this.column);
+        guestTileSystem.GetTile(0, this.column).gameObject.GetComponent<PlaceableTileBehaviour>().ApplyEffect(this.row, this.column);
 
         this.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
         this.inRoom = true;

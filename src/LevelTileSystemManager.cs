@@ -523,12 +523,12 @@ public class LevelTileSystemManager
 				rowScoreCounterDots.Paint(guestTileSystem, 0, j);
 				
 				// Position them slightly below the tile so that they're mostly centered on the bottom of the row
-                GameObject thing = guestTileSystem.GetTile(0, j).gameObject;
-				var pos = thing.transform.localPosition.y;
+                GameObject dot = guestTileSystem.GetTile(0, j).gameObject;
+				var pos = dot.transform.localPosition.y;
 				// The dot is shifted down by half a tile, 50 for a tileHeight of 100.
 				pos -= (_tileSystemConfig.tileHeight / 2);
-                floorRowDotsPosition.Set(thing.transform.localPosition.x, pos, thing.transform.localPosition.z);
-                thing.transform.localPosition = floorRowDotsPosition;
+                floorRowDotsPosition.Set(dot.transform.localPosition.x, pos, dot.transform.localPosition.z);
+                dot.transform.localPosition = floorRowDotsPosition;
 			} else if (LevelTileSystemManager.RoomBehaviourExists(roomTileSystem, j)) {
 				// break out of the loop since we found a real tile defined for this row.
 				return;

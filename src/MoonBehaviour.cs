@@ -24,9 +24,9 @@ public class MoonBehaviour : MonoBehaviour
 	private void SetPhase()
 	{
 		// Gives 1 to 4, since the upper bound is excluded; phases from that index on are hidden.
-		int percentOfTo10 = Random.Range(1, 5);
+		int visiblePhases = Random.Range(1, 5);
 		
-		for(int i = percentOfTo10; i < moonPhases.Length; i++)
+		for(int i = visiblePhases; i < moonPhases.Length; i++)
 		{
 			moonPhases[i].renderer.enabled = false;
 		}
