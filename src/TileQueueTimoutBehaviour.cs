@@ -167,10 +167,10 @@ public class TileQueueTimoutBehaviour : MonoBehaviour {
 
     private void clearSuggestions() {
         int numOfRows = LevelTileSystemManager.Instance.tileSystemConfig.onScreenRows;
-        int rowsCap = LevelTileSystemManager.Instance.BottomRow;
-        int rowTop = rowsCap + numOfRows;
+        int rowBtm = LevelTileSystemManager.Instance.BottomRow;
+        int rowTop = rowBtm + numOfRows;
 
-        for(int i = rowsCap; i < rowTop; i++) {
+        for(int i = rowBtm; i < rowTop; i++) {
             List<RoomBehaviour> rooms = SearchRooms(i, SEARCH_TYPES.HAS_SUGGESTION);
             foreach(RoomBehaviour rm in rooms) {
                 rm.ShowSuggestedRoom(false);
@@ -355,16 +355,16 @@ public class TileQueueTimoutBehaviour : MonoBehaviour {
 
         int numOfRows = LevelTileSystemManager.Instance.tileSystemConfig.onScreenRows;
 
-        int rowsCap = LevelTileSystemManager.Instance.BottomRow;
-        int rowTop = rowsCap + numOfRows; 
+        int rowBtm = LevelTileSystemManager.Instance.BottomRow;
+        int rowTop = rowBtm + numOfRows; 
 
         if(!checkAgain) {
-            for(int i = rowsCap;i < rowTop; i++) {
+            for(int i = rowBtm;i < rowTop; i++) {
                 rowsAvailable.Add(i);
             }
         }
 
-        int rndRow = Random.Range(rowsCap,rowTop);
+        int rndRow = Random.Range(rowBtm,rowTop);
 
         // Rows without rooms, or already struck, are removed before a new draw; the loop ends once
         // no rows remain.
@@ -372,7 +372,7 @@ public class TileQueueTimoutBehaviour : MonoBehaviour {
             if(rowsAvailable.Contains(rndRow)) {
                 rowsAvailable.Remove(rndRow);
             }
-            rndRow = Random.Range(rowsCap,rowTop);
+            rndRow = Random.Range(rowBtm,rowTop);
             if(rowsAvailable.Count == 0) {
                 break;
             }
@@ -407,8 +407,8 @@ public class TileQueueTimoutBehaviour : MonoBehaviour {
         }
 
         int numOfRows = LevelTileSystemManager.Instance.tileSystemConfig.onScreenRows;
-        int rowsCap = LevelTileSystemManager.Instance.BottomRow;
-        int rowTop = rowsCap + numOfRows;
+        int rowBtm = LevelTileSystemManager.Instance.BottomRow;
+        int rowTop = rowBtm + numOfRows;
 
 		GameObject firstVisitor = _tileQueue.getAccessToFirstVisitor();
 		TilePaternBehaviour tp = firstVisitor.GetComponent<TilePaternBehaviour>();
@@ -418,7 +418,7 @@ public class TileQueueTimoutBehaviour : MonoBehaviour {
         List<RoomBehaviour> empty = new List<RoomBehaviour>();
 
 
-        for( int i = rowsCap; i < rowTop; i++ ) {
+        for( int i = rowBtm; i < rowTop; i++ ) {
 
 
             // A guest is suggested empty rooms that have fear. Ghosts and specials are suggested
