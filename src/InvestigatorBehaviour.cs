@@ -327,7 +327,7 @@ public class InvestigatorBehaviour : MonoBehaviour {
 		case STATE.INVESTIGATE_AND_WALK:
 		
 			animatedSprite.animationCompleteDelegate = null;
-			animatedSprite.animationEventDelegate = (tk2dAnimatedSprite.AnimationEventDelegate)IdleAnimationEventDelegate;
+			animatedSprite.animationEventDelegate = IdleAnimationEventDelegate;
 			animatedSprite.Play(assetNamePrefix + "_Investigate");			
 		
 			if(animation.clip != animation.GetClip(assetNamePrefix + "InvestigatorWalkAnimation")) {
@@ -341,7 +341,7 @@ public class InvestigatorBehaviour : MonoBehaviour {
 		
 		case STATE.INVESTIGATE:
 		
-			animatedSprite.animationEventDelegate = (tk2dAnimatedSprite.AnimationEventDelegate)IdleAnimationEventDelegate;
+			animatedSprite.animationEventDelegate = IdleAnimationEventDelegate;
 			investigateStartTime = Time.time;
 			investigating = true;
 

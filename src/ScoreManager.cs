@@ -208,7 +208,7 @@ public class ScoreManager : MonoBehaviour {
 	    		guestTileSystem.GetTile(0,j).gameObject.GetComponent<PlaceableTileBehaviour>().RowComplete();
 	    		
 	    		if(guestTileSystem.GetTile(0,j).gameObject.GetComponent<PlaceableTileBehaviour>().visitor != null) {
-			    	Transform go =  (Transform) roomTileSystem.GetTile(0,j).gameObject.transform.FindChild("RoomValueLabel");
+			    	Transform go =  roomTileSystem.GetTile(0,j).gameObject.transform.FindChild("RoomValueLabel");
 		
 			    	if (go != null) {
 				    	string t = go.GetComponent<tk2dTextMesh>().text;

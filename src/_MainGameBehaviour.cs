@@ -74,7 +74,7 @@ public class _MainGameBehaviour : MonoBehaviour
 			// Level 2 always forces the first talisman in the profile list, overriding the
 			// player's own choice.
 			TalismanInfo info = PlayerProfileModel.Instance.talismans.talismans[0];
-			PlayerProfileModel.Instance.selectedTalisman = (int)info.id;
+			PlayerProfileModel.Instance.selectedTalisman = info.id;
 			// set the talisman type
 			SessionModel.Instance.talismanType = (Talisman.TYPE)info.id;
 			GameModel.Instance.talismanType = SessionModel.Instance.talismanType;
