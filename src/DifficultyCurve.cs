@@ -28,8 +28,6 @@ public class DifficultyCurve : MonoBehaviour
     /// </summary>
     public float GetInvestigatorFrequency(int numberOfMoves)
     {
-        float investigatorFrequency = 0.2f;
-        investigatorFrequency = this.investigatorFrequency.Evaluate(numberOfMoves / maxDifficultyInMoves);
-        return investigatorFrequency;
+        return this.investigatorFrequency.Evaluate(numberOfMoves / maxDifficultyInMoves);
     }
 }

@@ -66,9 +66,8 @@ public class HotelArtSwapManager {
 
 	//This method initializes the theme retrieving the objects from the scene and the skin JSON database
 	public void Init(int level) {
-		int skin = 1;
 		// Levels are 1-based, so level 1 reads levelInfo[0].
-		skin = PlayerProfileModel.Instance.levels.levelInfo[level-1].skinId;
+		int skin = PlayerProfileModel.Instance.levels.levelInfo[level-1].skinId;
 
 		JsonFx.Json.JsonReader reader;
 		TextAsset asset = AssetLoaderUtil.LoadTextAsset(SKIN_TEXT_ASSET_PATH);
@@ -101,8 +100,7 @@ public class HotelArtSwapManager {
 	
 	// This method changes all sprite references of a game object from one collection to a new one
 	public void SwapHotelArt(int level, GameObject row) {
-		int skin = 1;
-		skin = PlayerProfileModel.Instance.levels.levelInfo[level-1].skinId;
+		int skin = PlayerProfileModel.Instance.levels.levelInfo[level-1].skinId;
 
 		// A null row or an unknown skin leaves the row unchanged.
 		if(row != null && hotelSkins.ContainsKey(skin)){
@@ -132,8 +130,7 @@ public class HotelArtSwapManager {
 	
 	//This method swaps the background art of clouds, the back drop and the background scene used.
 	public void SwapBackgroundArt(int level) {
-		int skin = 1;
-		skin = PlayerProfileModel.Instance.levels.levelInfo[level-1].skinId;
+		int skin = PlayerProfileModel.Instance.levels.levelInfo[level-1].skinId;
 
 		// Change background image
 		foreach(tk2dSprite cr in background.transform.parent.gameObject.GetComponentsInChildren<tk2dSprite>()){

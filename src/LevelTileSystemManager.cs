@@ -637,9 +637,7 @@ public class LevelTileSystemManager
 	public bool NextRowIsClear() {
 		bool value = false;
 		
-		int bottomRow = _bottomRow + 0;
-		
-		TileSystem roomLayer = GetTileSystem(bottomRow, "RoomLayer");
+		TileSystem roomLayer = GetTileSystem(_bottomRow, "RoomLayer");
         int totalValue = 0;
 		for (int i = 0; i < roomLayer.columns; i++) {
 			if (LevelTileSystemManager.RoomBehaviourExists(roomLayer, i)) {

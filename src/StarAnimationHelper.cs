@@ -34,8 +34,7 @@ public class StarAnimationHelper : MonoBehaviour {
 	{
 		var go1 = GameObject.Find(starNames[i]); 
 		
-		var renderer = go1.GetComponent<tk2dSprite>();
-		renderer.SetSprite( "hhLvlStar_000"+ starNumbers[i]);
+		go1.GetComponent<tk2dSprite>().SetSprite( "hhLvlStar_000"+ starNumbers[i]);
 		
 	}
 	void StartAnimation(int i)

@@ -284,8 +284,7 @@ public class TileSystemManager
 				int roomType = chunkRow [j];
 				if (roomType != -1) {//If there is a room, paint it.
 					
-					 MappingModel mm = MappingModel.Instance;
-					 mm.roomBrushes[roomType].Paint(roomTileSystem, 0, columnIndex);
+					 MappingModel.Instance.roomBrushes[roomType].Paint(roomTileSystem, 0, columnIndex);
 					
 					if (RoomBehaviourExists (roomTileSystem, columnIndex)) 
 					{
