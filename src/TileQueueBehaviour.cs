@@ -152,7 +152,7 @@ public class TileQueueBehaviour : MonoBehaviour {
     /// </summary>
     private void moveCompleted(){
         GameState.Instance.guestAnimFinished++;
-        if( GameState.Instance.guestAnimFinished >= 3 ) {
+        if( GameState.Instance.guestAnimFinished >= numVisibleItems ) {
             GameState.Instance.setClicksBlockedState( false );
             Messenger.Broadcast( "UNBLOCK_COLLIDERS", MessengerMode.DONT_REQUIRE_LISTENER );
         }
