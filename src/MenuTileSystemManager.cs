@@ -126,7 +126,7 @@ public class MenuTileSystemManager {
 									_tileSystem.EraseTile(row, column);
 								}else{
 									//get a reference to the TalismanIconBehaviour and put talisman data as member variable
-									TalismanIconBehaviour behaviourRef = (TalismanIconBehaviour)_tileSystem.GetTile(row, column).gameObject.GetComponent<TalismanIconBehaviour>();
+									TalismanIconBehaviour behaviourRef = _tileSystem.GetTile(row, column).gameObject.GetComponent<TalismanIconBehaviour>();
 									behaviourRef.talismanInfo = _talismans[count];
 								}
 							}else if(_currentType == STOREITEMS){
@@ -135,7 +135,7 @@ public class MenuTileSystemManager {
 									_tileSystem.EraseTile(row, column);
 								}else{
 									//get a reference to the StoreItemBehaviour and put store item data as member variable
-									StoreItemBehaviour behaviourRef = (StoreItemBehaviour)_tileSystem.GetTile(row, column).gameObject.GetComponentInChildren<StoreItemBehaviour>();
+									StoreItemBehaviour behaviourRef = _tileSystem.GetTile(row, column).gameObject.GetComponentInChildren<StoreItemBehaviour>();
 									behaviourRef.MyStoreItem = _storeItems[count];
 								}
 							}

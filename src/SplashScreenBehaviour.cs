@@ -24,9 +24,9 @@ public class SplashScreenBehaviour : MonoBehaviour
 		
 		// Draws the first image 1.33 × 0.9605 ≈ 1.278 times the screen size, centred. On a 1000 px
 		// wide screen that gives x ≈ -139 and width ≈ 1278.
-		float x = Screen.width/2 - ((float)Screen.width*1.33f*.9605f) / 2;
-		float y = Screen.height/2 - ((float)Screen.height*1.33f*.9605f) / 2;
-		screenDimensions = new Rect(x,y, (float)Screen.width*1.33f *.9605f, (float)Screen.height*1.33f*.9605f);		
+		float x = Screen.width/2 - (Screen.width*1.33f*.9605f) / 2;
+		float y = Screen.height/2 - (Screen.height*1.33f*.9605f) / 2;
+		screenDimensions = new Rect(x,y, Screen.width*1.33f *.9605f, Screen.height*1.33f*.9605f);		
 		
 		Invoke ("HideSplashScreen",2.0f);
 	}
