@@ -114,8 +114,7 @@ public class FacebookUserBehaviour : MonoBehaviour
 		
 		// Encoding to PNG and reloading the bytes refreshes the texture contents before it is
 		// assigned.
-		var myTex = image.EncodeToPNG();
-		image.LoadImage(myTex);
+		image.LoadImage(image.EncodeToPNG());
 		
 		if(img != null)
 		{

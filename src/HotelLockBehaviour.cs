@@ -108,8 +108,7 @@ public class HotelLockBehaviour : MonoBehaviour {
         iTween.MoveTo(lockTop.gameObject, hashLock);
 
         // play the  spakle
-        HotelLockSparkleBehaviour[] sparkleBeh = sparkles.GetComponentsInChildren<HotelLockSparkleBehaviour>();
-        foreach (HotelLockSparkleBehaviour sp in sparkleBeh) {
+        foreach (HotelLockSparkleBehaviour sp in sparkles.GetComponentsInChildren<HotelLockSparkleBehaviour>()) {
             sp.PlayAnimation();
         }
     }

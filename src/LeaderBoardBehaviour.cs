@@ -122,10 +122,8 @@ public class LeaderBoardBehaviour : MonoBehaviour
 				{
 					var user = x.GetComponent<FacebookUserBehaviour>();
 					
-					var hasUser = user.HasUser;
-					
 					// Only slots that received a friend are shown.
-					x.SetActive(hasUser);
+					x.SetActive(user.HasUser);
 					loadingScreen.SetActive(false);
 				}
 				else

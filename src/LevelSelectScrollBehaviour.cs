@@ -218,8 +218,7 @@ public class LevelSelectScrollBehaviour : MonoBehaviour
                 Vector3 newStartPos = camera.ScreenToWorldPoint(e.pos);
                 // Movement follows the world-space distance moved since the last event; its sign
                 // is taken from the screen delta.
-                float speedDiff = Math.Abs(newStartPos.x - pastSped);
-                delta = speedDiff;
+                delta = Math.Abs(newStartPos.x - pastSped);
 
                 if(e.delta.x <= 0) {
                     delta *= -1;

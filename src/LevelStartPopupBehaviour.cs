@@ -114,8 +114,7 @@ public class LevelStartPopupBehaviour : MonoBehaviour
 		bannerText.text = Strings.Instance.GetString("LEVEL").ToUpper()+" "+ PlayerProfileModel.Instance.currentLevel.levelNumber;
 		bannerText.Commit();
 		bool check = false;
-		string text = "";
-		 text = Strings.Instance.GetString(objective.name + "_GOAL");
+		string text = Strings.Instance.GetString(objective.name + "_GOAL");
 
         //объявляем поинт пер флоор
         scareThreshold = PlayerProfileModel.Instance.currentLevel.baseFloorValue;

@@ -10,11 +10,7 @@ public class NewIconBehaviour : MonoBehaviour {
 		// Greys every child sprite, including the icon just set.
 		if(isGray){
 
-			tk2dSprite[] tempSprites;
-
-			tempSprites = gameObject.GetComponentsInChildren<tk2dSprite>();
-
-			foreach(var temp in tempSprites){
+			foreach(var temp in gameObject.GetComponentsInChildren<tk2dSprite>()){
 				temp.color = Color.gray;
 			}
 		}

@@ -74,8 +74,7 @@ public class PlayGamesServicesManager {
 	//EXTERNAL METHODS
 
 	public void PostScore(int highscore){
-		long highscoreLong = (long)highscore ;
-		PlayGameServices.submitScore(LEADER_BOARD_ID, highscoreLong );
+		PlayGameServices.submitScore(LEADER_BOARD_ID, highscore );
 
 
 	}

@@ -137,8 +137,7 @@ public class SuperSonicAdsManager{
 
 	private void brandConnectDidFinishAdEvent(Dictionary<string, object> dict)
 	{
-		string status = string.Empty;
-		status = "receivedCredits";
+		string status = "receivedCredits";
 
 		Debug.Log ("brandConnectDidFinishAdEvent");
 		logDictionary(dict);

@@ -400,8 +400,6 @@ public class _MainMenuBehaviour : MonoBehaviour
 		}
 		
 		// Set states
-		STATE temp = _previousState;
-		
 		// Going back does not push anything, so the history only grows on forward moves. BACK pops
 		// one entry and calls SetState again with back set to true.
 		if ( (state != STATE.BACK) && (!back) )
@@ -418,8 +416,7 @@ public class _MainMenuBehaviour : MonoBehaviour
 		if (_currentState == STATE.BACK)
 		{	
 			// Pop throws if BACK is requested while the history stack is empty.
-			STATE setState = _previousStates.Pop();
-			SetState(setState, true);
+			SetState(_previousStates.Pop(), true);
 		}
 		
 	}
