@@ -41,12 +41,12 @@ public class ConfirmExitBehaviour : MonoBehaviour
 	void OnCancel()
 	{
 		// CONFIRM_EXIT is sent with 0 for cancel and 1 for confirm.
-		Messenger<int>.Broadcast("CONFIRM_EXIT", 0, MessengerMode.DONT_REQUIRE_LISTENER);
+		Messenger<int>.Broadcast("CONFIRM_EXIT", _MainMenuBehaviour.CONFIRM_NO, MessengerMode.DONT_REQUIRE_LISTENER);
 	}
 	
     IEnumerator ConfirmExit()
 	{
 		yield return new WaitForSeconds(0.5f);
-		Messenger<int>.Broadcast("CONFIRM_EXIT", 1, MessengerMode.DONT_REQUIRE_LISTENER);
+		Messenger<int>.Broadcast("CONFIRM_EXIT", _MainMenuBehaviour.CONFIRM_YES, MessengerMode.DONT_REQUIRE_LISTENER);
 	}
 }

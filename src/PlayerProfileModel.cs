@@ -693,7 +693,7 @@ public class PlayerProfileModel
 			// The achievement message is sent on every change while the balance is 100000 or more,
 			// not only when it first crosses that value.
 			if(achievements!=null) {
-				if(money >= 100000)
+				if(money >= SocialMediaConstants.ACHIEVEMENT_ROLLING_IN_THE_DOUGH_LIMIT)
 				{
 			        Messenger<string>.Broadcast("ACHIEVEMENT_RECIEVED",achievements.achievements[(int)SocialMediaConstants.ACHIEVEMENTS.ACHIEVEMENT_ROLLING_IN_THE_DOUGH].achievementName, MessengerMode.DONT_REQUIRE_LISTENER);		
 				
