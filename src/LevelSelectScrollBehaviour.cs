@@ -323,7 +323,7 @@ public class LevelSelectScrollBehaviour : MonoBehaviour
         int currentChapter = _tileSysComps[_selectedIndex].chapter;
         // Converts the 1-based highest level to a tile index; the chapter search stops on this
         // tile.
-        int pPchapter = PlayerProfileModel.Instance.highestLevel - 1;
+        int highestLevelIndex = PlayerProfileModel.Instance.highestLevel - 1;
         int max = _tileSystemItems.Count - 1;
         int candidate = -1;
 
@@ -334,8 +334,8 @@ public class LevelSelectScrollBehaviour : MonoBehaviour
             // Stops on the highest-unlocked tile unless it is already selected, so navigation
             // cannot skip past progress; the tiles at both ends are excluded here and handled
             // below.
-            if(_tileSystemItems[iter] == _tileSystemItems[pPchapter] && iter < max && iter > 0) {
-                if(_selectedIndex != pPchapter){
+            if(_tileSystemItems[iter] == _tileSystemItems[highestLevelIndex] && iter < max && iter > 0) {
+                if(_selectedIndex != highestLevelIndex){
                     candidate = iter;
                 }
             } else if(direction == "right" && currentChapter != _tileSysComps[iter].chapter) {
