@@ -85,7 +85,7 @@ public class LevelSelectScrollBehaviour : MonoBehaviour
     /// frame.
     /// </summary>
     Vector3 newPos = new Vector3(0, 0, 0);
-    float pastSped, delta;
+    float pastPointerX, delta;
 
     void Awake(){
         SetNavButtonsEnabled(false);
@@ -124,7 +124,7 @@ public class LevelSelectScrollBehaviour : MonoBehaviour
     }
 
     void OnDown(Vector2 e) {
-        pastSped = camera.ScreenToWorldPoint(e).x;
+        pastPointerX = camera.ScreenToWorldPoint(e).x;
         inertia = 0;
 
         // A negative anchor means the bounds were not ready when Start ran, so it is recomputed on
@@ -218,14 +218,14 @@ public class LevelSelectScrollBehaviour : MonoBehaviour
                 Vector3 newStartPos = camera.ScreenToWorldPoint(e.pos);
                 // Movement follows the world-space distance moved since the last event; its sign
                 // is taken from the screen delta.
-                delta = Math.Abs(newStartPos.x - pastSped);
+                delta = Math.Abs(newStartPos.x - pastPointerX);
 
                 if(e.delta.x <= 0) {
                     delta *= -1;
                 }
 
                 posX += GRID_DRAG_SPEED * delta * Time.deltaTime;
-                pastSped = camera.ScreenToWorldPoint(e.pos).x;
+                pastPointerX = camera.ScreenToWorldPoint(e.pos).x;
                 inertia = e.delta.x * LOCK_SNAP_SPEED;
             }
 
