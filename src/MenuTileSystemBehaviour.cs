@@ -198,8 +198,8 @@ public class MenuTileSystemBehaviour : MonoBehaviour
 	{
 		// Gives row 0 for both talismans (2 - 2) and single-row grids (1 - 1), in the last column,
 		// where item 0 was painted.
-		int minus 	= MyType == TYPE.TALISMANS ? _numOfRows - 2: _numOfRows -1;
-		return 		_tileSystem.GetTile(minus, _numOfColumns - 1).gameObject;
+		int firstRow 	= MyType == TYPE.TALISMANS ? _numOfRows - 2: _numOfRows -1;
+		return 		_tileSystem.GetTile(firstRow, _numOfColumns - 1).gameObject;
 	}
 	
 	public void SetPosition()
