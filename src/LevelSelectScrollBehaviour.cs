@@ -85,7 +85,7 @@ public class LevelSelectScrollBehaviour : MonoBehaviour
     /// frame.
     /// </summary>
     Vector3 newPos = new Vector3(0, 0, 0);
-    float pastSped, delta;
+    float pastPointerX, delta;
 
     void Awake(){
         SetNavButtonsEnabled(false);
@@ -124,7 +124,7 @@ public class LevelSelectScrollBehaviour : MonoBehaviour
     }
 
     void OnDown(Vector2 e) {
-        pastSped = camera.ScreenToWorldPoint(e).x;
+        pastPointerX = camera.ScreenToWorldPoint(e).x;
         inertia = 0;
 
         // A negative anchor means the bounds were not ready when Start ran, so it is recomputed on
@@ -218,15 +218,14 @@ public class LevelSelectScrollBehaviour : MonoBehaviour
                 Vector3 newStartPos = camera.ScreenToWorldPoint(e.pos);
                 // Movement follows the world-space distance moved since the last event; its sign
                 // is taken from the screen delta.
-                float speedDiff = Math.Abs(newStartPos.x - pastSped);
-                delta = speedDiff;
+                delta = Math.Abs(newStartPos.x - pastPointerX);
 
                 if(e.delta.x <= 0) {
                     delta *= -1;
                 }
 
                 posX += GRID_DRAG_SPEED * delta * Time.deltaTime;
-                pastSped = camera.ScreenToWorldPoint(e.pos).x;
+                pastPointerX = camera.ScreenToWorldPoint(e.pos).x;
                 inertia = e.delta.x * LOCK_SNAP_SPEED;
             }
 
@@ -324,7 +323,7 @@ public class LevelSelectScrollBehaviour : MonoBehaviour
         int currentChapter = _tileSysComps[_selectedIndex].chapter;
         // Converts the 1-based highest level to a tile index; the chapter search stops on this
         // tile.
-        int pPchapter = PlayerProfileModel.Instance.highestLevel - 1;
+        int highestLevelIndex = PlayerProfileModel.Instance.highestLevel - 1;
         int max = _tileSystemItems.Count - 1;
         int candidate = -1;
 
@@ -335,8 +334,8 @@ public class LevelSelectScrollBehaviour : MonoBehaviour
             // Stops on the highest-unlocked tile unless it is already selected, so navigation
             // cannot skip past progress; the tiles at both ends are excluded here and handled
             // below.
-            if(_tileSystemItems[iter] == _tileSystemItems[pPchapter] && iter < max && iter > 0) {
-                if(_selectedIndex != pPchapter){
+            if(_tileSystemItems[iter] == _tileSystemItems[highestLevelIndex] && iter < max && iter > 0) {
+                if(_selectedIndex != highestLevelIndex){
                     candidate = iter;
                 }
             } else if(direction == "right" && currentChapter != _tileSysComps[iter].chapter) {
