@@ -16,7 +16,7 @@ public class LightningEffectBehaviour : MonoBehaviour
 
 	private float timeToWaitBetweenStrikes = 0.7f;
 
-	private float timeBetweenStrikes = -1f;
+	private float lastStrikeTime = -1f;
 				
 	private ParticleSystem rainParticleSystem;
 	private bool showingClouds = false;
@@ -83,7 +83,7 @@ public class LightningEffectBehaviour : MonoBehaviour
 	{
 		// Once a strike has happened, the next one comes timeToWaitBetweenStrikes later, e.g. a
 		// strike at 10s with a wait of 7s gives the next at 17s.
-		if(timeBetweenStrikes != -1f && (Time.time - timeBetweenStrikes) >= timeToWaitBetweenStrikes)
+		if(lastStrikeTime != -1f && (Time.time - lastStrikeTime) >= timeToWaitBetweenStrikes)
 		{
 			ShowLightning();
 		}
@@ -279,7 +279,7 @@ public class LightningEffectBehaviour : MonoBehaviour
 		// instead of striking.
 		if(numberOfTimesStriked <= numberOfTimesToStrike)
 		{
-			timeBetweenStrikes = Time.time;
+			lastStrikeTime = Time.time;
 			lightningTime = Time.time;
 			lightningSprite.renderer.enabled = true;
 			
@@ -290,7 +290,7 @@ public class LightningEffectBehaviour : MonoBehaviour
 		}
 		else
 		{
-			timeBetweenStrikes = -1f;
+			lastStrikeTime = -1f;
 			numberOfTimesStriked = 0;
 		}
 	}
