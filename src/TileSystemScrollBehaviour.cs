@@ -53,7 +53,7 @@ public class TileSystemScrollBehaviour : MonoBehaviour
 	private float paddingRight;
 
 	private TalismanChooseScreenBehaviour.STATE _tScreenState = TalismanChooseScreenBehaviour.STATE.OFF;
-	private float _dpi;
+	private float _heightToWidth;
 	
 	void Awake()
 	{
@@ -77,9 +77,9 @@ public class TileSystemScrollBehaviour : MonoBehaviour
 		Gesture.onUpE += OnUp;
 		Messenger<TalismanChooseScreenBehaviour.STATE>.AddListener( "GET_MORE", disableMe);
 
-		// Height over width, so the drag step GRID_DRAG_SPEED/_dpi shrinks on taller screens; at
-		// 1920x1080 a 10 px delta moves about 14 units.
-		_dpi = (float)Screen.height/(float)Screen.width;
+		// Height over width, so the drag step GRID_DRAG_SPEED/_heightToWidth shrinks on taller
+		// screens; at 1920x1080 a 10 px delta moves about 14 units.
+		_heightToWidth = (float)Screen.height/(float)Screen.width;
 	}
 
 	void OnDisable()
@@ -255,12 +255,12 @@ public class TileSystemScrollBehaviour : MonoBehaviour
 				
 				if(e.delta.x > 0 && !isCollideLeft)
 				{
-					curPos = curPos + (GRID_DRAG_SPEED/_dpi) * e.delta.x;
+					curPos = curPos + (GRID_DRAG_SPEED/_heightToWidth) * e.delta.x;
 					inertia = e.delta.x;
 				}
 				else if(e.delta.x < 0 && !isCollideRight)
 				{
-					curPos = curPos + (GRID_DRAG_SPEED/_dpi) * e.delta.x;
+					curPos = curPos + (GRID_DRAG_SPEED/_heightToWidth) * e.delta.x;
 					inertia = e.delta.x;
 				}
 			
