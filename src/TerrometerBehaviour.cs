@@ -298,7 +298,7 @@ public class TerrometerBehaviour : MonoBehaviour {
 	void SetTierBarPosition(TalismanVO.TIER tier, int barChangeValue)
 	{
 		GameObject barToMove;
-		float barHeight;
+		float barEnd;
 		float barStart;
 		int tierThreshold;
 		string messengerCallback;
@@ -307,7 +307,7 @@ public class TerrometerBehaviour : MonoBehaviour {
 		{
 			case TalismanVO.TIER.TIER_3:
 				tier3Bar.renderer.enabled = true;
-				barHeight = _tier3BarStartPosition.y + _tier3BarHeight;
+				barEnd = _tier3BarStartPosition.y + _tier3BarHeight;
 				barStart = _tier3BarStartPosition.y;
 				tierThreshold = talismanInfo.level3Threshold;
 				barToMove = tier3Bar;
@@ -320,7 +320,7 @@ public class TerrometerBehaviour : MonoBehaviour {
 				// The bars above the one moving are hidden so an emptied higher bar does not stay
 				// visible.
 				tier3Bar.renderer.enabled = false;
-				barHeight = _tier2BarStartPosition.y + _tier2BarHeight;
+				barEnd = _tier2BarStartPosition.y + _tier2BarHeight;
 				barStart = _tier2BarStartPosition.y;
 				tierThreshold = talismanInfo.level2Threshold;
 				barToMove = tier2Bar;
@@ -331,7 +331,7 @@ public class TerrometerBehaviour : MonoBehaviour {
 			default:
 				tier2Bar.renderer.enabled = false;
 				tier3Bar.renderer.enabled = false;
-				barHeight = _tier1BarStartPosition.y + _tier1BarHeight;
+				barEnd = _tier1BarStartPosition.y + _tier1BarHeight;
 				barStart = _tier1BarStartPosition.y;
 				tierThreshold = talismanInfo.level1Threshold;
 				barToMove = tier1Bar;
@@ -349,15 +349,15 @@ public class TerrometerBehaviour : MonoBehaviour {
 		
 		// Height per scare point within this bar; for example a height of 100 over a 50-point
 		// range gives 2 units a point. A threshold range of zero would divide by zero.
-		float barUnitHeight = (barHeight - barStart) / tierScareThreshold;
+		float barUnitHeight = (barEnd - barStart) / tierScareThreshold;
 		
 		Vector3 barPosition = barToMove.transform.localPosition;
 		barPosition.y += barUnitHeight * barChangeValue;		
 		
 		// Clamped so float drift cannot push the bar past its full or empty position.
-		if(barPosition.y > barHeight)
+		if(barPosition.y > barEnd)
 		{
-			barPosition.y = barHeight;
+			barPosition.y = barEnd;
 		}
 		else if(barPosition.y < barStart)
 		{
