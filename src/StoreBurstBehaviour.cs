@@ -19,11 +19,11 @@ public class StoreBurstBehaviour : MonoBehaviour
     // ------------------------------------------
     void OnEnable()
     {
-        float yChange = -1;
+        float zChange = -1;
         
         if (currentDirection == DIRECTION.RIGHT)
         {
-            yChange = 1;
+            zChange = 1;
 
             for (int ii = 0; ii < burstSlivers.Length; ii++)
             {
@@ -35,7 +35,7 @@ public class StoreBurstBehaviour : MonoBehaviour
         
         // The z amount is in full turns for iTween's RotateBy; the final true ignores the time
         // scale, so the burst keeps spinning while the game is paused.
-        gameObject.RotateBy(new Vector3(0, 0, yChange), animationTime, 0, iTween.EaseType.linear, LoopType.loop, true);
+        gameObject.RotateBy(new Vector3(0, 0, zChange), animationTime, 0, iTween.EaseType.linear, LoopType.loop, true);
     }
     
     void Update()
