@@ -25,7 +25,7 @@ public class BaseTalismanBehaviour : MonoBehaviour
 	private void updateAchievementsAndAnalytics(TalismanVO.TIER effectTier = TalismanVO.TIER.TIER_1)
 	{
 		string effectTierToPrint = "0";
-		string monsterName = "none";
+		string monsterName;
 		// An unmatched tier is logged as tier "0" with the first-steps achievement.
 		SocialMediaConstants.ACHIEVEMENTS achievement = SocialMediaConstants.ACHIEVEMENTS.ACHIEVEMENT_FIRST_STEPS;
 		

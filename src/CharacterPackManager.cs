@@ -35,7 +35,6 @@ public class CharacterPackManager
 
 	private void LoadCharacterPacks()
 	{
-		int selectedCharacterPackId = GameModel.Instance.selectedCharacterPack;
 		//Load the character pack mapping configuration
 		JsonReader jsonReader;
 

@@ -23,9 +23,7 @@ public class MoneyLabelBehaviour : MonoBehaviour
 	}
 	void OnUpdateScore()
 	{
-        int money;
-        money = PlayerProfileModel.Instance.money;
-		GetComponent<tk2dTextMesh>().text = money.ToString("###,###,##0");
+		GetComponent<tk2dTextMesh>().text = PlayerProfileModel.Instance.money.ToString("###,###,##0");
 		GetComponent<tk2dTextMesh>().Commit();
 	}
 }

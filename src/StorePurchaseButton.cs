@@ -18,14 +18,11 @@ public class StorePurchaseButton : MonoBehaviour
 	
 	void Start ()
 	{
-		string valueText;
-		
 		// Items priced in anything other than "Token" show a currency-prefixed price; "Token"
 		// items show their boobucks cost beside the currency sprite.
 		if(item.currency != "Token")
 		{
-			valueText = item.currency + item.price;
-			cost.text = valueText;
+			cost.text = item.currency + item.price;
 			// The format groups thousands and keeps a single zero, so 1234567 shows "1,234,567"
 			// and 0 shows "0".
 			amountText.text = item.boobucksAmount.ToString("###,###,##0");		
@@ -36,8 +33,7 @@ public class StorePurchaseButton : MonoBehaviour
 		}
 		else
 		{
-			valueText = item.boobucks.ToString("0,0");
-			cost.text = valueText;
+			cost.text = item.boobucks.ToString("0,0");
 			amountText.text = "×"+item.talismanAmount.ToString("###,###,##0");
 			amountText.transform.localPosition = new Vector3(0,-75,-5);
 			boobucksSprite.renderer.enabled = false;

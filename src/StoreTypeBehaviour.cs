@@ -77,18 +77,15 @@ public class StoreTypeBehaviour : MonoBehaviour
 
     private void SetText()
     {
-        string costValue;
         if (realMoney)
         {
-            costValue = selectedItem.currency + selectedItem.price;
-            cost.text = costValue;
+            cost.text = selectedItem.currency + selectedItem.price;
             cost.transform.localPosition = new Vector3(0, 0, -1);
             boobucksSprite.renderer.enabled = false;
         }
         else
         {
-            costValue = selectedItem.boobucks.ToString("0,0");
-            cost.text = costValue;
+            cost.text = selectedItem.boobucks.ToString("0,0");
             cost.transform.localPosition = new Vector3(11, 0, -1);
             // Moves the currency icon left of the price in proportion to its character count, at
             // 36 units per character times the text scale.

@@ -300,7 +300,6 @@ public class TerrometerBehaviour : MonoBehaviour {
 		GameObject barToMove;
 		float barEnd;
 		float barStart;
-		int tierThreshold;
 		string messengerCallback;
 
 		switch(tier)
@@ -309,7 +308,6 @@ public class TerrometerBehaviour : MonoBehaviour {
 				tier3Bar.renderer.enabled = true;
 				barEnd = _tier3BarStartPosition.y + _tier3BarHeight;
 				barStart = _tier3BarStartPosition.y;
-				tierThreshold = talismanInfo.level3Threshold;
 				barToMove = tier3Bar;
 				messengerCallback = "OnTier3BarUpdateComplete";
 				barChangeValue = GetAdjustedDifference(barChangeValue, TalismanVO.TIER.TIER_3);
@@ -322,7 +320,6 @@ public class TerrometerBehaviour : MonoBehaviour {
 				tier3Bar.renderer.enabled = false;
 				barEnd = _tier2BarStartPosition.y + _tier2BarHeight;
 				barStart = _tier2BarStartPosition.y;
-				tierThreshold = talismanInfo.level2Threshold;
 				barToMove = tier2Bar;
 				messengerCallback = "OnTier2BarUpdateComplete";
 				barChangeValue = GetAdjustedDifference(barChangeValue, TalismanVO.TIER.TIER_2);
@@ -333,7 +330,6 @@ public class TerrometerBehaviour : MonoBehaviour {
 				tier3Bar.renderer.enabled = false;
 				barEnd = _tier1BarStartPosition.y + _tier1BarHeight;
 				barStart = _tier1BarStartPosition.y;
-				tierThreshold = talismanInfo.level1Threshold;
 				barToMove = tier1Bar;
 				messengerCallback = "OnTier1BarUpdateComplete";
 				barChangeValue = GetAdjustedDifference(barChangeValue, TalismanVO.TIER.TIER_1);
