@@ -181,8 +181,8 @@ public class SlotMachineControllerBehaviour : MonoBehaviour
 	
 	void OnCashout() {
 		// Every full 3 tokens becomes 15000 money, so 7 tokens gives 30000 with 1 token left over.
-		while(GameModel.Instance.tokens >= 3) {
-			GameModel.Instance.tokens-= 3;
+		while(GameModel.Instance.tokens >= cashOutTokens) {
+			GameModel.Instance.tokens-= cashOutTokens;
 			PlayerProfileModel.Instance.money += cashOutMoney;
 		}
 		

@@ -19,8 +19,8 @@ public class TChooseScreenBgBehaviour : MonoBehaviour
 	private Brush _patternTwo;
 	private TileSystem 						_tileSystem;
 	
-	private int _columns 					= 20;
-	private int _rows						= 10;
+	private int _columns 					= COLUMNS;
+	private int _rows						= ROWS;
 
 	// Use this for initialization
 	void Start () 
