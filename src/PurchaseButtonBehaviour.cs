@@ -1,7 +1,4 @@
 using UnityEngine;
 
-/// <summary>
-/// Holds no behaviour yet; kept as a component type.
-/// </summary>
 public class PurchaseButtonBehaviour : MonoBehaviour {
 }
