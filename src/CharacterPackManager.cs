@@ -35,6 +35,7 @@ public class CharacterPackManager
 
 	private void LoadCharacterPacks()
 	{
+		int selectedCharacterPackId = GameModel.Instance.selectedCharacterPack;
 		//Load the character pack mapping configuration
 		JsonReader jsonReader;
 

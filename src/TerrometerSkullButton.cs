@@ -457,7 +457,8 @@ public class TerrometerSkullButton : MonoBehaviour
 		skullWhiteOverlay.GetComponent<AnimatableSprite>().spriteColor = new Color(1.0f,1.0f,1.0f,0.0f);
 		HideConfirmCancelButtons();
 		
-		bool isDiscounted = GameModel.Instance.scarePower < talismanInfo.GetThresholdByTier(tier);
+		bool isDiscounted = false;
+		isDiscounted = GameModel.Instance.scarePower < talismanInfo.GetThresholdByTier(tier);
 
 		// A bought or below-threshold tier resets to OFF; a tier whose threshold was met keeps
 		// pulsing.
@@ -475,7 +476,8 @@ public class TerrometerSkullButton : MonoBehaviour
 	{
 		HideConfirmCancelButtons();
 		
-		bool isDiscounted = GameModel.Instance.scarePower < talismanInfo.GetThresholdByTier(tier);
+		bool isDiscounted = false;
+		isDiscounted = GameModel.Instance.scarePower < talismanInfo.GetThresholdByTier(tier);
 		
 		if(isDiscounted)
 		{
